@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Resource manager with no extra behaviour of its own.
+/// </summary>
+public class EtcMgr : ResourceManager<EtcMgr>
+{
+
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class NPCBase : MonoBehaviour {
+	protected NPCCtl npcCtl;
+
+	public NPCBase(){
+	}
+
+	protected void Start () {
+		npcCtl = gameObject.GetComponent<NPCCtl> ();
+	}
+	
+	protected void Update () {
+	
+	}
+
+	protected void CollisionEnter(string name){
+		if (TagMgr.isBullet (name)) {
+			// Only index 85 takes several hits, losing 20 hp each; others die on the first bullet.
+			if (npcCtl.tableIndex == 85) {
+				npcCtl.hp -= 20;
+
+				if(npcCtl.hp <= 0){
+					TagMgr.NPCMgr.AddCnt(npcCtl.tableIndex);
+					GameObject.DestroyObject(gameObject);
+				
+					// Destroy waits until frame end, so transform is still readable here.
+					TagMgr.EffectMgr.Create(5, transform.position);
+				}else{
+					TagMgr.EffectMgr.Create(20, transform.position);
+				}
+				
+			}
+			else{
+				TagMgr.NPCMgr.AddCnt(npcCtl.tableIndex);
+				GameObject.DestroyObject (gameObject);
+				
+				TagMgr.EffectMgr.Create(0, transform.position);
+			}
+		}
+	}
+	
+	protected void OnTriggerEnter(Collider other){
+		CollisionEnter (other.transform.tag);
+	}
+
+	protected void OnCollisionEnter(Collision other){
+		CollisionEnter (other.transform.tag);
+	}
+}

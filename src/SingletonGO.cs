@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+
+public abstract class SingletonGO<T> : MonoBehaviour where T : SingletonGO<T>
+{
+    public static T Instance { get; protected set; }
+
+    public static IEnumerator LoadManager()
+    {
+        string name = typeof(T).Name;
+        // The manager lives in a scene named after the class, added without unloading the current
+        // one.
+        AsyncOperation async = Application.LoadLevelAdditiveAsync(name);
+        yield return async;
+    }
+
+    protected SingletonGO()
+    { }
+
+    protected static void Release()
+    {
+        if (SingletonGO<T>.Instance != null)
+        {
+            T instance = SingletonGO<T>.Instance;
+            Object.DestroyObject(instance.gameObject);
+        }
+
+        SingletonGO<T>.Instance = null;
+    }
+
+    protected virtual void Awake()
+    {
+        // The latest Awake wins and the object survives scene loads.
+        SingletonGO<T>.Instance = (T)this;
+        {
+            T instance = SingletonGO<T>.Instance;
+            Object.DontDestroyOnLoad(instance.gameObject);
+        }
+    }
+
+    protected virtual void OnApplicationQuit()
+    {
+        SingletonGO<T>.Release();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A resource manager with no members of its own.
+/// </summary>
+public class SpotMgr : ResourceManager<SpotMgr> {
+}
