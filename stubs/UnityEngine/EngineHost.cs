@@ -17,6 +17,8 @@ namespace UnityEngine
         public static string PersistentDataPath = Path.Combine(AppContext.BaseDirectory, "save");
         public static Action<string> Output = Console.WriteLine;
         public static bool QuitRequested;
+        /// <summary>What Application.internetReachability reports (the host's network switch).</summary>
+        public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static readonly List<string> Errors = new List<string>();
         public static readonly List<string> LoadedScenes = new List<string>();
         /// <summary>Runs once per fixed step, after FixedUpdate (the physics stand-in hooks here).</summary>

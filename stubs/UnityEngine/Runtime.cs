@@ -30,8 +30,12 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
+        public static NetworkReachability internetReachability { get { return EngineHost.Reachability; } }
+
         public static int targetFrameRate;
         public static bool runInBackground;
         public static string version = "1.0";

@@ -1,0 +1,283 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+
+namespace AssemblyCSharp
+{
+	/// <summary>
+	/// The backend's settings and the signed-in user's data: wallet, fighters, items, research,
+	/// quests and save flags. GetUserStr / SetUserStr carry it as the user's JSON document.
+	/// </summary>
+	public class Constant : Singleton<Constant>
+	{
+		public const int STATUS_SUCCESS = 1;
+		public const int STATUS_WATEING = -1;
+
+		public enum CODE_SAVEDATA { SAVEDATA_EPISODE_1, SAVEDATA_EPISODE_2, SAVEDATA_EPISODE_3 }
+
+		public const int SAVEDATA_CNT = 200;
+		public const int DAILY_QUEST_SLOT_CNT = 5;
+
+		public string apiKey = "APP42_API_KEY";
+		public string secretKey = "APP42_SECRET_KEY";
+		public string dbName = "GAME_DB";
+		public string USER_COLLECTION = "user";
+		public string userNameKey = "userName";
+		public string APP_VERSION = "1.0";
+		public string APP_VERSION_KEY = "version";
+		public string password = "password";
+		public string emailId = "@device.local";
+
+		public string userName = "";
+		public string userNick = "";
+		public string userLan = "";
+		public string sessionId;
+		public bool IsAccountLocked;
+		public string attributeName = "";
+
+		public bool isConnect;
+		public bool isNewVersion;
+		public bool isUserDataUpdate;
+		public int CreateDB;
+
+		public int userBP, userM, userGold;
+		/// <summary>Gold bought with real money, held on the server until the next start.</summary>
+		public int userGlodCS;
+		public int userFreeAD;
+
+		/// <summary>One char per fighter row: 'X' not owned.</summary>
+		public string userAirplaneIdx;
+		/// <summary>One char per fighter row: 'X' while its auto-cannon is locked.</summary>
+		public string userAirplaneUnlock;
+		public int userGroup;
+		public int[] userItems;
+
+		public int[] saveData1, saveData2;
+		public int[] questNow, questLV;
+		public int[] dailyQuestNum, dailyQuestNow;
+		public bool[] dailyQuestClear;
+
+		/// <summary>Per fighter: the research steps of each type, two 4-bit counts a byte.</summary>
+		byte[][] upInfo;
+		/// <summary>Per fighter: how many research steps it may hold in all.</summary>
+		byte[] maxResearch;
+
+		public Constant()
+		{
+			UserInit();
+		}
+
+		public void CheckConnect()
+		{
+			isConnect = Application.internetReachability != NetworkReachability.NotReachable;
+		}
+
+		/// <summary>A new user's data: the first fighter of group 1, no money, nothing researched.</summary>
+		public void UserInit()
+		{
+			int fighters = TableMgr.fighter.Count;
+			userNick = userName.Length > 6 ? userName.Substring(0, 6) : userName;
+			userBP = userM = userGold = userGlodCS = userFreeAD = 0;
+			userGroup = 1;
+			userAirplaneIdx = "O" + new string('X', fighters - 1);
+			userAirplaneUnlock = new string('X', fighters);
+			userItems = new int[TableMgr.item_info.Count];
+			saveData1 = new int[SAVEDATA_CNT];
+			saveData2 = new int[SAVEDATA_CNT];
+			questNow = new int[TableMgr.quest_Info.Count];
+			questLV = new int[TableMgr.quest_Info.Count];
+			dailyQuestNum = new int[DAILY_QUEST_SLOT_CNT];
+			dailyQuestNow = new int[DAILY_QUEST_SLOT_CNT];
+			dailyQuestClear = new bool[DAILY_QUEST_SLOT_CNT];
+			upInfo = new byte[fighters][];
+			maxResearch = new byte[fighters];
+			for (int i = 0; i < fighters; i++)
+			{
+				upInfo[i] = new byte[(TableMgr.RESEARCH_TYPE_CNT + 1) / 2];
+				maxResearch[i] = (byte)TableMgr.fighter[i].MaxResearch;
+			}
+		}
+
+		public void UpdateUser(int bp, int m, int gold)
+		{
+			userBP = bp;
+			userM = m;
+			userGold = gold;
+		}
+
+		public void UdateUserAir(int idx, bool own)
+		{
+			char[] chars = userAirplaneIdx.ToCharArray();
+			chars[idx] = own ? 'O' : 'X';
+			userAirplaneIdx = new string(chars);
+		}
+
+		public void UpdateUserAirUnlock(int idx)
+		{
+			char[] chars = userAirplaneUnlock.ToCharArray();
+			chars[idx] = 'O';
+			userAirplaneUnlock = new string(chars);
+		}
+
+		public bool IsUnlocked(int idx)
+		{
+			return userAirplaneUnlock[idx] != 'X';
+		}
+
+		public void UpdateItem(int item, int cnt)
+		{
+			userItems[item] = cnt;
+		}
+
+		public void UserSetItem(int item, int cnt)
+		{
+			UpdateItem(item, cnt);
+		}
+
+		/// <summary>What the user holds of an item_info row: M, gold or the item; 0 for no row (-1).</summary>
+		public int GetUserItemCnt(int item)
+		{
+			if (item < 0) return 0;
+			switch (TableMgr.item_info[item].ItemType)
+			{
+				case 1: return userM;
+				case 2: return userGold;
+				default: return userItems[item];
+			}
+		}
+
+		// ---- research ------------------------------------------------------------------------
+
+		public int GetUpInfo(int fighter, int type)
+		{
+			byte b = upInfo[fighter][type / 2];
+			return type % 2 == 0 ? Nibble.GetLow(b) : Nibble.GetHigh(b);
+		}
+
+		/// <summary>One research step of a type; refused at 15 steps of the type or at the fighter's cap.</summary>
+		public bool UpdateUpInfo(int fighter, int priceType, int upType)
+		{
+			int cnt = GetUpInfo(fighter, upType);
+			if (cnt >= TableMgr.MAX_RESEARCH_STEP || isMaxResearch(fighter)) return false;
+			if (upType % 2 == 0) Nibble.SetLow(cnt + 1, ref upInfo[fighter][upType / 2]);
+			else Nibble.SetHigh(cnt + 1, ref upInfo[fighter][upType / 2]);
+			return true;
+		}
+
+		public void ResetUpInfo(int fighter)
+		{
+			upInfo[fighter] = new byte[upInfo[fighter].Length];
+		}
+
+		/// <summary>The research steps a fighter holds in all.</summary>
+		public int GetResearchCnt(int fighter)
+		{
+			int cnt = 0;
+			for (int type = 0; type < TableMgr.RESEARCH_TYPE_CNT; type++) cnt += GetUpInfo(fighter, type);
+			return cnt;
+		}
+
+		public int GetMaxResearchCnt(int fighter) { return maxResearch[fighter]; }
+
+		public void SetMaxResearchCnt(int fighter, byte cnt) { maxResearch[fighter] = cnt; }
+
+		public bool isMaxResearch(int fighter) { return GetResearchCnt(fighter) >= GetMaxResearchCnt(fighter); }
+
+		// ---- quests --------------------------------------------------------------------------
+
+		public void UpdateQuestNow(int quest, short add) { questNow[quest] += add; }
+
+		public void UpdateQuestLV(int quest) { questLV[quest]++; }
+
+		public void UpdateDailyQuestNow(int slot, short add) { dailyQuestNow[slot] += add; }
+
+		// ---- the user's document -------------------------------------------------------------
+
+		public string GetUserStr()
+		{
+			JsonObject o = new JsonObject();
+			o[userNameKey] = userName;
+			o["userNick"] = userNick;
+			o["userLan"] = userLan;
+			o["userGroup"] = userGroup;
+			o["userBP"] = userBP;
+			o["userM"] = userM;
+			o["userGold"] = userGold;
+			o["userGlodCS"] = userGlodCS;
+			o["userFreeAD"] = userFreeAD;
+			o["CreateDB"] = CreateDB;
+			o["userAirplaneIdx"] = userAirplaneIdx;
+			o["userAirplaneUnlock"] = userAirplaneUnlock;
+			o["userItems"] = Array(userItems);
+			o["saveData1"] = Array(saveData1);
+			o["saveData2"] = Array(saveData2);
+			o["questNow"] = Array(questNow);
+			o["questLV"] = Array(questLV);
+			o["dailyQuestNum"] = Array(dailyQuestNum);
+			o["dailyQuestNow"] = Array(dailyQuestNow);
+			o["dailyQuestClear"] = Array(System.Array.ConvertAll(dailyQuestClear, c => c ? 1 : 0));
+			o["maxResearch"] = Array(System.Array.ConvertAll(maxResearch, b => (int)b));
+			JsonArray research = new JsonArray();
+			foreach (byte[] f in upInfo) research.Add(Array(System.Array.ConvertAll(f, b => (int)b)));
+			o["upInfo"] = research;
+			return o.ToJsonString();
+		}
+
+		/// <summary>Takes a user document, or the server's reply that carries it ("status" and the
+		/// fields); fields it does not hold keep their values.</summary>
+		public void SetUserStr(string json)
+		{
+			JsonObject o = JsonNode.Parse(json).AsObject();
+			userNick = Str(o, "userNick", userNick);
+			userLan = Str(o, "userLan", userLan);
+			userGroup = Int(o, "userGroup", userGroup);
+			userBP = Int(o, "userBP", userBP);
+			userM = Int(o, "userM", userM);
+			userGold = Int(o, "userGold", userGold);
+			userGlodCS = Int(o, "userGlodCS", userGlodCS);
+			userFreeAD = Int(o, "userFreeAD", userFreeAD);
+			CreateDB = Int(o, "CreateDB", CreateDB);
+			userAirplaneIdx = Str(o, "userAirplaneIdx", userAirplaneIdx);
+			userAirplaneUnlock = Str(o, "userAirplaneUnlock", userAirplaneUnlock);
+			userItems = Ints(o, "userItems", userItems);
+			saveData1 = Ints(o, "saveData1", saveData1);
+			saveData2 = Ints(o, "saveData2", saveData2);
+			questNow = Ints(o, "questNow", questNow);
+			questLV = Ints(o, "questLV", questLV);
+			dailyQuestNum = Ints(o, "dailyQuestNum", dailyQuestNum);
+			dailyQuestNow = Ints(o, "dailyQuestNow", dailyQuestNow);
+			if (o["dailyQuestClear"] != null) dailyQuestClear = System.Array.ConvertAll(Ints(o, "dailyQuestClear", null), c => c != 0);
+			if (o["maxResearch"] != null) maxResearch = System.Array.ConvertAll(Ints(o, "maxResearch", null), i => (byte)i);
+			JsonArray research = o["upInfo"] as JsonArray;
+			if (research != null)
+			{
+				upInfo = new byte[research.Count][];
+				for (int i = 0; i < research.Count; i++) upInfo[i] = System.Array.ConvertAll(research[i].AsArray().GetValues<int>().ToArray(), b => (byte)b);
+			}
+		}
+
+		static JsonArray Array(int[] values)
+		{
+			JsonArray a = new JsonArray();
+			foreach (int v in values) a.Add(v);
+			return a;
+		}
+
+		static string Str(JsonObject o, string key, string fallback)
+		{
+			return o[key] == null ? fallback : o[key].ToString();
+		}
+
+		static int Int(JsonObject o, string key, int fallback)
+		{
+			return o[key] == null ? fallback : int.Parse(o[key].ToString());
+		}
+
+		static int[] Ints(JsonObject o, string key, int[] fallback)
+		{
+			JsonArray a = o[key] as JsonArray;
+			return a == null ? fallback : a.GetValues<int>().ToArray();
+		}
+	}
+}
