@@ -442,7 +442,7 @@ public class LogoUIMgr : MonoBehaviour
                 {
                     string JAVA_KEY = "AppVersionCheck";
                     JSONClass jsonObject = new JSONClass();
-                    ((JObject)jsonObject).Add(cons.APP_VERSION_KEY, cons.APP_VERSION);
+                    ((JSONNode)jsonObject).Add(cons.APP_VERSION_KEY, cons.APP_VERSION);
                     if (Debug.isDebugBuild)
                     {
                         Debug.Log(jsonObject.ToString());

@@ -162,7 +162,7 @@ public class NoticeMgr : MonoBehaviour
 
     private void NoticeListReceive(string _Receive)
     {
-        JObject _JobjectText = JSON.Parse(_Receive);
+        JSONNode _JobjectText = JSON.Parse(_Receive);
 
         // Each notice needs Name, ImageUrl, BannerUrl and LinkUrl; the four lists stay aligned by
         // index.

@@ -10,6 +10,9 @@ public static class TagMgr
     public static EtcMgr EtcMgr { get { return SingletonGO2<EtcMgr>.Instance; } }
     public static SpotMgr SpotMgr { get { return SingletonGO2<SpotMgr>.Instance; } }
 
+    public static LoadingMgr LoadingMgr;
+    public static PushNotificationAndroid pushAndroid;
+
     public static bool isBullet(string tag) { return tag == "BulletCtl"; }
 
     public static bool isAirplane(string tag) { return tag == "AirplaneCtl"; }

@@ -11,3 +11,8 @@ public class UIInput : MonoBehaviour
 {
     public string value = "";
 }
+
+public class UITexture : MonoBehaviour
+{
+    public Texture mainTexture;
+}

@@ -1,0 +1,227 @@
+// Stand-in for the App42 cloud SDK (com.shephertz.app42.paas.sdk.csharp): the client classes the
+// game calls, working on an in-memory store in this process (App42Cloud). Errors carry App42's
+// codes, computed from the store; each call answers its callback at once, on the caller's thread.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using com.shephertz.app42.paas.sdk.csharp.customcode;
+using com.shephertz.app42.paas.sdk.csharp.storage;
+using com.shephertz.app42.paas.sdk.csharp.user;
+
+namespace com.shephertz.app42.paas.sdk.csharp
+{
+    public interface App42CallBack
+    {
+        void OnSuccess(object response);
+        void OnException(Exception e);
+    }
+
+    public class App42Exception : Exception
+    {
+        readonly int httpErrorCode, appErrorCode;
+
+        public App42Exception(string message, int httpErrorCode, int appErrorCode) : base(message)
+        {
+            this.httpErrorCode = httpErrorCode;
+            this.appErrorCode = appErrorCode;
+        }
+
+        public int GetHttpErrorCode() { return httpErrorCode; }
+
+        public int GetAppErrorCode() { return appErrorCode; }
+    }
+
+    public static class App42Log
+    {
+        public static void Console(string message) { }
+    }
+
+    /// <summary>The cloud's data: users, JSON documents by database and collection.</summary>
+    public static class App42Cloud
+    {
+        internal sealed class Account
+        {
+            internal string password, email;
+            internal bool locked;
+        }
+
+        internal static readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
+        internal static readonly Dictionary<string, List<JsonObject>> documents = new Dictionary<string, List<JsonObject>>();
+
+        internal static List<JsonObject> Collection(string db, string collection)
+        {
+            List<JsonObject> docs;
+            if (!documents.TryGetValue(db + "/" + collection, out docs)) documents[db + "/" + collection] = docs = new List<JsonObject>();
+            return docs;
+        }
+
+        internal static JsonObject Find(string db, string collection, string key, string value)
+        {
+            return Collection(db, collection).FirstOrDefault(d => d[key] != null && d[key].ToString() == value);
+        }
+
+        /// <summary>Locks or unlocks an account, as the cloud's console does.</summary>
+        public static void SetLocked(string userName, bool locked) { users[userName].locked = locked; }
+
+        /// <summary>The stored documents of a collection, as JSON texts.</summary>
+        public static IList<string> Documents(string db, string collection)
+        {
+            return Collection(db, collection).Select(d => d.ToJsonString()).ToList();
+        }
+
+        internal static void Answer(App42CallBack callBack, Func<object> call)
+        {
+            object response;
+            try
+            {
+                response = call();
+            }
+            catch (App42Exception e)
+            {
+                callBack.OnException(e);
+                return;
+            }
+            callBack.OnSuccess(response);
+        }
+    }
+
+    public class ServiceAPI
+    {
+        public ServiceAPI(string apiKey, string secretKey) { }
+
+        public UserService BuildUserService() { return new UserService(); }
+
+        public StorageService BuildStorageService() { return new StorageService(); }
+
+        public CustomCodeService BuildCustomCodeService() { return new CustomCodeService(); }
+    }
+}
+
+namespace com.shephertz.app42.paas.sdk.csharp.user
+{
+    public class User
+    {
+        public class Profile
+        {
+            public string GetFirstName() { return ""; }
+            public string GetLastName() { return ""; }
+            public string GetSex() { return ""; }
+        }
+
+        readonly string userName, email, sessionId;
+        readonly bool locked;
+
+        internal User(string userName, string email, bool locked)
+        {
+            this.userName = userName;
+            this.email = email;
+            this.locked = locked;
+            sessionId = Guid.NewGuid().ToString("N");
+        }
+
+        public string GetUserName() { return userName; }
+        public string GetEmail() { return email; }
+        public string GetSessionId() { return sessionId; }
+        public bool IsAccountLocked() { return locked; }
+        public Profile GetProfile() { return new Profile(); }
+        public override string ToString() { return "User " + userName; }
+    }
+
+    public class UserService
+    {
+        public void CreateUser(string userName, string password, string email, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                if (App42Cloud.users.ContainsKey(userName))
+                    throw new App42Exception("The request parameters are invalid. User '" + userName + "' already exists.", 400, 2001);
+                App42Cloud.users[userName] = new App42Cloud.Account { password = password, email = email };
+                return new User(userName, email, false);
+            });
+        }
+
+        public void Authenticate(string userName, string password, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                App42Cloud.Account account;
+                if (!App42Cloud.users.TryGetValue(userName, out account))
+                    throw new App42Exception("UserName/Password did not match. Authentication Failed.", 404, 2002);
+                if (account.password != password)
+                    throw new App42Exception("UserName/Password did not match. Authentication Failed.", 404, 2002);
+                return new User(userName, account.email, account.locked);
+            });
+        }
+    }
+}
+
+namespace com.shephertz.app42.paas.sdk.csharp.storage
+{
+    public class Storage
+    {
+        public class JSONDocument
+        {
+            readonly string json;
+
+            internal JSONDocument(string json) { this.json = json; }
+
+            public string GetJsonDoc() { return json; }
+        }
+
+        readonly IList<JSONDocument> docs;
+
+        internal Storage(IEnumerable<JsonObject> found) { docs = found.Select(d => new JSONDocument(d.ToJsonString())).ToList(); }
+
+        public IList<JSONDocument> GetJsonDocList() { return docs; }
+
+        public override string ToString() { return string.Join(",", docs.Select(d => d.GetJsonDoc())); }
+    }
+
+    public class StorageService
+    {
+        public void InsertJSONDocument(string dbName, string collectionName, string json, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                JsonObject doc = JsonNode.Parse(json).AsObject();
+                App42Cloud.Collection(dbName, collectionName).Add(doc);
+                return new Storage(new[] { doc });
+            });
+        }
+
+        public void FindDocumentByKeyValue(string dbName, string collectionName, string key, string value, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                JsonObject doc = App42Cloud.Find(dbName, collectionName, key, value);
+                if (doc == null) throw new App42Exception("No document found for " + key + "=" + value, 404, 2601);
+                return new Storage(new[] { doc });
+            });
+        }
+
+        public void UpdateDocumentByKeyValue(string dbName, string collectionName, string key, string value, string newJson, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                List<JsonObject> docs = App42Cloud.Collection(dbName, collectionName);
+                int at = docs.IndexOf(App42Cloud.Find(dbName, collectionName, key, value));
+                if (at < 0) throw new App42Exception("No document found for " + key + "=" + value, 404, 2601);
+                docs[at] = JsonNode.Parse(newJson).AsObject();
+                return new Storage(new[] { docs[at] });
+            });
+        }
+    }
+}
+
+namespace com.shephertz.app42.paas.sdk.csharp.customcode
+{
+    /// <summary>Runs the game's server functions (the custom code deployed on the cloud).</summary>
+    public class CustomCodeService
+    {
+        public void RunJavaCode(string name, SimpleJSON.JSONClass jsonBody, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () => GameServer.Run(name, JsonNode.Parse(jsonBody.ToString()).AsObject()));
+        }
+    }
+}
