@@ -108,11 +108,11 @@ public class LabWeaponInfo : MonoBehaviour {
 		fireName.text 		= TableMgr.fighter[idx].FireModel;
 		fireBulletCnt.text 	= string.Format(format, fireLoad, fireHS, TableMgr.fighter[idx].MaxFireLoad);
 		fireDamage.text 	= string.Format(format, fireDPower, fireDPowerHS, TableMgr.fighter[idx].MaxFireDPower);
-		fireAccuracy.text 	= TableMgr.fighter[idx].BulletAccuracy.ToString("n0");
+		fireAccuracy.text 	= TableMgr.fighter[idx].FireAccuracy.ToString("n0");
 		fireRate.text 		= string.Format(format, fireRateOfFire, fireRateHS, TableMgr.fighter[idx].MaxFireRateOfFire);
 		// The bonus is divided by 10 again so the shown reduction matches the seconds taken off
 		// above.
-		fireReloadTime.text 	= string.Format(format2, fireReloadTime, fireReload/10f, TableMgr.fighter[idx].MaxFireReloadTime);
+		this.fireReloadTime.text 	= string.Format(format2, fireReloadTime, fireReload/10f, TableMgr.fighter[idx].MaxFireReloadTime);
 	}
 
 

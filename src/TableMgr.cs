@@ -39,8 +39,8 @@ public static class TableMgr
         public float RateOfFire, BulletReloadTime;
         public int BombAccuracy, BombLoad, MaxBombLoad, BombDPower, MaxBombDPower, BombDRadius, MaxBombDRadius, BombCost;
         public float BombCoolTime;
-        public int RocketAccuracy, RocketLoad, MaxRocketLoad, RocketDPower, MaxRocketDPower, RocketDRadius, MaxRocketDRadius, RocketCost, RoketBulletEffect;
-        public float RocketRange, RocketCoolTime;
+        public int RocketAccuracy, RocketLoad, MaxRocketLoad, RocketDPower, MaxRocketDPower, RocketDRadius, MaxRocketDRadius, RocketRange, RocketCost, RoketBulletEffect;
+        public float RocketCoolTime;
         public int FireAccuracy, FireLoad, MaxFireLoad, FireDPower, MaxFireDPower, FireRateOfFire, MaxFireRateOfFire, FireCost, FireBulletEffect, FireFireEffect, FireFireSound;
         public float FireReloadTime, MaxFireReloadTime;
         public int FlechetteLoad;

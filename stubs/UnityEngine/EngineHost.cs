@@ -21,8 +21,8 @@ namespace UnityEngine
         public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static readonly List<string> Errors = new List<string>();
         public static readonly List<string> LoadedScenes = new List<string>();
-        /// <summary>Runs once per fixed step, after FixedUpdate (the physics stand-in hooks here).</summary>
-        public static event Action FixedStep;
+        /// <summary>The project's layer names (Unity's tag and layer settings); the host adds its own.</summary>
+        public static readonly string[] LayerNames = new string[32];
 
         internal sealed class Invocation
         {
@@ -46,6 +46,15 @@ namespace UnityEngine
         }
 
         static readonly List<GameObject> objects = new List<GameObject>();
+
+        static EngineHost()
+        {
+            LayerNames[0] = "Default";
+            LayerNames[1] = "TransparentFX";
+            LayerNames[2] = "Ignore Raycast";
+            LayerNames[4] = "Water";
+            LayerNames[5] = "UI";
+        }
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
@@ -54,6 +63,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Func<string, GameObject>> prefabFolders = new Dictionary<string, Func<string, GameObject>>();
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly List<Action> nextFrame = new List<Action>();
         static int building, assetMode;
         static float fixedClock;
 
@@ -88,6 +98,7 @@ namespace UnityEngine
             pendingAwake.Clear();
             pendingDestroy.Clear();
             pendingLoads.Clear();
+            nextFrame.Clear();
             resources.Clear();
             LoadedScenes.Clear();
             Errors.Clear();
@@ -95,6 +106,7 @@ namespace UnityEngine
             Input.BeginFrame();
             Input.EndFrame();
             Input.acceleration = Vector3.zero;
+            Physics.Reset();
             building = assetMode = 0;
             fixedClock = 0f;
             Time.timeScale = 1f;
@@ -104,6 +116,9 @@ namespace UnityEngine
             QuitRequested = false;
             PlayerPrefs.Reload();
         }
+
+        /// <summary>Runs an action at the start of the next frame (a service's answer arriving).</summary>
+        public static void NextFrame(Action action) { nextFrame.Add(action); }
 
         // ---- frames ----------------------------------------------------------------------------
 
@@ -115,6 +130,20 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += dt;
             Input.BeginFrame();
+
+            Action[] calls = nextFrame.ToArray();
+            nextFrame.Clear();
+            foreach (Action call in calls)
+            {
+                try
+                {
+                    call();
+                }
+                catch (Exception e)
+                {
+                    Report(e);
+                }
+            }
 
             foreach (MonoBehaviour mb in Behaviours())
             {
@@ -131,7 +160,7 @@ namespace UnityEngine
             {
                 fixedClock -= Time.fixedDeltaTime;
                 CallAll("FixedUpdate");
-                if (FixedStep != null) FixedStep();
+                Physics.Step();
             }
 
             CallAll("Update");
@@ -685,6 +714,8 @@ namespace UnityEngine
                 for (int i = 0; i < copy.Length && a.Rank == 1; i++) copy.SetValue(MapValue(copy.GetValue(i), map), i);
                 return copy;
             }
+            ICloneable cloneable = v as ICloneable;
+            if (cloneable != null && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is string)) return cloneable.Clone();
             IList list = v as IList;
             if (list != null && v.GetType().IsGenericType)
             {

@@ -94,6 +94,11 @@ namespace UnityEngine
             if (t != null) t.root.gameObject.keptOnLoad = true;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return EngineHost.ActiveComponents(typeof(T)).OfType<T>().ToArray();
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             return EngineHost.ActiveComponents(typeof(T)).OfType<T>().FirstOrDefault();

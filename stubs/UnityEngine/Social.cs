@@ -36,3 +36,12 @@ namespace UnityEngine
         public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
     }
 }
+
+namespace UnityEngine.UI
+{
+    /// <summary>Unity's UI text (the scripts only name this namespace).</summary>
+    public class Text : MonoBehaviour
+    {
+        public string text = "";
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// The bomb button: its cool time between shots and the bombs left.
+/// </summary>
+public class BtnBomb : BtnBoosterUp
+{
+    public UILabel cnt;
+
+    void Start()
+    {
+        TagMgr.BtnBomb = this;
+    }
+
+    /// <summary>Shows the bombs the plane holds (after a refill).</summary>
+    public void Init()
+    {
+        cnt.text = TagMgr.AirplaneCtl == null ? "" : TagMgr.AirplaneCtl.bombCnt.ToString();
+    }
+
+    public void BombReSet()
+    {
+        SetCoolTime(0f);
+        Init();
+    }
+
+    void Update()
+    {
+        Init();
+    }
+}

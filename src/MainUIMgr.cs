@@ -1,0 +1,231 @@
+using UnityEngine;
+using System.Collections;
+using AssemblyCSharp;
+using GoogleMobileAds.Api;
+
+/// <summary>Lobby popups: the text_message row each one shows (Popup.IDX).</summary>
+public enum ePopup
+{
+	notEnoughGold = 3,
+	notEnoughM = 4,
+	unlock = 25,
+}
+
+public enum ePOPUP
+{
+	GoldLack = 3,
+	MissionItemLack = 4,
+	LabLevelupLack = 5,
+}
+
+public enum POPUP_TYPE
+{
+	POPUP_AIRPLANE = 26,
+}
+
+public enum eCommonPopup
+{
+	Connecting_Fail = 23,
+}
+
+/// <summary>
+/// The lobby's manager (MainUIScene): loads the fighters and sounds for the carousel, shows one
+/// screen at a time, makes the popups and pays the rewarded ads.
+/// </summary>
+public class MainUIMgr : MonoBehaviour
+{
+	public enum STATE
+	{
+		Main,
+		Store,
+		Lab,
+		Quest,
+		Option,
+		Ranking,
+		RankingNation,
+		RankingNationMy,
+		Package,
+	}
+
+	/// <summary>Gold a watched rewarded ad pays.</summary>
+	public const int AD_REWARD_GOLD = 100;
+
+	public static bool isTutorial;
+	public static BannerView bannerView;
+	private static STATE state = STATE.Main;
+
+	public GameObject _Popup;
+	public GameObject _WaitPopup;
+	public Transform Anchor;
+
+	/// <summary>The screens, in the order of STATE.</summary>
+	public GameObject[] screens;
+
+	[System.NonSerialized]
+	public Stack waitPopup = new Stack();
+
+	public static void SetState(STATE s)
+	{
+		state = s;
+	}
+
+	void Awake()
+	{
+		TagMgr.MainUIMgr = this;
+	}
+
+	IEnumerator Start()
+	{
+		// The carousel shows nothing until the fighters are loaded, as GameMgr loads them.
+		if (TagMgr.AirplaneMgr == null)
+			yield return StartCoroutine(SingletonGO2<AirplaneMgr>.LoadManager());
+		if (TagMgr.SoundMgr == null)
+			yield return StartCoroutine(SingletonGO2<SoundMgr>.LoadManager());
+
+		TagMgr.SoundMgr.PlaySoundBGMLoby();
+		if (TagMgr.MainPivot != null)
+			TagMgr.MainPivot.ReSet();
+		Show(state);
+	}
+
+	void Show(STATE s)
+	{
+		state = s;
+		for (int i = 0; i < screens.Length; i++)
+			screens[i].SetActive(i == (int)s);
+	}
+
+	public void CreatePopup(int popupidx)
+	{
+		CreatePopup(popupidx, new object[0]);
+	}
+
+	public void CreatePopup(int popupidx, params object[] args)
+	{
+		GameObject obj = Instantiate(_Popup) as GameObject;
+		obj.transform.parent = Anchor;
+		obj.transform.localPosition = Vector3.zero;
+		obj.transform.localRotation = Quaternion.identity;
+		obj.transform.localScale = Vector3.one;
+
+		obj.GetComponent<Popup>().SetPopup(popupidx, args);
+	}
+
+	public void CreatePopup(ePOPUP popup, params object[] args)
+	{
+		CreatePopup((int)popup, args);
+	}
+
+	public void CreateWaitPopup()
+	{
+		GameObject obj = Instantiate(_WaitPopup) as GameObject;
+		obj.transform.parent = Anchor;
+		obj.transform.localPosition = Vector3.zero;
+		obj.transform.localRotation = Quaternion.identity;
+		obj.transform.localScale = Vector3.one;
+		waitPopup.Push(obj);
+	}
+
+	/// <summary>A rewarded ad ended: a watched one pays its gold once, a skipped one nothing.</summary>
+	public void ADResult(bool success)
+	{
+		if (WaitPopup.state != WaitPopup.STATE.AddFreeGold)
+			return;
+		WaitPopup.state = WaitPopup.STATE.None;
+		if (waitPopup.Count > 0)
+			Destroy((GameObject)waitPopup.Pop());
+		if (!success)
+			return;
+
+		Constant.Instance.UpdateUser(Constant.Instance.userBP, Constant.Instance.userM, Constant.Instance.userGold + AD_REWARD_GOLD);
+		TableMgr.SaveForEncrypt(true);
+		CreatePopup(28);
+	}
+
+	void ShowAD()
+	{
+		WaitPopup.state = WaitPopup.STATE.AddFreeGold;
+		CreateWaitPopup();
+	}
+
+	public void Main_GoADColony()
+	{
+		ShowAD();
+		ADColonyMgr.Instance.ShowAD();
+	}
+
+	public void Main_GoUnityAD()
+	{
+		ShowAD();
+		UnityADMgr.Instance.ShowAD();
+	}
+
+	public void Main_GoVungle()
+	{
+		ShowAD();
+		VungleMgr.Instance.ShowVungle();
+	}
+
+	public void Main_GoStore() { Show(STATE.Store); }
+
+	public void Main_GoLab() { Show(STATE.Lab); }
+
+	public void Main_GoQuest()
+	{
+		Show(STATE.Quest);
+		Quest.Instance.Visible(true);
+	}
+
+	public void Quest_GoMain()
+	{
+		Quest.Instance.Visible(false);
+		Show(STATE.Main);
+	}
+
+	public void Main_GoOption() { Show(STATE.Option); }
+
+	public void Main_GoRanking() { Show(STATE.Ranking); }
+
+	public void Main_GoRankingNation() { Show(STATE.RankingNation); }
+
+	public void Main_GoRankingNationMy() { Show(STATE.RankingNationMy); }
+
+	public void Main_GoPackage()
+	{
+		Show(STATE.Package);
+		Package.Instance.Visible(true);
+	}
+
+	public void Main_GoNotice()
+	{
+		NoticeMgr.Instance.Show(true);
+	}
+
+	/// <summary>Back to the lobby from any screen.</summary>
+	public void GoMain() { Show(STATE.Main); }
+
+	/// <summary>The maker's other games.</summary>
+	public void Main_GoCallHome()
+	{
+		Application.OpenURL(AndroidDevice.StoreUrl);
+	}
+
+	public void Share()
+	{
+		Application.OpenURL(AndroidDevice.StoreUrl);
+	}
+
+	/// <summary>Starts the mission of the selected slot through the loading scene.</summary>
+	public void Main_GoMission(int slot)
+	{
+		MissionInfoCtl.mSelectIdx = slot;
+		TableMgr.LastSelMission = EpisodeCtl.CurrentMissionIdx();
+		LoadingMgr.sceneName = LoadingMgr.SCENE_GAME;
+		UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingUIScene");
+	}
+
+	public void Main_GoDogFight()
+	{
+		TagMgr.PhotonMgr.StartLoading();
+	}
+}
