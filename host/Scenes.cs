@@ -3,15 +3,120 @@
 // Fill gives every other public UnityEngine.Object field that is still null a blank object.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
+    /// <summary>The folder of the host's own files (the notice), beside the program.</summary>
+    static string HostFiles { get { return Path.Combine(AppContext.BaseDirectory, "hostfiles"); } }
+
     public static void Register()
     {
-        Scene("LogoScene", () => { });
+        EngineHost.LayerNames[8] = "AIRPLANE";
+        EngineHost.LayerNames[9] = "GROUP_1";
+        EngineHost.LayerNames[10] = "GROUP_2";
+        Physics.IgnoreLayerCollision(8, 8);
+
+        Scene("LogoScene", LogoScene);
+        Scene("LoadingUIScene", () =>
+        {
+            GameObject loading = Node("LoadingMgr", null, typeof(LoadingMgr));
+            Node("loadingBar", loading.transform, typeof(LoadingBar));
+        });
+        Scene("MainUIScene", MainUIScene);
+        Prefabs("01_airplane", Fighter);
+        Prefabs("07_sound", path => Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AudioSource), typeof(SoundCtl)));
+    }
+
+    // ---- the startup ---------------------------------------------------------------------------
+
+    static void LogoScene()
+    {
+        LogoUIMgr logo = Node("LogoUIMgr", null, typeof(LogoUIMgr)).GetComponent<LogoUIMgr>();
+        logo._Popup = Asset("Popup", typeof(Popup));
+        logo._WaitPopup = Asset("WaitPopup", typeof(WaitPopup));
+        logo.Anchor = Node("Anchor", logo.transform).transform;
+
+        // The notice lives two levels under its root, which it keeps across scenes.
+        GameObject noticeRoot = Node("NoticeRoot", null);
+        NoticeMgr notice = Node("NoticeMgr", Node("Notice", noticeRoot.transform).transform, typeof(NoticeMgr)).GetComponent<NoticeMgr>();
+        notice._Url = "file://" + WriteNoticeList();
+        GameObject panel = Node("NoticePanel", notice.transform);
+        panel.SetActive(false);
+        notice._Visible = new[] { panel };
+        notice._Label = Labels(panel.transform, "check", "link", "ok");
+        notice._Texture = Node("image", panel.transform, typeof(UITexture)).GetComponent<UITexture>();
+        notice._Check = Node("checked", panel.transform);
+
+        Node("ADColonyMgr", null, typeof(ADColonyMgr));
+        Node("UnityADMgr", null, typeof(UnityADMgr));
+        Node("VungleMgr", null, typeof(VungleMgr));
+        Node("MyGoogleIABEventListener", null, typeof(MyGoogleIABEventListener));
+    }
+
+    /// <summary>The notice list, with its images in the host's files; written where the notice URL points.</summary>
+    static string WriteNoticeList()
+    {
+        string list = File.ReadAllText(Path.Combine(HostFiles, "notice.json")).Replace("{folder}", HostFiles);
+        string path = Path.Combine(EngineHost.PersistentDataPath, "notice.json");
+        Directory.CreateDirectory(EngineHost.PersistentDataPath);
+        File.WriteAllText(path, list);
+        return path;
+    }
+
+    // ---- the lobby -----------------------------------------------------------------------------
+
+    static void MainUIScene()
+    {
+        MainUIMgr mgr = Node("MainUIMgr", null, typeof(MainUIMgr)).GetComponent<MainUIMgr>();
+        mgr._Popup = Asset("Popup", typeof(Popup));
+        mgr._WaitPopup = Asset("WaitPopup", typeof(WaitPopup));
+        mgr.Anchor = Node("Anchor", mgr.transform).transform;
+        GameObject main = Node("Main", mgr.transform, typeof(Main));
+        mgr.screens = new[] { main };
+    }
+
+    static GameObject Fighter(string path)
+    {
+        GameObject plane = Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AirplaneCtl), typeof(Animation), typeof(Rigidbody), typeof(CapsuleCollider), typeof(PhotonView));
+        AirplaneCtl ctl = plane.GetComponent<AirplaneCtl>();
+        ctl.tableIndex = int.Parse(path.Substring(path.LastIndexOf('_') + 1));
+        ctl.rigidbody = plane.GetComponent<Rigidbody>();
+        ctl.photonView = plane.GetComponent<PhotonView>();
+        ctl.propeller = new[] { Node("propeller", plane.transform).transform };
+        ctl.w1_plane_dy_propeller = new[] { Node("w1_plane_dy_propeller", plane.transform).transform };
+        ctl.w1_plane_dy_fire01 = Node("w1_plane_dy_fire01", plane.transform).transform;
+        ctl.w1_plane_dy_fire01.localPosition = new Vector3(0f, 0f, 3f);
+        return plane;
+    }
+
+    // ---- building blocks -----------------------------------------------------------------------
+
+    /// <summary>A new object under parent with the given components.</summary>
+    static GameObject Node(string name, Transform parent, params Type[] components)
+    {
+        GameObject go = new GameObject(name, components);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static UILabel[] Labels(Transform parent, params string[] names)
+    {
+        return names.Select(n => Node(n, parent, typeof(UILabel)).GetComponent<UILabel>()).ToArray();
+    }
+
+    /// <summary>A prefab that a scene object points at (not in Resources).</summary>
+    static GameObject Asset(string name, params Type[] components)
+    {
+        return EngineHost.BuildAsset(() =>
+        {
+            GameObject go = new GameObject(name, components);
+            Fill(go);
+            return go;
+        });
     }
 
     /// <summary>Registers a scene builder; the roots it makes are filled afterwards.</summary>

@@ -9,6 +9,7 @@ public class MyGoogleIABEventListener : MonoBehaviour
 	void Awake()
 	{
 		TagMgr.MyGoogleIABEventListener = this;
+		DontDestroyOnLoad(gameObject);
 	}
 
 	void OnEnable()

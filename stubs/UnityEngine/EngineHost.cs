@@ -92,7 +92,11 @@ namespace UnityEngine
         /// again and PlayerPrefs are read anew from their file. Registered builders stay.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             coroutines.Clear();
             pendingAwake.Clear();
@@ -114,6 +118,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             Application.loadedLevelName = "";
             QuitRequested = false;
+            Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             PlayerPrefs.Reload();
         }
 

@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+using AssemblyCSharp;
+
+/// <summary>Starts the game as the host does, in a save folder of the test's own.</summary>
+static class TestGame
+{
+    public static string NewSaveDir() { return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")); }
+
+    /// <summary>A new start of the program: fresh user data in memory, the saves of the folder.</summary>
+    public static void Start(string saveDir)
+    {
+        Constant.Instance.Clear();
+        GameHost.Start(saveDir);
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (string c in commands) GameHost.Execute(c);
+    }
+
+    /// <summary>From the logo through the terms to the lobby.</summary>
+    public static void ToLobby()
+    {
+        Run("frames 5", "call LogoUIMgr.AgreedNext", "seconds 3");
+    }
+}
