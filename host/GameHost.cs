@@ -92,11 +92,8 @@ public static class GameHost
             string typeName = string.Join(".", parts.Take(n));
             index = 0;
             int hash = typeName.IndexOf('#');
-            if (hash >= 0)
-            {
-                index = int.Parse(typeName.Substring(hash + 1));
-                typeName = typeName.Substring(0, hash);
-            }
+            if (hash >= 0 && !int.TryParse(typeName.Substring(hash + 1), out index)) continue;
+            if (hash >= 0) typeName = typeName.Substring(0, hash);
             Type t = FindType(typeName);
             if (t != null)
             {
@@ -150,9 +147,12 @@ public static class GameHost
         int index;
         string[] members;
         Type t = Resolve(path, out index, out members);
+        // A public method as a button's onClick calls it, else a message NGUI sends (OnPress, OnClick).
         MethodInfo m = t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(x => x.Name == members[0] && x.GetParameters().Length == args.Length)
-            ?? throw new ArgumentException(t.Name + " has no public method " + members[0] + " with " + args.Length + " argument(s)");
+            ?? t.GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
+            .FirstOrDefault(x => x.Name == members[0] && x.GetParameters().Length == args.Length)
+            ?? throw new ArgumentException(t.Name + " has no method " + members[0] + " with " + args.Length + " argument(s)");
         object target = m.IsStatic ? null : Instance(t, index);
         object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         return m.Invoke(target, values);
@@ -187,13 +187,15 @@ public static class GameHost
 
     static void ShowTree(GameObject go)
     {
+        // NGUI draws nothing of a disabled panel.
+        UIPanel panel = go.GetComponent<UIPanel>();
+        if (panel != null && !panel.enabled) return;
         foreach (Component c in go.GetComponents<Component>())
         {
             Behaviour b = c as Behaviour;
             if (b != null && !b.enabled) continue;
-            string kind = c.GetType().Name;
-            if (kind == "UILabel") EngineHost.Print("  label " + go.name + ": " + Show(Member(c.GetType(), c, "text")));
-            else if (kind == "UISprite") EngineHost.Print("  sprite " + go.name + ": " + Show(Member(c.GetType(), c, "spriteName")));
+            if (c is UILabel) EngineHost.Print("  label " + go.name + ": " + ((UILabel)c).text);
+            else if (c is UISprite) EngineHost.Print("  sprite " + go.name + ": " + ((UISprite)c).spriteName);
         }
         foreach (Transform child in go.transform)
         {

@@ -67,17 +67,7 @@ public static partial class Scenes
         return path;
     }
 
-    // ---- the lobby -----------------------------------------------------------------------------
-
-    static void MainUIScene()
-    {
-        MainUIMgr mgr = Node("MainUIMgr", null, typeof(MainUIMgr)).GetComponent<MainUIMgr>();
-        mgr._Popup = Asset("Popup", typeof(Popup));
-        mgr._WaitPopup = Asset("WaitPopup", typeof(WaitPopup));
-        mgr.Anchor = Node("Anchor", mgr.transform).transform;
-        GameObject main = Node("Main", mgr.transform, typeof(Main));
-        mgr.screens = new[] { main };
-    }
+    // ---- prefabs ------------------------------------------------------------------------------
 
     static GameObject Fighter(string path)
     {

@@ -86,6 +86,9 @@ public class MainUIMgr : MonoBehaviour
 		if (TagMgr.MainPivot != null)
 			TagMgr.MainPivot.ReSet();
 		Show(state);
+		// The day's notice, once a day.
+		if (NoticeMgr.Instance != null)
+			NoticeMgr.Instance.Show();
 	}
 
 	void Show(STATE s)

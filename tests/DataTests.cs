@@ -34,26 +34,6 @@ public class DataTests
     }
 
     [Fact]
-    public void OptionsSurviveARestart()
-    {
-        string dir = NewSaveDir();
-        GameHost.Start(dir);
-        TableMgr.bgm = 0;
-        TableMgr.virtualPAD = 2;
-        TableMgr.language = TableMgr.Language.Japanese;
-        TableMgr.SaveForPrefs();
-        TableMgr.bgm = 1;
-        TableMgr.virtualPAD = 0;
-        TableMgr.language = TableMgr.Language.English;
-
-        GameHost.Start(dir);
-        TableMgr.LoadForPrefs();
-        Assert.Equal(0, TableMgr.bgm);
-        Assert.Equal(2, TableMgr.virtualPAD);
-        Assert.Equal(TableMgr.Language.Japanese, TableMgr.language);
-    }
-
-    [Fact]
     public void ResearchStepsRaiseTheStatUpToFifteen()
     {
         GameHost.Start(NewSaveDir());

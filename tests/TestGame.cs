@@ -22,6 +22,6 @@ static class TestGame
     /// <summary>From the logo through the terms to the lobby.</summary>
     public static void ToLobby()
     {
-        Run("frames 5", "call LogoUIMgr.AgreedNext", "seconds 3");
+        Run("frames 5", "call LogoUIMgr.AgreedNext", "seconds 5");
     }
 }

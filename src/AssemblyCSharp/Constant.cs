@@ -73,14 +73,14 @@ namespace AssemblyCSharp
 			isConnect = Application.internetReachability != NetworkReachability.NotReachable;
 		}
 
-		/// <summary>A new user's data: the first fighter of group 1, no money, nothing researched.</summary>
+		/// <summary>A new user's data: the first two fighters of group 1, no money, nothing researched.</summary>
 		public void UserInit()
 		{
 			int fighters = TableMgr.fighter.Count;
 			userNick = userName.Length > 6 ? userName.Substring(0, 6) : userName;
 			userBP = userM = userGold = userGlodCS = userFreeAD = 0;
 			userGroup = 1;
-			userAirplaneIdx = "O" + new string('X', fighters - 1);
+			userAirplaneIdx = "OO" + new string('X', fighters - 2);
 			userAirplaneUnlock = new string('X', fighters);
 			userItems = new int[TableMgr.item_info.Count];
 			saveData1 = new int[SAVEDATA_CNT];

@@ -1,0 +1,65 @@
+// The lobby scene (MainUIScene): the manager, its screens and the objects they look up.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void MainUIScene()
+    {
+        // The screens wait, inactive, until the manager has loaded the fighters and shows one.
+        Transform ui = Node("UI Root", null).transform;
+        GameObject main = MainScreen(ui);
+        GameObject option = OptionScreen(ui);
+        GameObject[] later = Enum.GetNames(typeof(MainUIMgr.STATE)).Skip(2).Select(n => Node(n, ui)).ToArray();
+        GameObject[] screens = { main, later[0], later[1], later[2], option, later[3], later[4], later[5], later[6] };
+        foreach (GameObject screen in screens) screen.SetActive(false);
+
+        MainUIMgr mgr = Node("MainUIMgr", null, typeof(MainUIMgr)).GetComponent<MainUIMgr>();
+        mgr._Popup = Asset("Popup", typeof(Popup));
+        mgr._WaitPopup = Asset("WaitPopup", typeof(WaitPopup));
+        mgr.Anchor = Node("Anchor", ui).transform;
+        mgr.screens = screens;
+
+        VirtualPADSetting pad = Node("VirtualPADSetting", ui, typeof(VirtualPADSetting)).GetComponent<VirtualPADSetting>();
+        pad._Visible = Node("panel", pad.transform);
+        pad._Visible.SetActive(false);
+        pad._Label = Labels(pad._Visible.transform, "mode", "hint1", "hint2", "hint3", "hint4", "hint5", "ok");
+        pad._Type = new[] { Node("tilt", pad._Visible.transform), Node("tiltPad", pad._Visible.transform), Node("pad", pad._Visible.transform) };
+
+        Node("Item_Popup", ui, typeof(UIPanel), typeof(Item_Popup));
+    }
+
+    static GameObject MainScreen(Transform parent)
+    {
+        GameObject main = Node("Main", parent, typeof(Main), typeof(GooglePlayCtl));
+
+        MainPivot pivot = Node("MainPivot", main.transform, typeof(MainPivot)).GetComponent<MainPivot>();
+        pivot.pivot = Asset("pivot", typeof(AirtPlanePivot));
+        pivot.curLeft = new[] { Node("curLeft", pivot.transform) };
+        pivot.curRight = new[] { Node("curRight", pivot.transform) };
+        pivot.modelIdx = new int[0];
+
+        Node("plane_popup", main.transform, typeof(plane_popup));
+
+        // The consumable items the player holds; pressing one shows its info.
+        for (int i = 2; i < TableMgr.item_info.Count; i++)
+            Node("item_" + i, main.transform, typeof(Item)).GetComponent<Item>().itemIdx = i;
+        return main;
+    }
+
+    static GameObject OptionScreen(Transform parent)
+    {
+        GameObject screen = Node("Option", parent, typeof(Option));
+        Option option = screen.GetComponent<Option>();
+        Func<string, UISprite> button = n => Node(n, screen.transform, typeof(UISprite), typeof(UIButton)).GetComponent<UISprite>();
+        option.VivrationSpr = button("VivrationSpr");
+        option.BGMSpr = button("BGMSpr");
+        option.SoundEffectSpr = button("SoundEffectSpr");
+        option.GraphicsSetUpBestSpr = button("GraphicsSetUpBestSpr");
+        option.GraphicsSetUpNorSpr = button("GraphicsSetUpNorSpr");
+        option.GraphicsSetUpLowSpr = button("GraphicsSetUpLowSpr");
+        option.GraphicsSetUpAutoSpr = button("GraphicsSetUpAutoSpr");
+        return screen;
+    }
+}

@@ -1,0 +1,57 @@
+using AssemblyCSharp;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+public class LobbyTests
+{
+    [Fact]
+    public void BrowsingVisitsOnlyTheOwnedFightersOfTheGroup()
+    {
+        string dir = TestGame.NewSaveDir();
+        TestGame.Start(dir);
+        TestGame.ToLobby();
+        Constant.Instance.UdateUserAir(2, true);
+        Constant.Instance.UdateUserAir(8, true);
+        TestGame.Run("call MainPivot.ReSet", "frames 2");
+
+        TestGame.Run("call MainPivot.SetRight", "call MainPivot.SetRight", "call MainPivot.SetRight");
+        Assert.Equal(2, MainPivot.selectIdx);
+        TestGame.Run("call MainPivot.SetLeft", "frames 3");
+        Assert.Equal(1, MainPivot.selectIdx);
+        Assert.Equal(TableMgr.fighter[1].Model, ((plane_popup)GameHost.Get("plane_popup")).name.text);
+    }
+
+    [Fact]
+    public void AnOptionSetInOneRunIsReadInTheNext()
+    {
+        string dir = TestGame.NewSaveDir();
+        TestGame.Start(dir);
+        TestGame.ToLobby();
+        int bgm = TableMgr.bgm;
+        TestGame.Run("call MainUIMgr.Main_GoOption", "frames 1", "call Option.BGM", "call Option.Back");
+        TableMgr.bgm = bgm;
+
+        TestGame.Start(dir);
+        TestGame.ToLobby();
+        Assert.Equal(bgm == 0 ? 1 : 0, TableMgr.bgm);
+    }
+
+    [Fact]
+    public void AWatchedAdPaysOnceAndASkippedOneNothing()
+    {
+        TestGame.Start(TestGame.NewSaveDir());
+        TestGame.ToLobby();
+        int gold = Constant.Instance.userGold;
+
+        TestGame.Run("call MainUIMgr.Main_GoUnityAD", "frames 3");
+        Assert.Equal(gold + MainUIMgr.AD_REWARD_GOLD, Constant.Instance.userGold);
+        TagMgr.MainUIMgr.ADResult(true);
+        Assert.Equal(gold + MainUIMgr.AD_REWARD_GOLD, Constant.Instance.userGold);
+
+        Advertisement.nextResult = ShowResult.Skipped;
+        TestGame.Run("call MainUIMgr.Main_GoUnityAD", "frames 3");
+        Advertisement.nextResult = ShowResult.Finished;
+        Assert.Equal(gold + MainUIMgr.AD_REWARD_GOLD, Constant.Instance.userGold);
+    }
+}
