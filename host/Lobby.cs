@@ -12,7 +12,9 @@ public static partial class Scenes
         GameObject main = MainScreen(ui);
         GameObject option = OptionScreen(ui);
         GameObject[] later = Enum.GetNames(typeof(MainUIMgr.STATE)).Skip(2).Select(n => Node(n, ui)).ToArray();
-        GameObject[] screens = { main, later[0], later[1], later[2], option, later[3], later[4], later[5], later[6] };
+        GameObject store = StoreScreen(ui);
+        GameObject package = PackageScreen(ui);
+        GameObject[] screens = { main, store, later[1], later[2], option, later[3], later[4], later[5], package };
         foreach (GameObject screen in screens) screen.SetActive(false);
 
         MainUIMgr mgr = Node("MainUIMgr", null, typeof(MainUIMgr)).GetComponent<MainUIMgr>();
@@ -46,6 +48,38 @@ public static partial class Scenes
         for (int i = 2; i < TableMgr.item_info.Count; i++)
             Node("item_" + i, main.transform, typeof(Item)).GetComponent<Item>().itemIdx = i;
         return main;
+    }
+
+    static GameObject StoreScreen(Transform parent)
+    {
+        Store store = Node("Store", parent, typeof(Store)).GetComponent<Store>();
+        store.store = Node("store", store.transform);
+        store.planes = TableMgr.shop_fighter.Select((row, i) => (Texture)new Texture2D(4, 4) { name = "plane_" + row.FighterIndex }).ToArray();
+        StoreCtl ctl = Node("StoreCtl", store.store.transform, typeof(StoreCtl)).GetComponent<StoreCtl>();
+        ctl.objects = TableMgr.shop_fighter.Select((row, i) =>
+        {
+            GameObject entry = Node("entry_" + i, ctl.transform, typeof(UISprite), typeof(TweenColor), typeof(StoreOnClick));
+            entry.GetComponent<StoreOnClick>().idx = i;
+            return entry;
+        }).ToArray();
+        Node("StorePivot", store.store.transform, typeof(StorePivot)).GetComponent<StorePivot>().pivot = Asset("pivot", typeof(AirtPlanePivot));
+        storeinfo_popup info = Node("store_info_popup", store.transform, typeof(storeinfo_popup)).GetComponent<storeinfo_popup>();
+        info.p_Grande = Enumerable.Range(0, 5).Select(i => Node("star" + i, info.transform, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        store.store_info_popup = info.gameObject;
+        return store.gameObject;
+    }
+
+    static GameObject PackageScreen(Transform parent)
+    {
+        Package package = Node("Package", parent, typeof(Package)).GetComponent<Package>();
+        package._Visible = Node("panel", package.transform);
+        Transform panel = package._Visible.transform;
+        package._Label = Labels(panel, "title", "info", "fixedPrice", "price");
+        package._ItemObj = Enumerable.Range(0, 3).Select(i => Node("item" + i, panel)).ToArray();
+        package._ItemIcon = package._ItemObj.Select(o => Node("icon", o.transform, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        package._ItemCnt = package._ItemObj.Select(o => Node("count", o.transform, typeof(UILabel)).GetComponent<UILabel>()).ToArray();
+        package._Price = new[] { Node("fixedPrice", panel), Node("price", panel) };
+        return package.gameObject;
     }
 
     static GameObject OptionScreen(Transform parent)

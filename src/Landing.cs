@@ -1,8 +1,5 @@
 using UnityEngine;
 using AssemblyCSharp;
-using SimpleJSON;
-using com.shephertz.app42.paas.sdk.csharp;
-using com.shephertz.app42.paas.sdk.csharp.customcode;
 
 /// <summary>
 /// The result screen of a mission: shows the outcome and what the sortie earned, pays it (less the
@@ -49,17 +46,7 @@ public class Landing : MonoBehaviour
 
 		GooglePlayCtl.CheckGoogleAchievement();
 
-		c.CheckConnect();
-		if (c.isConnect)
-		{
-			JSONClass data = new JSONClass();
-			data.Add("ver", c.APP_VERSION);
-			data.Add("dbName", c.dbName);
-			data.Add("collection", c.USER_COLLECTION);
-			data.Add("user", c.GetUserStr());
-			new ServiceAPI(c.apiKey, c.secretKey).BuildCustomCodeService()
-				.RunJavaCode("UpdateDocumentByKeyValue", data, new CustomCodeResponseUpdateDocumentByKeyValue());
-		}
+		c.UpdateCloud();
 		TableMgr.SaveForEncrypt(true);
 	}
 }

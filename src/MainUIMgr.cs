@@ -169,7 +169,11 @@ public class MainUIMgr : MonoBehaviour
 		VungleMgr.Instance.ShowVungle();
 	}
 
-	public void Main_GoStore() { Show(STATE.Store); }
+	public void Main_GoStore()
+	{
+		Show(STATE.Store);
+		TagMgr.StoreCtl.Reset();
+	}
 
 	public void Main_GoLab() { Show(STATE.Lab); }
 
@@ -196,7 +200,34 @@ public class MainUIMgr : MonoBehaviour
 	public void Main_GoPackage()
 	{
 		Show(STATE.Package);
+		Package.Instance.SetPage(0);
 		Package.Instance.Visible(true);
+	}
+
+	/// <summary>Buys the store's selected fighter: with gold, or with M when it has no gold price.</summary>
+	public void Store_Buy()
+	{
+		TableMgr.Shop_Fighter shop = TableMgr.shop_fighter[StoreCtl.selectidx];
+		Constant c = Constant.Instance;
+		bool byGold = shop.Price_Gold > 0;
+		if (c.userAirplaneIdx[shop.FighterIndex] != 'X')
+			return;
+		if (byGold ? c.userGold < shop.Price_Gold : c.userM < shop.Price_M)
+		{
+			CreatePopup((int)(byGold ? ePopup.notEnoughGold : ePopup.notEnoughM));
+			return;
+		}
+
+		CreateWaitPopup();
+		WaitPopup.state = WaitPopup.STATE.Airplane;
+		c.UdateUserAir(shop.FighterIndex, true);
+		c.UpdateUser(c.userBP, byGold ? c.userM : c.userM - shop.Price_M, byGold ? c.userGold - shop.Price_Gold : c.userGold);
+		c.UpdateCloud();
+		TableMgr.SaveForEncrypt(true);
+		Destroy((GameObject)waitPopup.Pop());
+		WaitPopup.state = WaitPopup.STATE.None;
+		CreatePopup(20);
+		TagMgr.MainPivot.ReSet();
 	}
 
 	public void Main_GoNotice()

@@ -7,10 +7,12 @@ static class TestGame
 {
     public static string NewSaveDir() { return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")); }
 
-    /// <summary>A new start of the program: fresh user data in memory, the saves of the folder.</summary>
+    /// <summary>A new start of the program: fresh user data in memory, the lobby on its main
+    /// screen, the saves of the folder.</summary>
     public static void Start(string saveDir)
     {
         Constant.Instance.Clear();
+        MainUIMgr.SetState(MainUIMgr.STATE.Main);
         GameHost.Start(saveDir);
     }
 

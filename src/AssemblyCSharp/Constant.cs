@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
+using SimpleJSON;
+using com.shephertz.app42.paas.sdk.csharp;
 
 namespace AssemblyCSharp
 {
@@ -73,12 +75,17 @@ namespace AssemblyCSharp
 			isConnect = Application.internetReachability != NetworkReachability.NotReachable;
 		}
 
-		/// <summary>A new user's data: the first two fighters of group 1, no money, nothing researched.</summary>
+		public const int START_GOLD = 10000;
+		public const int START_M = 100;
+
+		/// <summary>A new user's data: the first two fighters of group 1, a starting purse, nothing researched.</summary>
 		public void UserInit()
 		{
 			int fighters = TableMgr.fighter.Count;
 			userNick = userName.Length > 6 ? userName.Substring(0, 6) : userName;
-			userBP = userM = userGold = userGlodCS = userFreeAD = 0;
+			userBP = userGlodCS = userFreeAD = 0;
+			userGold = START_GOLD;
+			userM = START_M;
 			userGroup = 1;
 			userAirplaneIdx = "OO" + new string('X', fighters - 2);
 			userAirplaneUnlock = new string('X', fighters);
@@ -193,6 +200,22 @@ namespace AssemblyCSharp
 		public void UpdateDailyQuestNow(int slot, short add) { dailyQuestNow[slot] += add; }
 
 		// ---- the user's document -------------------------------------------------------------
+
+		/// <summary>When online, sends the user's document to the server's update function.</summary>
+		public void UpdateCloud()
+		{
+			CheckConnect();
+			if (!isConnect)
+				return;
+
+			JSONClass data = new JSONClass();
+			data.Add("ver", APP_VERSION);
+			data.Add("dbName", dbName);
+			data.Add("collection", USER_COLLECTION);
+			data.Add("user", GetUserStr());
+			new ServiceAPI(apiKey, secretKey).BuildCustomCodeService()
+				.RunJavaCode("UpdateDocumentByKeyValue", data, new CustomCodeResponseUpdateDocumentByKeyValue());
+		}
 
 		public string GetUserStr()
 		{

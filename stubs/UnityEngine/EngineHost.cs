@@ -88,14 +88,15 @@ namespace UnityEngine
 
         public static void SetMousePosition(Vector3 value) { Input.mousePosition = value; }
 
-        /// <summary>A new world: every object, pending work and cached resource is dropped, time starts
-        /// again and PlayerPrefs are read anew from their file. Registered builders stay.</summary>
+        /// <summary>A new world: every object is destroyed, pending work and cached resources are
+        /// dropped, time starts again and PlayerPrefs are read anew from their file. Registered
+        /// builders stay.</summary>
         public static void Reset()
         {
+            // As at quit, every object is disabled and destroyed.
             foreach (GameObject go in objects.ToArray())
             {
-                go.destroyed = true;
-                foreach (Component c in go.components) c.destroyed = true;
+                if (!go.destroyed && go.transform.parentTransform == null) DestroyNow(go);
             }
             objects.Clear();
             coroutines.Clear();
