@@ -13,8 +13,9 @@ public static partial class Scenes
         GameObject option = OptionScreen(ui);
         GameObject[] later = Enum.GetNames(typeof(MainUIMgr.STATE)).Skip(2).Select(n => Node(n, ui)).ToArray();
         GameObject store = StoreScreen(ui);
+        GameObject lab = LabScreen(ui);
         GameObject package = PackageScreen(ui);
-        GameObject[] screens = { main, store, later[1], later[2], option, later[3], later[4], later[5], package };
+        GameObject[] screens = { main, store, lab, later[2], option, later[3], later[4], later[5], package };
         foreach (GameObject screen in screens) screen.SetActive(false);
 
         MainUIMgr mgr = Node("MainUIMgr", null, typeof(MainUIMgr)).GetComponent<MainUIMgr>();
@@ -67,6 +68,30 @@ public static partial class Scenes
         info.p_Grande = Enumerable.Range(0, 5).Select(i => Node("star" + i, info.transform, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
         store.store_info_popup = info.gameObject;
         return store.gameObject;
+    }
+
+    static GameObject LabScreen(Transform parent)
+    {
+        Lab lab = Node("Lab", parent, typeof(Lab)).GetComponent<Lab>();
+        lab.stars = Enumerable.Range(0, 5).Select(i => Node("star" + i, lab.transform, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        lab.unlockItem = new[] { Node("unlockItem", lab.transform, typeof(UISprite)).GetComponent<UISprite>() };
+        lab.unlockValue = Labels(lab.transform, "unlockValue");
+        GameObject row = Asset("LabItem", typeof(LabOnClick));
+        row.GetComponent<LabOnClick>().button = Node("button", row.transform, typeof(UIButton)).GetComponent<UIButton>();
+        Fill(row);
+        lab.grids = TableMgr.researchTab.Select(tab =>
+        {
+            LabGrid grid = Node("grid_" + tab.TabType, lab.transform, typeof(UIGrid), typeof(LabGrid)).GetComponent<LabGrid>();
+            grid.tabIndex = tab.TabType;
+            grid.item = row;
+            return grid;
+        }).ToArray();
+        lab.labPopup = Node("LabPopup", lab.transform, typeof(LabPopup)).GetComponent<LabPopup>();
+        lab.labPopup.progress = Node("progress", lab.labPopup.transform, typeof(UISlider)).GetComponent<UISlider>();
+        lab.labPopup.gameObject.SetActive(false);
+        lab.choicePopup = Node("LabChoicePopup", lab.transform, typeof(LabChoicePopup)).GetComponent<LabChoicePopup>();
+        lab.choicePopup.gameObject.SetActive(false);
+        return lab.gameObject;
     }
 
     static GameObject PackageScreen(Transform parent)

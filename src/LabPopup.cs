@@ -387,7 +387,7 @@ public class LabPopup : MonoBehaviour
 
 		string		resource;
 
-		switch( TableMgr.initialization_info[(int)LabChoicePopup.Index].InitPriceType )
+		switch( TableMgr.repair_Info[(int)LabChoicePopup.Index].RepairPriceType )
 		{
 		case 0:
 			resource = "Icon_Repair_Mmoney";

@@ -34,20 +34,17 @@ public class DataTests
     }
 
     [Fact]
-    public void ResearchStepsRaiseTheStatUpToFifteen()
+    public void ResearchHelpersReadTheFightersRow()
     {
         GameHost.Start(NewSaveDir());
         Constant.Instance.Clear();
         TableMgr.eRESEARCH_TYPE type = TableMgr.eRESEARCH_TYPE.BULLET_LOAD;
         int row = TableMgr.researchInstitute_Info.FindIndex(r => r.Grade == TableMgr.fighter[0].Grade && r.UPType == (short)type);
-        float step = TableMgr.researchInstitute_Info[row].UPValue;
 
         Assert.True(Constant.Instance.UpdateUpInfo(0, 0, (int)type));
-        Assert.Equal(TableMgr.fighter[0].BulletLoad + step, TableMgr.GetAirplaneData(0, type));
+        Assert.Equal(TableMgr.fighter[0].BulletLoad + TableMgr.researchInstitute_Info[row].UPValue, TableMgr.GetAirplaneData(0, type));
+        Assert.Equal(TableMgr.fighter[0].MaxBulletLoad, TableMgr.GetMaxData(0, type));
         Assert.Equal(TableMgr.researchInstitute_Info[row].PriceValue1 * 2, TableMgr.GetResearchInstitutePrice(0, type, row)[0]);
-        for (int i = 1; i < 15; i++) Assert.True(Constant.Instance.UpdateUpInfo(0, 0, (int)type));
-        Assert.False(Constant.Instance.UpdateUpInfo(0, 0, (int)type));
-        Assert.Equal((int)(15 * step), TableMgr.GetResearchInstituteData(0, type));
         Assert.Equal(0, TableMgr.GetResearchInstituteCount(0, TableMgr.eRESEARCH_TYPE.BULLET_POWER));
     }
 

@@ -13,6 +13,7 @@ static class TestGame
     {
         Constant.Instance.Clear();
         MainUIMgr.SetState(MainUIMgr.STATE.Main);
+        MainPivot.selectIdx = 0;
         GameHost.Start(saveDir);
     }
 
