@@ -14,8 +14,9 @@ public static partial class Scenes
         GameObject[] later = Enum.GetNames(typeof(MainUIMgr.STATE)).Skip(2).Select(n => Node(n, ui)).ToArray();
         GameObject store = StoreScreen(ui);
         GameObject lab = LabScreen(ui);
+        GameObject quest = QuestScreen(ui);
         GameObject package = PackageScreen(ui);
-        GameObject[] screens = { main, store, lab, later[2], option, later[3], later[4], later[5], package };
+        GameObject[] screens = { main, store, lab, quest, option, later[3], later[4], later[5], package };
         foreach (GameObject screen in screens) screen.SetActive(false);
 
         MainUIMgr mgr = Node("MainUIMgr", null, typeof(MainUIMgr)).GetComponent<MainUIMgr>();
@@ -92,6 +93,30 @@ public static partial class Scenes
         lab.choicePopup = Node("LabChoicePopup", lab.transform, typeof(LabChoicePopup)).GetComponent<LabChoicePopup>();
         lab.choicePopup.gameObject.SetActive(false);
         return lab.gameObject;
+    }
+
+    static GameObject QuestScreen(Transform parent)
+    {
+        Quest quest = Node("Quest", parent, typeof(Quest)).GetComponent<Quest>();
+        quest._Visible = Node("panel", quest.transform);
+        quest._Label = Labels(quest._Visible.transform, "title", "tab", "questTab", "dailyTab");
+        quest._Grid = Node("grid", quest._Visible.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+        return quest.gameObject;
+    }
+
+    /// <summary>A row of the quest list (Resources "QuestItem" and "DailyQuestItem").</summary>
+    static GameObject QuestRow(string path)
+    {
+        if (path == "QuestItem")
+        {
+            QuestItem quest = Node(path, null, typeof(QuestItem)).GetComponent<QuestItem>();
+            quest._Label = Labels(quest.transform, "title", "order", "progress", "reward");
+            return quest.gameObject;
+        }
+        DailyQuestItem daily = Node(path, null, typeof(DailyQuestItem)).GetComponent<DailyQuestItem>();
+        daily._Label = Labels(daily.transform, "title", "order", "progress", "reward", "reward2");
+        daily._SpriteItem = new[] { Node("icon", daily.transform, typeof(UISprite)).GetComponent<UISprite>(), Node("icon2", daily.transform, typeof(UISprite)).GetComponent<UISprite>() };
+        return daily.gameObject;
     }
 
     static GameObject PackageScreen(Transform parent)

@@ -28,6 +28,8 @@ public static partial class Scenes
         });
         Scene("MainUIScene", MainUIScene);
         Prefabs("01_airplane", Fighter);
+        Prefabs("QuestItem", QuestRow);
+        Prefabs("DailyQuestItem", QuestRow);
         Prefabs("07_sound", path => Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AudioSource), typeof(SoundCtl)));
     }
 

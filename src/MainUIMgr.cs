@@ -82,6 +82,7 @@ public class MainUIMgr : MonoBehaviour
 		if (TagMgr.SoundMgr == null)
 			yield return StartCoroutine(SingletonGO2<SoundMgr>.LoadManager());
 
+		Constant.Instance.CheckDailyQuest();
 		TagMgr.SoundMgr.PlaySoundBGMLoby();
 		if (TagMgr.MainPivot != null)
 			TagMgr.MainPivot.ReSet();

@@ -59,6 +59,8 @@ namespace AssemblyCSharp
 		public int[] questNow, questLV;
 		public int[] dailyQuestNum, dailyQuestNow;
 		public bool[] dailyQuestClear;
+		/// <summary>The day the daily quests were drawn for (TimeStemp.GetNextDay of that day).</summary>
+		public int dailyQuestDay;
 
 		/// <summary>Per fighter: the research steps of each type, two 4-bit counts a byte.</summary>
 		byte[][] upInfo;
@@ -199,6 +201,21 @@ namespace AssemblyCSharp
 
 		public void UpdateDailyQuestNow(int slot, short add) { dailyQuestNow[slot] += add; }
 
+		/// <summary>On a new day, draws each slot's quest from its list and starts it from zero.</summary>
+		public void CheckDailyQuest()
+		{
+			if (dailyQuestDay == TimeStemp.GetNextDay())
+				return;
+
+			dailyQuestDay = TimeStemp.GetNextDay();
+			for (int slot = 0; slot < DAILY_QUEST_SLOT_CNT; slot++)
+			{
+				dailyQuestNum[slot] = UnityEngine.Random.Range(0, TableMgr.dailyQuest_InfoList[slot].Count);
+				dailyQuestNow[slot] = 0;
+				dailyQuestClear[slot] = false;
+			}
+		}
+
 		// ---- the user's document -------------------------------------------------------------
 
 		/// <summary>When online, sends the user's document to the server's update function.</summary>
@@ -239,6 +256,7 @@ namespace AssemblyCSharp
 			o["questLV"] = Array(questLV);
 			o["dailyQuestNum"] = Array(dailyQuestNum);
 			o["dailyQuestNow"] = Array(dailyQuestNow);
+			o["dailyQuestDay"] = dailyQuestDay;
 			o["dailyQuestClear"] = Array(System.Array.ConvertAll(dailyQuestClear, c => c ? 1 : 0));
 			o["maxResearch"] = Array(System.Array.ConvertAll(maxResearch, b => (int)b));
 			JsonArray research = new JsonArray();
@@ -270,6 +288,7 @@ namespace AssemblyCSharp
 			questLV = Ints(o, "questLV", questLV);
 			dailyQuestNum = Ints(o, "dailyQuestNum", dailyQuestNum);
 			dailyQuestNow = Ints(o, "dailyQuestNow", dailyQuestNow);
+			dailyQuestDay = Int(o, "dailyQuestDay", dailyQuestDay);
 			if (o["dailyQuestClear"] != null) dailyQuestClear = System.Array.ConvertAll(Ints(o, "dailyQuestClear", null), c => c != 0);
 			if (o["maxResearch"] != null) maxResearch = System.Array.ConvertAll(Ints(o, "maxResearch", null), i => (byte)i);
 			JsonArray research = o["upInfo"] as JsonArray;
