@@ -11,12 +11,21 @@ public static partial class Scenes
         Transform ui = Node("UI Root", null).transform;
         GameObject main = MainScreen(ui);
         GameObject option = OptionScreen(ui);
-        GameObject[] later = Enum.GetNames(typeof(MainUIMgr.STATE)).Skip(2).Select(n => Node(n, ui)).ToArray();
         GameObject store = StoreScreen(ui);
         GameObject lab = LabScreen(ui);
         GameObject quest = QuestScreen(ui);
+        GameObject rankSlot = Asset("rank_slot", typeof(RankOnClick));
+        RankingCtl all = Node("Ranking", ui, typeof(RankingCtl)).GetComponent<RankingCtl>();
+        all.rank_slot = rankSlot;
+        RankingNationCtl nations = Node("RankingNation", ui, typeof(RankingNationCtl)).GetComponent<RankingNationCtl>();
+        nations.rank_slot = rankSlot;
+        nations.nation = Enumerable.Range(0, 3).Select(i => Node("flag" + i, nations.transform, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
+        nations.name = Enumerable.Range(0, 3).Select(i => Node("nation" + i, nations.transform, typeof(UILabel)).GetComponent<UILabel>()).ToArray();
+        nations.score = Enumerable.Range(0, 3).Select(i => Node("score" + i, nations.transform, typeof(UILabel)).GetComponent<UILabel>()).ToArray();
+        RankingNationMyCtl country = Node("RankingNationMy", ui, typeof(RankingNationMyCtl)).GetComponent<RankingNationMyCtl>();
+        country.rank_slot = rankSlot;
         GameObject package = PackageScreen(ui);
-        GameObject[] screens = { main, store, lab, quest, option, later[3], later[4], later[5], package };
+        GameObject[] screens = { main, store, lab, quest, option, all.gameObject, nations.gameObject, country.gameObject, package };
         foreach (GameObject screen in screens) screen.SetActive(false);
 
         MainUIMgr mgr = Node("MainUIMgr", null, typeof(MainUIMgr)).GetComponent<MainUIMgr>();

@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using AssemblyCSharp;
+using SimpleJSON;
+using com.shephertz.app42.paas.sdk.csharp;
+using com.shephertz.app42.paas.sdk.csharp.game;
 using GoogleMobileAds.Api;
 
 /// <summary>Lobby popups: the text_message row each one shows (Popup.IDX).</summary>
@@ -192,11 +195,76 @@ public class MainUIMgr : MonoBehaviour
 
 	public void Main_GoOption() { Show(STATE.Option); }
 
-	public void Main_GoRanking() { Show(STATE.Ranking); }
+	public void Main_GoRanking() { StartCoroutine(ShowRanking(STATE.Ranking)); }
 
-	public void Main_GoRankingNation() { Show(STATE.RankingNation); }
+	public void Main_GoRankingNation() { StartCoroutine(ShowRanking(STATE.RankingNation)); }
 
-	public void Main_GoRankingNationMy() { Show(STATE.RankingNationMy); }
+	public void Main_GoRankingNationMy() { StartCoroutine(ShowRanking(STATE.RankingNationMy)); }
+
+	/// <summary>
+	/// Opens a ranking board: once a day the player's score (userBP) goes to the score boards and
+	/// the board and the player's rank are asked for; otherwise the cached ones are shown.
+	/// </summary>
+	IEnumerator ShowRanking(STATE board)
+	{
+		Show(board);
+		// The rows are made when the board's screen starts.
+		yield return null;
+
+		Constant c = Constant.Instance;
+		RankManager rank = Singleton<RankManager>.Instance;
+		ServiceAPI sp = new ServiceAPI(c.apiKey, c.secretKey);
+		ScoreBoardService scores = sp.BuildScoreBoardService();
+		bool ask = board == STATE.Ranking ? rank.CanReqAllRank : board == STATE.RankingNation ? rank.CanReqNationRank : rank.CanReqContryRank;
+		c.CheckConnect();
+		if (ask && c.isConnect)
+		{
+			App42CallBack none = new StorageResponseInsert();
+			scores.SaveUserScore(c.rankWorld, c.userName, c.userBP, none);
+			scores.SaveUserScore(c.rankNation, c.userLan, c.userBP, none);
+			scores.SaveUserScore(c.rankContry + c.userLan, c.userName, c.userBP, none);
+
+			string function = board == STATE.Ranking ? "AllRank" : board == STATE.RankingNation ? "NationRank" : "ContryRank";
+			JSONClass data = new JSONClass();
+			data.Add("dbName", c.dbName);
+			data.Add("collection", c.USER_COLLECTION);
+			data.Add("Lan", c.userLan);
+			switch (board)
+			{
+				case STATE.Ranking:
+					rank.SetWaitingAllRank();
+					sp.BuildCustomCodeService().RunJavaCode(function, data, new CustomCodeResponseRank(function));
+					scores.GetUserRanking(c.rankWorld, c.userName, new ScoreBoardResponseMyRank());
+					break;
+				case STATE.RankingNation:
+					rank.SetWaitingNationRank();
+					sp.BuildCustomCodeService().RunJavaCode(function, data, new CustomCodeResponseRank(function));
+					scores.GetTopNRankers(c.rankNation, TagMgr.RankingNationCtl.rowCnt, new ScoreBoardResponseNationRank());
+					scores.GetUserRanking(c.rankNation, c.userLan, new ScoreBoardResponseNationMyRank());
+					break;
+				default:
+					rank.SetWaitingContryRank();
+					sp.BuildCustomCodeService().RunJavaCode(function, data, new CustomCodeResponseRank(function));
+					scores.GetUserRanking(c.rankContry + c.userLan, c.userName, new ScoreBoardResponseContryMyRank());
+					break;
+			}
+		}
+		else if (board == STATE.Ranking)
+		{
+			rank.ShowAllRank();
+			rank.ShowMyRank();
+		}
+		else if (board == STATE.RankingNation)
+		{
+			rank.ShowNationRank();
+			rank.ShowNationMyRank();
+		}
+		else
+		{
+			rank.ShowContryRank();
+			rank.ShowContryMyRank();
+		}
+	}
 
 	public void Main_GoPackage()
 	{

@@ -15,6 +15,7 @@ static class TestGame
         MainUIMgr.SetState(MainUIMgr.STATE.Main);
         MainPivot.selectIdx = 0;
         GameHost.Start(saveDir);
+        Singleton<RankManager>.Instance.Clear();
     }
 
     public static void Run(params string[] commands)

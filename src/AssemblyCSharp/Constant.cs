@@ -30,6 +30,10 @@ namespace AssemblyCSharp
 		public string APP_VERSION_KEY = "version";
 		public string password = "password";
 		public string emailId = "@device.local";
+		/// <summary>The score boards: the world by user, the nations, and each nation's players (+ userLan).</summary>
+		public string rankWorld = "world";
+		public string rankNation = "nation";
+		public string rankContry = "country_";
 
 		public string userName = "";
 		public string userNick = "";
@@ -84,7 +88,8 @@ namespace AssemblyCSharp
 		public void UserInit()
 		{
 			int fighters = TableMgr.fighter.Count;
-			userNick = userName.Length > 6 ? userName.Substring(0, 6) : userName;
+			if (string.IsNullOrEmpty(userNick))
+				userNick = userName.Length > 6 ? userName.Substring(0, 6) : userName;
 			userBP = userGlodCS = userFreeAD = 0;
 			userGold = START_GOLD;
 			userM = START_M;

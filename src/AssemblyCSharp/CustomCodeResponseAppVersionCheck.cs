@@ -7,32 +7,14 @@ namespace AssemblyCSharp
 	/// <summary>
 	/// The reply to the server's version check: isNewVersion tells that a newer app is out.
 	/// </summary>
-	public class CustomCodeResponseAppVersionCheck : App42CallBack
+	public class CustomCodeResponseAppVersionCheck : App42Response
 	{
-		int httpErrorCode;
-		string result = string.Empty;
-		int appErrorCode = Constant.STATUS_WATEING;
-
-		public void OnSuccess(object response)
+		public override void OnSuccess(object response)
 		{
 			result = response.ToString();
 			JSONObject j = new JSONObject(result);
 			Constant.Instance.isNewVersion = j.GetField("isNewVersion") && j.GetField("isNewVersion").str == "1";
 			appErrorCode = Constant.STATUS_SUCCESS;
 		}
-
-		public void OnException(Exception e)
-		{
-			result = e.ToString();
-			App42Exception ex = (App42Exception)e;
-			httpErrorCode = ex.GetHttpErrorCode();
-			appErrorCode = ex.GetAppErrorCode();
-		}
-
-		public string getResult() { return result; }
-
-		public int getHttpErrorCode() { return httpErrorCode; }
-
-		public int getAttErrorCode() { return appErrorCode; }
 	}
 }

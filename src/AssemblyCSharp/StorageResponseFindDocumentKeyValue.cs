@@ -10,13 +10,9 @@ namespace AssemblyCSharp
 	/// The reply to the user document lookup: the found document is handed to Constant; no
 	/// document is error 2601.
 	/// </summary>
-	public class StorageResponseFindDocumentKeyValue : App42CallBack
+	public class StorageResponseFindDocumentKeyValue : App42Response
 	{
-		int httpErrorCode;
-		string result = string.Empty;
-		int appErrorCode = Constant.STATUS_WATEING;
-
-		public void OnSuccess(object response)
+		public override void OnSuccess(object response)
 		{
 			Storage storage = (Storage)response;
 			IList<Storage.JSONDocument> docs = storage.GetJsonDocList();
@@ -25,19 +21,5 @@ namespace AssemblyCSharp
 				Constant.Instance.SetUserStr(docs[0].GetJsonDoc());
 			appErrorCode = Constant.STATUS_SUCCESS;
 		}
-
-		public void OnException(Exception e)
-		{
-			result = e.ToString();
-			App42Exception ex = (App42Exception)e;
-			httpErrorCode = ex.GetHttpErrorCode();
-			appErrorCode = ex.GetAppErrorCode();
-		}
-
-		public string getResult() { return result; }
-
-		public int getHttpErrorCode() { return httpErrorCode; }
-
-		public int getAttErrorCode() { return appErrorCode; }
 	}
 }

@@ -48,6 +48,21 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
         internal static readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
         internal static readonly Dictionary<string, List<JsonObject>> documents = new Dictionary<string, List<JsonObject>>();
+        /// <summary>Score boards by game name: each user's best score.</summary>
+        internal static readonly Dictionary<string, Dictionary<string, double>> scores = new Dictionary<string, Dictionary<string, double>>();
+
+        internal static Dictionary<string, double> Board(string game)
+        {
+            Dictionary<string, double> board;
+            if (!scores.TryGetValue(game, out board)) scores[game] = board = new Dictionary<string, double>();
+            return board;
+        }
+
+        /// <summary>A board's users, best first.</summary>
+        internal static List<KeyValuePair<string, double>> Ranking(string game)
+        {
+            return Board(game).OrderByDescending(p => p.Value).ThenBy(p => p.Key, StringComparer.Ordinal).ToList();
+        }
 
         internal static List<JsonObject> Collection(string db, string collection)
         {
@@ -95,6 +110,8 @@ namespace com.shephertz.app42.paas.sdk.csharp
         public StorageService BuildStorageService() { return new StorageService(); }
 
         public CustomCodeService BuildCustomCodeService() { return new CustomCodeService(); }
+
+        public game.ScoreBoardService BuildScoreBoardService() { return new game.ScoreBoardService(); }
     }
 }
 
@@ -222,6 +239,46 @@ namespace com.shephertz.app42.paas.sdk.csharp.customcode
         public void RunJavaCode(string name, SimpleJSON.JSONClass jsonBody, App42CallBack callBack)
         {
             App42Cloud.Answer(callBack, () => GameServer.Run(name, JsonNode.Parse(jsonBody.ToString()).AsObject()));
+        }
+    }
+}
+
+namespace com.shephertz.app42.paas.sdk.csharp.game
+{
+    public class ScoreBoardService
+    {
+        /// <summary>Keeps a user's score on a game's board (the best one counts).</summary>
+        public void SaveUserScore(string gameName, string userName, double score, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                Dictionary<string, double> board = App42Cloud.Board(gameName);
+                double best;
+                if (!board.TryGetValue(userName, out best) || score > best) board[userName] = score;
+                return new Game(gameName, new List<Game.Score> { new Game.Score(userName, score, 0) });
+            });
+        }
+
+        /// <summary>A user's best score and rank on a game's board.</summary>
+        public void GetUserRanking(string gameName, string userName, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                List<KeyValuePair<string, double>> ranking = App42Cloud.Ranking(gameName);
+                int at = ranking.FindIndex(p => p.Key == userName);
+                if (at < 0) throw new App42Exception("No score for " + userName + " in " + gameName, 404, 3002);
+                return new Game(gameName, new List<Game.Score> { new Game.Score(userName, ranking[at].Value, at + 1) });
+            });
+        }
+
+        /// <summary>The best users of a game's board, best first.</summary>
+        public void GetTopNRankers(string gameName, int max, App42CallBack callBack)
+        {
+            App42Cloud.Answer(callBack, () =>
+            {
+                List<KeyValuePair<string, double>> ranking = App42Cloud.Ranking(gameName);
+                return new Game(gameName, ranking.Take(max).Select((p, i) => new Game.Score(p.Key, p.Value, i + 1)).ToList());
+            });
         }
     }
 }

@@ -1,6 +1,9 @@
 // Stand-in for the game's server: the custom code functions deployed on the App42 cloud
-// ("AppVersionCheck", "UpdateDocumentByKeyValue"), working on the in-memory store. Each answers
-// as the game's callbacks parse it: "status":"1", and for an update the user's document.
+// ("AppVersionCheck", "UpdateDocumentByKeyValue", and the ranking boards "AllRank", "NationRank",
+// "ContryRank"), working on the in-memory store. Each answers as the game's callbacks parse it:
+// "status":"1", for an update the user's document, for a board its rows.
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace com.shephertz.app42.paas.sdk.csharp.customcode
@@ -12,6 +15,27 @@ namespace com.shephertz.app42.paas.sdk.csharp.customcode
 
         /// <summary>The field of a user document that names its user.</summary>
         public const string UserKey = "userName";
+
+        /// <summary>The boards that the score boards hold: "world" by user, "nation" by nation and
+        /// "country_" + nation by user.</summary>
+        public const string WORLD = "world", NATION = "nation", COUNTRY = "country_";
+
+        /// <summary>A ranking board as the game caches it: CNT, then nick{i}, Lan{i} and score{i}
+        /// (all strings), best first; the nicks and nations come from the users' documents.</summary>
+        static string RankBoard(string name, JsonObject body)
+        {
+            string game = name == "AllRank" ? WORLD : name == "NationRank" ? NATION : COUNTRY + body["Lan"];
+            List<KeyValuePair<string, double>> ranking = App42Cloud.Ranking(game).Take(50).ToList();
+            JsonObject board = new JsonObject { ["CNT"] = ranking.Count.ToString() };
+            for (int i = 0; i < ranking.Count; i++)
+            {
+                JsonObject user = name == "NationRank" ? null : App42Cloud.Find(body["dbName"].ToString(), body["collection"].ToString(), UserKey, ranking[i].Key);
+                board["nick" + i] = user == null || user["userNick"] == null ? ranking[i].Key : user["userNick"].ToString();
+                board["Lan" + i] = name == "NationRank" ? ranking[i].Key : user == null || user["userLan"] == null ? "" : user["userLan"].ToString();
+                board["score" + i] = ranking[i].Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
+            return board.ToJsonString();
+        }
 
         internal static string Run(string name, JsonObject body)
         {
@@ -34,6 +58,10 @@ namespace com.shephertz.app42.paas.sdk.csharp.customcode
                         reply["status"] = "1";
                         return reply.ToJsonString();
                     }
+                case "AllRank":
+                case "NationRank":
+                case "ContryRank":
+                    return RankBoard(name, body);
                 default:
                     throw new App42Exception("Custom code '" + name + "' is not deployed.", 404, 1401);
             }

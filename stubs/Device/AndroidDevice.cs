@@ -8,19 +8,17 @@ namespace UnityEngine
 {
     public static class AndroidDevice
     {
-        /// <summary>The device's country, two letters ("US").</summary>
+        /// <summary>The device's country, two letters: the machine's region, else the one its LANG
+        /// names ("en_US.UTF-8"), else "US".</summary>
         public static string Country
         {
             get
             {
-                try
-                {
-                    return RegionInfo.CurrentRegion.TwoLetterISORegionName;
-                }
-                catch (ArgumentException)
-                {
-                    return "US";
-                }
+                string region = RegionInfo.CurrentRegion.TwoLetterISORegionName;
+                if (region != "IV") return region;
+                string lang = Environment.GetEnvironmentVariable("LANG") ?? "";
+                int at = lang.IndexOf('_');
+                return at >= 0 && lang.Length >= at + 3 ? lang.Substring(at + 1, 2).ToUpperInvariant() : "US";
             }
         }
 
