@@ -27,8 +27,9 @@ public static partial class Scenes
             Node("loadingBar", loading.transform, typeof(LoadingBar));
         });
         Scene("MainUIScene", MainUIScene);
-        Prefabs("01_airplane", Fighter);
+        Prefabs("01_airplane", Fighter, "bombTargetBackup", "bombBar", "hideWall", "BWF_ef_cha01", "BWF_ef_cha02", "BWF_ef_cha07");
         Prefabs("QuestItem", QuestRow);
+        RegisterGame();
         Prefabs("DailyQuestItem", QuestRow);
         Prefabs("07_sound", path => Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AudioSource), typeof(SoundCtl)));
     }
@@ -75,13 +76,20 @@ public static partial class Scenes
     {
         GameObject plane = Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AirplaneCtl), typeof(Animation), typeof(Rigidbody), typeof(CapsuleCollider), typeof(PhotonView));
         AirplaneCtl ctl = plane.GetComponent<AirplaneCtl>();
-        ctl.tableIndex = int.Parse(path.Substring(path.LastIndexOf('_') + 1));
+        ctl.tableIndex = Row(path);
         ctl.rigidbody = plane.GetComponent<Rigidbody>();
         ctl.photonView = plane.GetComponent<PhotonView>();
         ctl.propeller = new[] { Node("propeller", plane.transform).transform };
         ctl.w1_plane_dy_propeller = new[] { Node("w1_plane_dy_propeller", plane.transform).transform };
         ctl.w1_plane_dy_fire01 = Node("w1_plane_dy_fire01", plane.transform).transform;
         ctl.w1_plane_dy_fire01.localPosition = new Vector3(0f, 0f, 3f);
+        Node("aimbar", ctl.w1_plane_dy_fire01, typeof(AimbarCtl), typeof(MeshRenderer));
+        CapsuleCollider body = plane.GetComponent<CapsuleCollider>();
+        body.radius = 2f;
+        body.height = 8f;
+        body.direction = 2;
+        plane.GetComponent<Rigidbody>().useGravity = false;
+        plane.GetComponent<Animation>().player.lengths["Gameover"] = 2f;
         return plane;
     }
 
@@ -125,35 +133,37 @@ public static partial class Scenes
         });
     }
 
-    /// <summary>Registers the builder of a resource folder's prefabs; each prefab is filled.</summary>
-    static void Prefabs(string folder, Func<string, GameObject> build)
+    /// <summary>Registers the builder of a resource folder's prefabs; each prefab is filled, but
+    /// for the fields named in leaveEmpty, which the scripts set at run time.</summary>
+    static void Prefabs(string folder, Func<string, GameObject> build, params string[] leaveEmpty)
     {
         EngineHost.RegisterPrefabs(folder, path =>
         {
             GameObject go = build(path);
-            if (go != null) Fill(go);
+            if (go != null) Fill(go, leaveEmpty);
             return go;
         });
     }
 
     /// <summary>The generic fill: every public field of a UnityEngine.Object type that is still null
     /// gets a blank child object of that type, filled the same way.</summary>
-    public static void Fill(GameObject root)
+    public static void Fill(GameObject root, params string[] leaveEmpty)
     {
         foreach (Component c in root.GetComponentsInChildren<Component>(true))
         {
-            Fill(c, new HashSet<Type>());
+            Fill(c, new HashSet<Type>(), leaveEmpty);
         }
     }
 
-    static void Fill(Component c, HashSet<Type> path)
+    static void Fill(Component c, HashSet<Type> path, string[] leaveEmpty)
     {
         if (c is Transform) return;
         path = new HashSet<Type>(path) { c.GetType() };
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             Type t = f.FieldType;
-            if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || path.Contains(t)) continue;
+            // Unity keeps no value for a [NonSerialized] field: the script sets it.
+            if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || path.Contains(t) || f.IsNotSerialized || leaveEmpty.Contains(f.Name)) continue;
             if ((UnityEngine.Object)f.GetValue(c) != null) continue;
             f.SetValue(c, Blank(t, f.Name, c.transform, path));
         }
@@ -172,7 +182,7 @@ public static partial class Scenes
         if (t == typeof(GameObject)) return go;
         if (t == typeof(Transform)) return go.transform;
         Component c = go.AddComponent(t);
-        Fill(c, path);
+        Fill(c, path, new string[0]);
         return c;
     }
 }

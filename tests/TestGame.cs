@@ -23,6 +23,12 @@ static class TestGame
         foreach (string c in commands) GameHost.Execute(c);
     }
 
+    /// <summary>From the lobby into a mission, through its countdown to the sortie.</summary>
+    public static void ToSortie(int slot)
+    {
+        Run("call MainUIMgr.Main_GoMission " + slot, "seconds 3", "call TouchScreen.TouchScreen_CountStart", "seconds 2");
+    }
+
     /// <summary>From the logo through the terms to the lobby.</summary>
     public static void ToLobby()
     {
