@@ -75,6 +75,7 @@ public static partial class Scenes
     static GameObject Fighter(string path)
     {
         GameObject plane = Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AirplaneCtl), typeof(Animation), typeof(Rigidbody), typeof(CapsuleCollider), typeof(PhotonView));
+        plane.tag = "AirplaneCtl";
         AirplaneCtl ctl = plane.GetComponent<AirplaneCtl>();
         ctl.tableIndex = Row(path);
         ctl.rigidbody = plane.GetComponent<Rigidbody>();
@@ -163,7 +164,7 @@ public static partial class Scenes
         {
             Type t = f.FieldType;
             // Unity keeps no value for a [NonSerialized] field: the script sets it.
-            if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || path.Contains(t) || f.IsNotSerialized || leaveEmpty.Contains(f.Name)) continue;
+            if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || path.Contains(t) || f.IsDefined(typeof(NonSerializedAttribute)) || leaveEmpty.Contains(f.Name)) continue;
             if ((UnityEngine.Object)f.GetValue(c) != null) continue;
             f.SetValue(c, Blank(t, f.Name, c.transform, path));
         }

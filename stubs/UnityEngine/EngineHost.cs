@@ -276,9 +276,9 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c)
         {
             MonoBehaviour mb = c as MonoBehaviour;
-            if (mb == null || c.owner.isAsset) return;
+            if (mb == null || c.holder.isAsset) return;
             if (building > 0) pendingAwake.Add(mb);
-            else if (c.owner.activeInHierarchy) Wake(mb);
+            else if (c.holder.activeInHierarchy) Wake(mb);
         }
 
         static void Wake(MonoBehaviour mb)
@@ -286,7 +286,7 @@ namespace UnityEngine
             if (mb.awoken || mb.destroyed) return;
             mb.awoken = true;
             Call(mb, "Awake", null);
-            if (mb.enabledFlag && !mb.destroyed && mb.owner.activeInHierarchy) Enable(mb);
+            if (mb.enabledFlag && !mb.destroyed && mb.holder.activeInHierarchy) Enable(mb);
         }
 
         static void Enable(MonoBehaviour mb)
@@ -336,7 +336,7 @@ namespace UnityEngine
         internal static void EnabledChanged(Behaviour b)
         {
             MonoBehaviour mb = b as MonoBehaviour;
-            if (mb == null || !mb.awoken || !mb.owner.activeInHierarchy) return;
+            if (mb == null || !mb.awoken || !mb.holder.activeInHierarchy) return;
             if (mb.enabledFlag) Enable(mb);
             else Disable(mb);
         }
@@ -350,7 +350,7 @@ namespace UnityEngine
             pendingAwake.Clear();
             foreach (MonoBehaviour mb in woken)
             {
-                if (!mb.destroyed && mb.owner.activeInHierarchy) Wake(mb);
+                if (!mb.destroyed && mb.holder.activeInHierarchy) Wake(mb);
             }
         }
 
@@ -364,7 +364,7 @@ namespace UnityEngine
                 Print("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, routine = routine };
+            Coroutine c = new Coroutine { behaviour = owner, routine = routine };
             coroutines.Add(c);
             owner.coroutines.Add(c);
             Advance(c);
@@ -395,14 +395,14 @@ namespace UnityEngine
             WaitForSeconds seconds = y as WaitForSeconds;
             if (seconds != null) c.waitUntil = Time.time + seconds.seconds;
             IEnumerator nested = y as IEnumerator;
-            if (nested != null && !(y is CustomYieldInstruction)) c.waitFor = StartCoroutine(c.owner, nested);
+            if (nested != null && !(y is CustomYieldInstruction)) c.waitFor = StartCoroutine(c.behaviour, nested);
         }
 
         static void Finish(Coroutine c)
         {
             c.done = true;
             coroutines.Remove(c);
-            c.owner.coroutines.Remove(c);
+            c.behaviour.coroutines.Remove(c);
             foreach (Coroutine parent in coroutines.Where(p => p.waitFor == c).ToArray()) Advance(parent);
         }
 
@@ -425,7 +425,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (!c.done && !c.owner.destroyed && Ready(c, endOfFrame)) Advance(c);
+                if (!c.done && !c.behaviour.destroyed && Ready(c, endOfFrame)) Advance(c);
             }
         }
 
@@ -490,7 +490,7 @@ namespace UnityEngine
             if (comp != null)
             {
                 DestroyComponent(comp);
-                comp.owner.components.Remove(comp);
+                comp.holder.components.Remove(comp);
                 return;
             }
             obj.destroyed = true;
@@ -671,7 +671,7 @@ namespace UnityEngine
             {
                 if (c is Transform || c.destroyed) continue;
                 Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-                n.owner = go;
+                n.holder = go;
                 go.components.Add(n);
                 Behaviour b = c as Behaviour;
                 if (b != null) ((Behaviour)n).enabledFlag = b.enabledFlag;
@@ -691,7 +691,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly) continue;
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
                     object v = f.GetValue(src);
                     if (Copyable(f.FieldType, v)) f.SetValue(dst, MapValue(v, map));
                 }

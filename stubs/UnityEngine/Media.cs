@@ -200,20 +200,20 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        readonly Animation owner;
+        readonly Animation holder;
         readonly string clip;
 
-        internal AnimationState(Animation owner, string clip)
+        internal AnimationState(Animation holder, string clip)
         {
-            this.owner = owner;
+            this.holder = holder;
             this.clip = clip;
         }
 
         public string name { get { return clip; } }
-        public float length { get { return owner.player.Length(clip); } }
+        public float length { get { return holder.player.Length(clip); } }
 
         /// <summary>How far the clip has played: 0 at its start, 1 at its end (and after).</summary>
-        public float normalizedTime { get { return owner.player.Progress(clip); } }
+        public float normalizedTime { get { return holder.player.Progress(clip); } }
     }
 
     public class Animation : Behaviour

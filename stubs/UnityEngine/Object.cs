@@ -122,7 +122,7 @@ namespace UnityEngine
         {
             this.name = name;
             ownTransform = new Transform();
-            ownTransform.owner = this;
+            ownTransform.holder = this;
             this.components.Add(ownTransform);
             EngineHost.Register(this);
             foreach (Type t in components) AddComponent(t);
@@ -157,7 +157,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
-            c.owner = this;
+            c.holder = this;
             components.Add(c);
             EngineHost.ComponentAdded(c);
             return c;
@@ -245,26 +245,26 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal GameObject owner;
+        internal GameObject holder;
 
-        public GameObject gameObject { get { return owner; } }
-        public Transform transform { get { return owner == null ? null : owner.transform; } }
-        public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public GameObject gameObject { get { return holder; } }
+        public Transform transform { get { return holder == null ? null : holder.transform; } }
+        public override string name { get { return holder.name; } set { holder.name = value; } }
+        public string tag { get { return holder.tag; } set { holder.tag = value; } }
 
-        public bool CompareTag(string t) { return owner.tag == t; }
-        public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public Component GetComponent(string type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
+        public bool CompareTag(string t) { return holder.tag == t; }
+        public T GetComponent<T>() { return holder.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return holder.GetComponent(type); }
+        public Component GetComponent(string type) { return holder.GetComponent(type); }
+        public T[] GetComponents<T>() { return holder.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return holder.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return holder.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return holder.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return holder.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return holder.GetComponentInParent<T>(); }
+        public void SendMessage(string methodName) { holder.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { holder.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { holder.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -282,7 +282,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return enabledFlag && owner != null && owner.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return enabledFlag && holder != null && holder.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -329,7 +329,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal MonoBehaviour owner;
+        internal MonoBehaviour behaviour;
         internal IEnumerator routine;
         internal string methodName;
         internal object waitFor;

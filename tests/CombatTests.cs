@@ -1,0 +1,91 @@
+using System.Linq;
+using AssemblyCSharp;
+using UnityEngine;
+using Xunit;
+
+public class CombatTests
+{
+    static void Sortie(int slot)
+    {
+        TestGame.Start(TestGame.NewSaveDir());
+        TestGame.ToLobby();
+        TestGame.ToSortie(slot);
+    }
+
+    static NPCCtl[] Units(int row)
+    {
+        return Object.FindObjectsOfType<NPCCtl>().Where(n => n.tableIndex == row && n.hp > 0).ToArray();
+    }
+
+    /// <summary>One of the player's rounds, put where it hits the unit.</summary>
+    static void Hit(NPCCtl npc, int damage)
+    {
+        GameObject round = TagMgr.BulletMgr.Create(0, npc.transform.position, Quaternion.identity);
+        round.layer = LayerMask.NameToLayer("AIRPLANE");
+        round.GetComponent<BulletCtl>().subHp = damage;
+        TestGame.Run("frames 3");
+    }
+
+    [Fact]
+    public void ABulletTakesItsDamageAndAKillIsCountedAtZero()
+    {
+        Sortie(0);
+        NPCCtl rifleman = Units(0).First();
+        int hp = rifleman.hp, quest = Constant.Instance.questNow[0];
+
+        Hit(rifleman, 10);
+        Assert.Equal(hp - 10, rifleman.hp);
+        Assert.Equal(0, TagMgr.NPCMgr.Kill_SucCondition1Cur);
+        Hit(rifleman, hp);
+        Assert.True(rifleman.hp <= 0);
+        Assert.Equal(1, TagMgr.NPCMgr.Kill_SucCondition1Cur);
+        Assert.Equal(quest + 1, Constant.Instance.questNow[0]);
+    }
+
+    [Fact]
+    public void APickupAddsItsGold()
+    {
+        Sortie(0);
+        int gold = TagMgr.DropItemMgr.gold;
+        int coin = TableMgr.item_consumable.FindIndex(i => i.Gold > 0);
+        TagMgr.DropItemMgr.Create(coin, TagMgr.AirplaneCtl.transform.position, Quaternion.identity);
+        TestGame.Run("frames 3");
+        Assert.Equal(gold + TableMgr.item_consumable[coin].Gold, TagMgr.DropItemMgr.gold);
+    }
+
+    [Fact]
+    public void MeetingTheKillGoalEndsCompleteAndPaysTheResult()
+    {
+        Sortie(0);
+        Constant c = Constant.Instance;
+        int bp = c.userBP;
+        foreach (NPCCtl rifleman in Units(0)) Hit(rifleman, 1000);
+        TestGame.Run("call GameUIMgr.InGame_GoLanding", "frames 1");
+
+        Assert.True(Landing.isComplete);
+        Assert.True(TagMgr.GameUIMgr.landing.activeSelf);
+        int earned = TagMgr.DropItemMgr.BP + TagMgr.NPCMgr.DScore;
+        Assert.True(earned > 0);
+        Assert.Equal(bp + earned, c.userBP);
+        Assert.Contains("\"userBP\":" + c.userBP, PlayerPrefs.GetString("UserData"));
+    }
+
+    [Fact]
+    public void RunningOutOfTimeEndsIncomplete()
+    {
+        Sortie(4);
+        TestGame.Run("seconds " + (TableMgr.mission[4].LimitedTime + 1));
+        Assert.True(TagMgr.GameUIMgr.landing.activeSelf);
+        Assert.False(Landing.isComplete);
+    }
+
+    [Fact]
+    public void LosingTheProtectedUnitFailsTheMission()
+    {
+        Sortie(3);
+        NPCCtl truck = Units(4).Single();
+        Hit(truck, 1000);
+        Assert.True(TagMgr.GameUIMgr.landing.activeSelf);
+        Assert.False(Landing.isComplete);
+    }
+}
