@@ -82,7 +82,10 @@ public static partial class Scenes
         ui.store_02 = Node("store_02", root);
         ui.UIGrid_G = Node("UIGrid_G", ui.store_02.transform);
         ui.UIGrid_M = Node("UIGrid_M", ui.store_02.transform);
-        foreach (GameObject panel in new[] { ui.tutorial, ui.store_02 }) panel.SetActive(false);
+        foreach (GameObject grid in new[] { ui.UIGrid_G, ui.UIGrid_M })
+            for (int i = 0; i < 6; i++) Node("exchange_" + i, grid.transform, typeof(ExchangeOnClick)).GetComponent<ExchangeOnClick>().idx = i;
+        ui.reward = Node("reward", root);
+        foreach (GameObject panel in new[] { ui.tutorial, ui.store_02, ui.reward }) panel.SetActive(false);
 
         VirtualPADSetting pad = Node("VirtualPADSetting", root, typeof(VirtualPADSetting)).GetComponent<VirtualPADSetting>();
         pad._Visible = Node("panel", pad.transform);

@@ -171,10 +171,8 @@ public class GameUIMgr : MonoBehaviour
 		int addidx = TableMgr.shop_exchange[StoreCtl.selectidx].ItemIndex;
 		int cost = TableMgr.item_consumable[addidx].Gold;
 		
+		CreateWaitPopup();
 		WaitPopup.state = WaitPopup.STATE.Gold;
-		// GetGold credits gold without calling CreateWaitPopup. The offline BuyResult call and the
-		// one made by polling will then pop whatever is on top of waitPopup, and they throw if the
-		// stack is empty.
 		Constant.Instance.UpdateUser(Constant.Instance.userBP, Constant.Instance.userM, Constant.Instance.userGold + cost);
 
 		// Exchange slots from index 2 upward also set userFreeAD to 1.

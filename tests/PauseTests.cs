@@ -1,0 +1,65 @@
+using AssemblyCSharp;
+using UnityEngine;
+using Xunit;
+
+public class PauseTests
+{
+    static void Sortie()
+    {
+        TestGame.Start(TestGame.NewSaveDir());
+        TestGame.ToLobby();
+        TestGame.ToSortie(0);
+    }
+
+    [Fact]
+    public void TheRepairIsChargedAndHealsOnlyWhenAffordable()
+    {
+        Sortie();
+        Constant c = Constant.Instance;
+        TableMgr.Item_Consumable repair = TableMgr.item_consumable[Pause.idx];
+        AirplaneCtl plane = TagMgr.AirplaneCtl;
+        plane.hp = 10;
+        int gold = c.userGold;
+        TestGame.Run("call GameUIMgr.InGame_Pause", "frames 1", "call GameUIMgr.Pause_ItemGet", "frames 1");
+        Assert.Equal(gold - repair.PriceGold, c.userGold);
+        Assert.Equal(TableMgr.fighter[plane.tableIndex].HP, plane.hp);
+
+        TestGame.Run("call Popup.PopupOK");
+        plane.hp = 10;
+        c.UpdateUser(c.userBP, c.userM, repair.PriceGold - 1);
+        TestGame.Run("call GameUIMgr.Pause_ItemGet", "frames 1");
+        Assert.Equal(repair.PriceGold - 1, c.userGold);
+        Assert.Equal(10, plane.hp);
+        Assert.Equal(TableMgr.Text_MessageGetText(3), ((Popup)GameHost.Get("Popup")).text.text);
+    }
+
+    [Fact]
+    public void GetGoldCreditsOnceAndClosesItsPopup()
+    {
+        Sortie();
+        Constant c = Constant.Instance;
+        int gold = c.userGold;
+        TestGame.Run("call GameUIMgr.InGame_Pause", "frames 1", "call GameUIMgr.Pause_GoCoin", "frames 1", "call ExchangeOnClick#1.OnClick", "call GameUIMgr.GetGold", "frames 2");
+        Assert.Equal(gold + TableMgr.item_consumable[TableMgr.shop_exchange[1].ItemIndex].Gold, c.userGold);
+        Assert.Empty(Object.FindObjectsOfType<WaitPopup>());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void TheAdOfferAtLowHpGrantsItsItemOnce()
+    {
+        Sortie();
+        AirplaneCtl plane = TagMgr.AirplaneCtl;
+        plane.hp = 10;
+        TestGame.Run("frames 2");
+        Assert.True(TagMgr.GameUIMgr.advertise.activeSelf);
+
+        TestGame.Run("call GameUIMgr.ShowAd", "frames 1", "call PopupIngame.PopupSelectOK", "frames 2");
+        int healed = plane.hp;
+        Assert.True(healed > 10);
+        Assert.Equal(-1, GameUIMgr.addItemConsumableInofIdx);
+        plane.hp = 10;
+        TestGame.Run("frames 2");
+        Assert.False(TagMgr.GameUIMgr.advertise.activeSelf);
+    }
+}
