@@ -10,6 +10,13 @@ public static partial class Scenes
     {
         Scene(LoadingMgr.SCENE_GAME, GameScene);
         Scene("GameUIScene", GameUIScene);
+        Scene(LoadingMgr.SCENE_MULTIPLAY, () =>
+        {
+            // The arena holds its terrain and its spot set (ten start spots) itself.
+            GameCamera();
+            Terrain("05_terrain/terrain_00");
+            SpotSet("06_spot/spot_01");
+        });
         Scene("SkyBoxMgr", () =>
         {
             SkyBoxMgr sky = Node("SkyBoxMgr", null, typeof(SkyBoxMgr)).GetComponent<SkyBoxMgr>();
@@ -34,14 +41,19 @@ public static partial class Scenes
 
     static void GameScene()
     {
+        GameCamera();
+        Node("FPS", null, typeof(GUIText), typeof(FPS));
+    }
+
+    /// <summary>The game manager and the camera: the dogfight's scene, and the mission's with FPS.</summary>
+    static void GameCamera()
+    {
         Node("GameMgr", null, typeof(GameMgr));
         CameraCtl camera = Node("CameraCtl", null, typeof(CameraCtl), typeof(Animation)).GetComponent<CameraCtl>();
         camera.ani = camera.GetComponent<Animation>();
         GameObject lens = Node("planeCamera", camera.transform, typeof(Camera));
         lens.tag = "MainCamera";
         camera.planeCamera = lens.GetComponent<Camera>();
-        Node("PhotonMgr", null, typeof(PhotonMgr));
-        Node("FPS", null, typeof(GUIText), typeof(FPS));
     }
 
     static void GameUIScene()
@@ -70,7 +82,8 @@ public static partial class Scenes
         Node("AirPlaneHP", hud, typeof(AirPlaneHP));
         Node("MissionTimer", hud, typeof(TweenScale), typeof(MissionTimer));
         Node("MissionClear", hud, typeof(MissionClear));
-        Node("Map", hud, typeof(Map));
+        Map map = Node("Map", hud, typeof(Map)).GetComponent<Map>();
+        map.mark = Asset("mark", typeof(UISprite), typeof(TweenColor));
         ui.npcHP = Node("npcHP", hud);
         ui.GameText = Node("GameText", hud, typeof(GameText));
         ui.autoCannon_empty_text = Node("autoCannon_empty_text", hud, typeof(GameText)).GetComponent<GameText>();
@@ -127,7 +140,9 @@ public static partial class Scenes
         set.GetComponent<SpotCtl>().tableIndex = Row(path);
         if (Row(path) == 1)
         {
-            for (int i = 0; i < 10; i++) Spot(set.transform, 0, -1, new Vector3((i % 2 == 0 ? -1 : 1) * 300, 80, (i / 2 - 2) * 200), i % 2 == 0 ? 90 : -90);
+            set.GetComponent<SpotCtl>().NormalLimitedTime = 120;
+            // Spot i faces spot 9 - i across the arena: the first and second players meet head on.
+            for (int i = 0; i < 10; i++) Spot(set.transform, 0, -1, new Vector3((i % 2 == 0 ? -1 : 1) * 300, 80, ((i % 2 == 0 ? i : 9 - i) / 2 - 2) * 200), i % 2 == 0 ? 90 : -90);
             return set;
         }
         Spot(set.transform, 0, -1, new Vector3(0, 60, -300), 0);

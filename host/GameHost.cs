@@ -54,6 +54,7 @@ public static class GameHost
                 case "call": Call(words[1], words.Skip(2).ToArray()); break;
                 case "get": EngineHost.Print(words[1] + " = " + Show(Get(words[1]))); break;
                 case "show": ShowScreen(); break;
+                case "opponent": Opponent(words[1]); break;
                 case "quit":
                     EngineHost.SendToAll("OnApplicationQuit");
                     return false;
@@ -172,6 +173,14 @@ public static class GameHost
         IEnumerable items = value as IEnumerable;
         if (items != null) return "[" + string.Join(", ", items.Cast<object>().Select(Show)) + "]";
         return value.ToString();
+    }
+
+    /// <summary>The second player joins the dogfight's room; its plane appears at its start spot
+    /// (the second player's loading index, 9).</summary>
+    static void Opponent(string nick)
+    {
+        Transform start = TagMgr.GameMgr.startPointNet[9];
+        PhotonNetwork.JoinRemote(nick + ";" + AndroidDevice.Country + ";" + nick, "01_airplane/w1_a_plane_Fokker01", start.position, start.rotation);
     }
 
     // ---- the screen as text --------------------------------------------------------------------

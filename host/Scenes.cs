@@ -58,6 +58,7 @@ public static partial class Scenes
         Node("UnityADMgr", null, typeof(UnityADMgr));
         Node("VungleMgr", null, typeof(VungleMgr));
         Node("MyGoogleIABEventListener", null, typeof(MyGoogleIABEventListener));
+        Node("PhotonMgr", null, typeof(PhotonMgr));
     }
 
     /// <summary>The notice list, with its images in the host's files; written where the notice URL points.</summary>
@@ -77,7 +78,8 @@ public static partial class Scenes
         GameObject plane = Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AirplaneCtl), typeof(Animation), typeof(Rigidbody), typeof(CapsuleCollider), typeof(PhotonView));
         plane.tag = "AirplaneCtl";
         AirplaneCtl ctl = plane.GetComponent<AirplaneCtl>();
-        ctl.tableIndex = Row(path);
+        // The dogfight's two planes are the first fighters of the two groups.
+        ctl.tableIndex = path.EndsWith("Airco01") ? 0 : path.EndsWith("Fokker01") ? 8 : Row(path);
         ctl.rigidbody = plane.GetComponent<Rigidbody>();
         ctl.photonView = plane.GetComponent<PhotonView>();
         ctl.propeller = new[] { Node("propeller", plane.transform).transform };

@@ -6,7 +6,7 @@ using AssemblyCSharp;
 /// </summary>
 public class EpisodeCtl : MonoBehaviour
 {
-    public static int[] missionIdx = { 0, 1, 2, 3, 4 };
+    public static int[] missionIdx = { 0, 1, 2, 3, 4, 5 };
 
     public static int CurrentMissionIdx()
     {

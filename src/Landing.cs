@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using AssemblyCSharp;
 
@@ -20,6 +21,15 @@ public class Landing : MonoBehaviour
 
 	public void SetLanding()
 	{
+		if (PhotonMgr.isDogFight)
+		{
+			// A dogfight ends on the clock: the higher score wins.
+			int mine = PhotonNetwork.player.GetScore();
+			result.text = TableMgr.Text_UIGetText(PhotonNetwork.playerList.All(p => p.GetScore() <= mine) ? 188 : 189);
+			bp.text = mine.ToString("n0");
+			return;
+		}
+
 		Constant c = Constant.Instance;
 		int missionIdx = EpisodeCtl.CurrentMissionIdx();
 		int earnGold = TagMgr.DropItemMgr.gold;

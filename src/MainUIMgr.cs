@@ -327,8 +327,12 @@ public class MainUIMgr : MonoBehaviour
 		UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingUIScene");
 	}
 
+	/// <summary>The mission slot of the dogfight's arena.</summary>
+	public const int DOGFIGHT_SLOT = 5;
+
 	public void Main_GoDogFight()
 	{
+		MissionInfoCtl.mSelectIdx = DOGFIGHT_SLOT;
 		TagMgr.PhotonMgr.StartLoading();
 	}
 }

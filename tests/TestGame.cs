@@ -8,12 +8,16 @@ static class TestGame
     public static string NewSaveDir() { return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")); }
 
     /// <summary>A new start of the program: fresh user data in memory, the lobby on its main
-    /// screen, the saves of the folder.</summary>
+    /// screen, no network session, the saves of the folder.</summary>
     public static void Start(string saveDir)
     {
         Constant.Instance.Clear();
         MainUIMgr.SetState(MainUIMgr.STATE.Main);
         MainPivot.selectIdx = 0;
+        WaitPopup.state = WaitPopup.STATE.None;
+        PhotonNetwork.Disconnect();
+        PhotonMgr.isDogFight = false;
+        PhotonNetwork.player = new PhotonPlayer(true, 1);
         GameHost.Start(saveDir);
         Singleton<RankManager>.Instance.Clear();
     }

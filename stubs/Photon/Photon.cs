@@ -96,6 +96,14 @@ public class PhotonStream
     public void SendNext(object obj) { data.Enqueue(obj); }
 
     public object ReceiveNext() { return data.Dequeue(); }
+
+    /// <summary>What was written, to be read on the other side.</summary>
+    internal PhotonStream ToReading()
+    {
+        PhotonStream reading = new PhotonStream(false);
+        foreach (object o in data) reading.data.Enqueue(o);
+        return reading;
+    }
 }
 
 public class PhotonMessageInfo
@@ -115,6 +123,7 @@ public class PhotonView : MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
+        foreach (RemoteClient remote in UnityEngine.Object.FindObjectsOfType<RemoteClient>()) remote.Heard(methodName);
         if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered) return;
         PhotonNetwork.Invoke(gameObject, methodName, parameters ?? new object[0]);
     }
@@ -194,6 +203,18 @@ public static class PhotonNetwork
 
     public static void Destroy(PhotonView targetView) { UnityEngine.Object.Destroy(targetView.gameObject); }
 
+    /// <summary>The host's second client: a player joins the room and its plane appears (a view
+    /// that is not this client's), driven by RemoteClient.</summary>
+    public static GameObject JoinRemote(string nickName, string prefabName, Vector3 position, Quaternion rotation)
+    {
+        PhotonPlayer remote = new PhotonPlayer(false, players.Count + 1) { NickName = nickName };
+        players.Add(remote);
+        Callback("OnPhotonPlayerConnected", remote);
+        GameObject plane = Spawn(prefabName, position, rotation, remote);
+        plane.AddComponent<RemoteClient>();
+        return plane;
+    }
+
     /// <summary>Runs an RPC: the method of that name and arity on each behaviour of the object.</summary>
     internal static void Invoke(GameObject go, string methodName, object[] parameters)
     {
@@ -211,5 +232,32 @@ public static class PhotonNetwork
                 EngineHost.Report(e.InnerException);
             }
         }
+    }
+}
+
+/// <summary>
+/// The other player's client, seen from here: its plane holds the pose it has (its state is sent
+/// back as if it came over the network), it starts the match three seconds after it joined, and it
+/// agrees to a rematch.
+/// </summary>
+public class RemoteClient : MonoBehaviour
+{
+    public float startDelay = 3f;
+
+    void Start() { Invoke("StartMatch", startDelay); }
+
+    void StartMatch() { PhotonNetwork.Invoke(gameObject, "GameStartNet", new object[0]); }
+
+    internal void Heard(string methodName)
+    {
+        if (methodName == "ReStartRedy") EngineHost.NextFrame(() => PhotonNetwork.Invoke(gameObject, "ReStartRedy", new object[] { 9 }));
+    }
+
+    void LateUpdate()
+    {
+        PhotonStream sent = new PhotonStream(true);
+        PhotonMessageInfo info = new PhotonMessageInfo { sender = GetComponent<PhotonView>().owner, photonView = GetComponent<PhotonView>() };
+        PhotonNetwork.Invoke(gameObject, "OnPhotonSerializeView", new object[] { sent, info });
+        PhotonNetwork.Invoke(gameObject, "OnPhotonSerializeView", new object[] { sent.ToReading(), info });
     }
 }
