@@ -55,9 +55,13 @@ public class UIInput : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public Vector2 dragAmount;
+    public float dragX, dragY;
 
-    public void SetDragAmount(float x, float y, bool updateScrollbars) { dragAmount = new Vector2(x, y); }
+    public void SetDragAmount(float x, float y, bool updateScrollbars)
+    {
+        dragX = x;
+        dragY = y;
+    }
 }
 
 /// <summary>Lays its active children out in a column, cellHeight apart.</summary>

@@ -86,8 +86,6 @@ namespace UnityEngine
 
         public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
 
-        public static void SetMousePosition(Vector3 value) { Input.mousePosition = value; }
-
         /// <summary>A new world: every object is destroyed, pending work and cached resources are
         /// dropped, time starts again and PlayerPrefs are read anew from their file. Registered
         /// builders stay.</summary>

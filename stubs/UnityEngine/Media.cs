@@ -20,17 +20,11 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) { }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Material : Object
     {
         public Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Dictionary<string, float> floats = new Dictionary<string, float>();
         public Texture mainTexture;
-        public Shader shader;
 
         public Material() { }
 
@@ -39,11 +33,8 @@ namespace UnityEngine
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
             mainTexture = source.mainTexture;
-            shader = source.shader;
             name = source.name;
         }
-
-        public Material(Shader shader) { this.shader = shader; }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
@@ -92,19 +83,9 @@ namespace UnityEngine
 
         bool instanced;
 
-        public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
     }
 
     public class MeshRenderer : Renderer { }
-
-    public class SkinnedMeshRenderer : Renderer { }
-
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-    }
 
     public static class RenderSettings
     {
@@ -193,11 +174,6 @@ namespace UnityEngine
         }
     }
 
-    public class AnimationClip : Object
-    {
-        public float length = 1f;
-    }
-
     public class AnimationState
     {
         readonly Animation holder;
@@ -244,8 +220,6 @@ namespace UnityEngine
         public void CrossFade(string name, float fadeLength) { Play(name); }
 
         public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
-
-        public void PlayQueued(string name) { player.Queue(name); }
 
         public void CrossFadeQueued(string name, float fadeLength, QueueMode queue, PlayMode mode)
         {
@@ -298,8 +272,6 @@ namespace UnityEngine
 
         public void Play(ulong delay) { Play(); }
 
-        public void PlayOneShot(AudioClip shot) { }
-
         public void Stop() { player.Stop(); }
     }
 
@@ -335,11 +307,6 @@ namespace UnityEngine
         {
             Vector3 local = new Vector3((position.x * 2f - 1f) * aspect / Focal, (position.y * 2f - 1f) / Focal, 1f) * position.z;
             return transform.position + transform.TransformDirection(local);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
 
         public Ray ViewportPointToRay(Vector3 position)

@@ -86,8 +86,6 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj, float t) { EngineHost.Destroy(obj, t); }
 
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             Transform t = EngineHost.TransformOf(target);
@@ -149,8 +147,6 @@ namespace UnityEngine
             activeFlag = value;
             if (was != activeInHierarchy) EngineHost.ActiveChanged(this, !was);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -235,8 +231,6 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return EngineHost.Objects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
@@ -252,7 +246,6 @@ namespace UnityEngine
         public override string name { get { return holder.name; } set { holder.name = value; } }
         public string tag { get { return holder.tag; } set { holder.tag = value; } }
 
-        public bool CompareTag(string t) { return holder.tag == t; }
         public T GetComponent<T>() { return holder.GetComponent<T>(); }
         public Component GetComponent(Type type) { return holder.GetComponent(type); }
         public Component GetComponent(string type) { return holder.GetComponent(type); }
@@ -310,17 +303,9 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.methodName == methodName); }
 
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
-
         public void Invoke(string methodName, float time) { invokes.Add(new EngineHost.Invocation(methodName, time, -1f)); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new EngineHost.Invocation(methodName, time, repeatRate)); }
-
-        public void CancelInvoke() { invokes.Clear(); }
-
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
 
         public static void print(object message) { EngineHost.Print(message == null ? "Null" : message.ToString()); }
     }
@@ -345,8 +330,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {

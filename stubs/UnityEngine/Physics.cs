@@ -46,27 +46,12 @@ namespace UnityEngine
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(EngineHost.LayerNames, layerName); }
 
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? EngineHost.LayerNames[layer] ?? "" : ""; }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames) if (NameToLayer(n) >= 0) mask |= 1 << NameToLayer(n);
-            return mask;
-        }
-
-        public static implicit operator int(LayerMask mask) { return mask.value; }
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
         public bool isKinematic, useGravity = true;
-        public float mass = 1f, drag, angularDrag = 0.05f;
-
-        public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
-
-        public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
     public abstract class Collider : Component
@@ -198,8 +183,6 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : BoxCollider { }
-
     public static class Physics
     {
         static readonly bool[,] ignored = new bool[32, 32];
@@ -222,7 +205,7 @@ namespace UnityEngine
             if (q > 0f && b > 0f) return -1f;
             float disc = b * b - q;
             if (disc < 0f) return -1f;
-            return Mathf.Max(0f, -b - Mathf.Sqrt(disc));
+            return Mathf.Max(0f, -b - (float)Math.Sqrt(disc));
         }
 
         static IEnumerable<Collider> Colliders()
@@ -254,13 +237,6 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
             return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
-        {
-            RaycastHit[] hits = RaycastAll(ray, maxDistance);
-            hit = hits.OrderBy(h => h.distance).FirstOrDefault();
-            return hits.Length > 0;
         }
 
         static bool Overlap(Collider a, Collider b)

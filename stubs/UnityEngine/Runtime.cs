@@ -37,7 +37,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return EngineHost.Reachability; } }
 
         public static int targetFrameRate;
-        public static bool runInBackground;
         public static string version = "1.0";
 
         public static string dataPath { get { return EngineHost.DataPath; } }
@@ -121,8 +120,6 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void SetInt(string key, int value) { Put(key, value); }
 

@@ -38,8 +38,6 @@ namespace UnityEngine
                     pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
         }
 
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-
         public void Apply() { }
 
         /// <summary>Unity's rows go bottom up; a PNG's top down.</summary>
