@@ -76,9 +76,6 @@ namespace com.shephertz.app42.paas.sdk.csharp
             return Collection(db, collection).FirstOrDefault(d => d[key] != null && d[key].ToString() == value);
         }
 
-        /// <summary>Locks or unlocks an account, as the cloud's console does.</summary>
-        public static void SetLocked(string userName, bool locked) { users[userName].locked = locked; }
-
         /// <summary>The stored documents of a collection, as JSON texts.</summary>
         public static IList<string> Documents(string db, string collection)
         {
