@@ -16,6 +16,9 @@ public static class GameHost
     /// folder "save" beside the program.</summary>
     public const string SaveDirVariable = "GAME_SAVE_DIR";
 
+    /// <summary>Where the App42 stand-in keeps its store: this environment variable, or the save folder.</summary>
+    public const string CloudDirVariable = "GAME_CLOUD_DIR";
+
     public static int Main(string[] args)
     {
         Start(Environment.GetEnvironmentVariable(SaveDirVariable));
@@ -34,6 +37,7 @@ public static class GameHost
         EngineHost.DataPath = AppContext.BaseDirectory;
         EngineHost.PersistentDataPath = string.IsNullOrEmpty(saveDir) ? Path.Combine(AppContext.BaseDirectory, "save") : saveDir;
         EngineHost.Reset();
+        com.shephertz.app42.paas.sdk.csharp.App42Cloud.Open(Environment.GetEnvironmentVariable(CloudDirVariable) ?? EngineHost.PersistentDataPath);
         Scenes.Register();
         EngineHost.LoadScene("LogoScene");
     }

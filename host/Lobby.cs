@@ -84,8 +84,11 @@ public static partial class Scenes
     {
         Lab lab = Node("Lab", parent, typeof(Lab)).GetComponent<Lab>();
         lab.stars = Enumerable.Range(0, 5).Select(i => Node("star" + i, lab.transform, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
-        lab.unlockItem = new[] { Node("unlockItem", lab.transform, typeof(UISprite)).GetComponent<UISprite>() };
-        lab.unlockValue = Labels(lab.transform, "unlockValue");
+        // The price shows only on the unlock panels of a locked fighter.
+        lab.unlock01 = Node("unlock01", lab.transform);
+        lab.unlock02 = Node("unlock02", lab.transform);
+        lab.unlockItem = new[] { Node("unlockItem", lab.unlock01.transform, typeof(UISprite)).GetComponent<UISprite>() };
+        lab.unlockValue = Labels(lab.unlock01.transform, "unlockValue");
         GameObject row = Asset("LabItem", typeof(LabOnClick));
         row.GetComponent<LabOnClick>().button = Node("button", row.transform, typeof(UIButton)).GetComponent<UIButton>();
         Fill(row);
@@ -97,7 +100,9 @@ public static partial class Scenes
             return grid;
         }).ToArray();
         lab.labPopup = Node("LabPopup", lab.transform, typeof(LabPopup)).GetComponent<LabPopup>();
-        lab.labPopup.progress = Node("progress", lab.labPopup.transform, typeof(UISlider)).GetComponent<UISlider>();
+        lab.labPopup.processing = Node("processing", lab.labPopup.transform);
+        lab.labPopup.msgProcessing = Labels(lab.labPopup.processing.transform, "msgProcessing")[0];
+        lab.labPopup.progress = Node("progress", lab.labPopup.processing.transform, typeof(UISlider)).GetComponent<UISlider>();
         lab.labPopup.gameObject.SetActive(false);
         lab.choicePopup = Node("LabChoicePopup", lab.transform, typeof(LabChoicePopup)).GetComponent<LabChoicePopup>();
         lab.choicePopup.gameObject.SetActive(false);
@@ -133,11 +138,12 @@ public static partial class Scenes
         Package package = Node("Package", parent, typeof(Package)).GetComponent<Package>();
         package._Visible = Node("panel", package.transform);
         Transform panel = package._Visible.transform;
-        package._Label = Labels(panel, "title", "info", "fixedPrice", "price");
         package._ItemObj = Enumerable.Range(0, 3).Select(i => Node("item" + i, panel)).ToArray();
         package._ItemIcon = package._ItemObj.Select(o => Node("icon", o.transform, typeof(UISprite)).GetComponent<UISprite>()).ToArray();
         package._ItemCnt = package._ItemObj.Select(o => Node("count", o.transform, typeof(UILabel)).GetComponent<UILabel>()).ToArray();
         package._Price = new[] { Node("fixedPrice", panel), Node("price", panel) };
+        // The list price shows only on a page that has one.
+        package._Label = Labels(panel, "title", "info").Concat(Labels(package._Price[0].transform, "fixedPrice")).Concat(Labels(package._Price[1].transform, "price")).ToArray();
         return package.gameObject;
     }
 

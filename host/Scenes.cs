@@ -31,7 +31,7 @@ public static partial class Scenes
         Prefabs("QuestItem", QuestRow);
         RegisterGame();
         Prefabs("DailyQuestItem", QuestRow);
-        Prefabs("07_sound", path => Node(path.Substring(path.LastIndexOf('/') + 1), null, typeof(AudioSource), typeof(SoundCtl)));
+        Prefabs("07_sound", Sound);
     }
 
     // ---- the startup ---------------------------------------------------------------------------
@@ -53,6 +53,7 @@ public static partial class Scenes
         notice._Label = Labels(panel.transform, "check", "link", "ok");
         notice._Texture = Node("image", panel.transform, typeof(UITexture)).GetComponent<UITexture>();
         notice._Check = Node("checked", panel.transform);
+        notice._Check.SetActive(false);
 
         Node("ADColonyMgr", null, typeof(ADColonyMgr));
         Node("UnityADMgr", null, typeof(UnityADMgr));
@@ -72,6 +73,15 @@ public static partial class Scenes
     }
 
     // ---- prefabs ------------------------------------------------------------------------------
+
+    static GameObject Sound(string path)
+    {
+        string name = path.Substring(path.LastIndexOf('/') + 1);
+        GameObject sound = Node(name, null, typeof(AudioSource), typeof(SoundCtl));
+        // The music that SoundMgr plays as background (TYPE_000 to TYPE_003) loops.
+        sound.GetComponent<AudioSource>().loop = string.CompareOrdinal(name, "sound_003") <= 0;
+        return sound;
+    }
 
     static GameObject Fighter(string path)
     {

@@ -165,6 +165,9 @@ public class MainUIMgr : MonoBehaviour
 	{
 		ShowAD();
 		UnityADMgr.Instance.ShowAD();
+		// Past its limit UnityADMgr shows nothing, and no reply comes.
+		if (!UnityEngine.Advertisements.Advertisement.isShowing)
+			ADResult(false);
 	}
 
 	public void Main_GoVungle()

@@ -53,5 +53,11 @@ public class LobbyTests
         TestGame.Run("call MainUIMgr.Main_GoUnityAD", "frames 3");
         Advertisement.nextResult = ShowResult.Finished;
         Assert.Equal(gold + MainUIMgr.AD_REWARD_GOLD, Constant.Instance.userGold);
+
+        // A run shows three ads at most; the lobby waits for no fourth.
+        TestGame.Run("call MainUIMgr.Main_GoUnityAD", "frames 3", "call MainUIMgr.Main_GoUnityAD", "frames 3");
+        Assert.Equal(gold + 2 * MainUIMgr.AD_REWARD_GOLD, Constant.Instance.userGold);
+        Assert.Equal(0, TagMgr.MainUIMgr.waitPopup.Count);
+        Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
     }
 }

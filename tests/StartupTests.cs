@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using AssemblyCSharp;
 using com.shephertz.app42.paas.sdk.csharp;
 using UnityEngine;
@@ -34,9 +35,12 @@ public class StartupTests
         TableMgr.SaveForEncrypt(true);
 
         TestGame.Start(dir);
+        LogoUIMgr logo = (LogoUIMgr)GameHost.Get("LogoUIMgr");
         TestGame.ToLobby();
 
         Assert.Equal("MainUIScene", Application.loadedLevelName);
+        var authenticate = (UserResponseAuthenticate)typeof(LogoUIMgr).GetField("callBackAuthenticate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(logo);
+        Assert.Equal(Constant.STATUS_SUCCESS, authenticate.getAttErrorCode());
         Assert.Equal(4321, Constant.Instance.userGold);
         Assert.Single(StoredDocuments());
         Assert.Contains("\"userGold\":4321", StoredDocuments()[0]);

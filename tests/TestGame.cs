@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using AssemblyCSharp;
 
 /// <summary>Starts the game as the host does, in a save folder of the test's own.</summary>
@@ -18,6 +19,7 @@ static class TestGame
         PhotonNetwork.Disconnect();
         PhotonMgr.isDogFight = false;
         PhotonNetwork.player = new PhotonPlayer(true, 1);
+        typeof(UnityADMgr).GetField("cnt", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         GameHost.Start(saveDir);
         Singleton<RankManager>.Instance.Clear();
     }

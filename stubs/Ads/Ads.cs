@@ -70,6 +70,9 @@ namespace UnityEngine.Advertisements
     {
         public static ShowResult nextResult = ShowResult.Finished;
 
+        /// <summary>From Show until the ad's result is reported.</summary>
+        public static bool isShowing { get; private set; }
+
         public static void Initialize(string gameId) { }
 
         public static bool isReady() { return true; }
@@ -77,7 +80,12 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             ShowResult result = nextResult;
-            EngineHost.NextFrame(() => { if (options != null && options.resultCallback != null) options.resultCallback(result); });
+            isShowing = true;
+            EngineHost.NextFrame(() =>
+            {
+                isShowing = false;
+                if (options != null && options.resultCallback != null) options.resultCallback(result);
+            });
         }
     }
 }

@@ -1,8 +1,10 @@
 // Stand-in for the App42 cloud SDK (com.shephertz.app42.paas.sdk.csharp): the client classes the
-// game calls, working on an in-memory store in this process (App42Cloud). Errors carry App42's
-// codes, computed from the store; each call answers its callback at once, on the caller's thread.
+// game calls, working on a store in this process (App42Cloud) that is kept in one file, read at
+// start and written on each change. Errors carry App42's codes, computed from the store; each call
+// answers its callback at once, on the caller's thread.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using com.shephertz.app42.paas.sdk.csharp.customcode;
@@ -40,6 +42,40 @@ namespace com.shephertz.app42.paas.sdk.csharp
     /// <summary>The cloud's data: users, JSON documents by database and collection.</summary>
     public static class App42Cloud
     {
+        /// <summary>The file that keeps the store between starts.</summary>
+        static string file;
+
+        /// <summary>Reads the store kept in a folder (an empty one where none is kept yet).</summary>
+        public static void Open(string folder)
+        {
+            users.Clear();
+            documents.Clear();
+            scores.Clear();
+            file = Path.Combine(folder, "app42cloud.json");
+            if (!File.Exists(file)) return;
+            JsonObject store = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+            foreach (var u in store["users"].AsObject())
+                users[u.Key] = new Account { password = (string)u.Value["password"], email = (string)u.Value["email"], locked = (bool)u.Value["locked"] };
+            foreach (var d in store["documents"].AsObject())
+                documents[d.Key] = d.Value.AsArray().Select(x => (JsonObject)x.DeepClone()).ToList();
+            foreach (var b in store["scores"].AsObject())
+                scores[b.Key] = b.Value.AsObject().ToDictionary(p => p.Key, p => (double)p.Value);
+        }
+
+        /// <summary>Writes the store to its file after a change.</summary>
+        internal static void Save()
+        {
+            if (file == null) return;
+            JsonObject store = new JsonObject
+            {
+                ["users"] = new JsonObject(users.Select(u => KeyValuePair.Create(u.Key, (JsonNode)new JsonObject { ["password"] = u.Value.password, ["email"] = u.Value.email, ["locked"] = u.Value.locked }))),
+                ["documents"] = new JsonObject(documents.Select(d => KeyValuePair.Create(d.Key, (JsonNode)new JsonArray(d.Value.Select(x => x.DeepClone()).ToArray())))),
+                ["scores"] = new JsonObject(scores.Select(b => KeyValuePair.Create(b.Key, (JsonNode)new JsonObject(b.Value.Select(p => KeyValuePair.Create(p.Key, (JsonNode)p.Value)))))),
+            };
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, store.ToJsonString());
+        }
+
         internal sealed class Account
         {
             internal string password, email;
@@ -151,6 +187,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.user
                 if (App42Cloud.users.ContainsKey(userName))
                     throw new App42Exception("The request parameters are invalid. User '" + userName + "' already exists.", 400, 2001);
                 App42Cloud.users[userName] = new App42Cloud.Account { password = password, email = email };
+                App42Cloud.Save();
                 return new User(userName, email, false);
             });
         }
@@ -200,6 +237,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
             {
                 JsonObject doc = JsonNode.Parse(json).AsObject();
                 App42Cloud.Collection(dbName, collectionName).Add(doc);
+                App42Cloud.Save();
                 return new Storage(new[] { doc });
             });
         }
@@ -222,6 +260,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
                 int at = docs.IndexOf(App42Cloud.Find(dbName, collectionName, key, value));
                 if (at < 0) throw new App42Exception("No document found for " + key + "=" + value, 404, 2601);
                 docs[at] = JsonNode.Parse(newJson).AsObject();
+                App42Cloud.Save();
                 return new Storage(new[] { docs[at] });
             });
         }
@@ -252,6 +291,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
                 Dictionary<string, double> board = App42Cloud.Board(gameName);
                 double best;
                 if (!board.TryGetValue(userName, out best) || score > best) board[userName] = score;
+                App42Cloud.Save();
                 return new Game(gameName, new List<Game.Score> { new Game.Score(userName, score, 0) });
             });
         }

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the custom code functions deployed on the App42 cloud
 // ("AppVersionCheck", "UpdateDocumentByKeyValue", and the ranking boards "AllRank", "NationRank",
-// "ContryRank"), working on the in-memory store. Each answers as the game's callbacks parse it:
+// "ContryRank"), working on the cloud's store. Each answers as the game's callbacks parse it:
 // "status":"1", for an update the user's document, for a board its rows.
 using System.Collections.Generic;
 using System.Linq;
@@ -54,6 +54,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.customcode
                         int at = docs.IndexOf(App42Cloud.Find(body["dbName"].ToString(), body["collection"].ToString(), UserKey, user[UserKey].ToString()));
                         if (at < 0) docs.Add(user);
                         else docs[at] = user;
+                        App42Cloud.Save();
                         JsonObject reply = (JsonObject)user.DeepClone();
                         reply["status"] = "1";
                         return reply.ToJsonString();

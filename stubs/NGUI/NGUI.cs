@@ -35,7 +35,10 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = "";
-    public float fillAmount = 1f;
+    [SerializeField] float fill = 1f;
+
+    /// <summary>Clamped to 0..1, as NGUI does.</summary>
+    public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 }
 
 public class UITexture : UIWidget

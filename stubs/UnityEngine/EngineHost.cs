@@ -56,7 +56,7 @@ namespace UnityEngine
             LayerNames[5] = "UI";
         }
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
+        static readonly List<Behaviour> pendingAwake = new List<Behaviour>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly List<PendingLoad> pendingLoads = new List<PendingLoad>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -273,14 +273,22 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            MonoBehaviour mb = c as MonoBehaviour;
-            if (mb == null || c.holder.isAsset) return;
-            if (building > 0) pendingAwake.Add(mb);
-            else if (c.holder.activeInHierarchy) Wake(mb);
+            Behaviour b = c as Behaviour;
+            if (!(c is MonoBehaviour || c is AudioSource) || c.holder.isAsset) return;
+            if (building > 0) pendingAwake.Add(b);
+            else if (c.holder.activeInHierarchy) Wake(b);
         }
 
-        static void Wake(MonoBehaviour mb)
+        /// <summary>Awake and OnEnable of a script; an AudioSource with playOnAwake plays its clip.</summary>
+        static void Wake(Behaviour b)
         {
+            AudioSource audio = b as AudioSource;
+            if (audio != null)
+            {
+                if (audio.playOnAwake && audio.enabled) audio.Play();
+                return;
+            }
+            MonoBehaviour mb = (MonoBehaviour)b;
             if (mb.awoken || mb.destroyed) return;
             mb.awoken = true;
             Call(mb, "Awake", null);
@@ -344,11 +352,11 @@ namespace UnityEngine
         static void EndBuild()
         {
             if (--building > 0) return;
-            MonoBehaviour[] woken = pendingAwake.ToArray();
+            Behaviour[] woken = pendingAwake.ToArray();
             pendingAwake.Clear();
-            foreach (MonoBehaviour mb in woken)
+            foreach (Behaviour b in woken)
             {
-                if (!mb.destroyed && mb.holder.activeInHierarchy) Wake(mb);
+                if (!b.destroyed && b.holder.activeInHierarchy) Wake(b);
             }
         }
 

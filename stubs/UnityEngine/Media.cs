@@ -255,9 +255,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake = true;
+        public bool mute, playOnAwake = true;
         public float volume = 1f, pitch = 1f;
         public ClipPlayer player = new ClipPlayer();
+
+        /// <summary>Takes effect at once, on a clip that is playing too.</summary>
+        public bool loop { get { return player.loop; } set { player.loop = value; } }
 
         string ClipName { get { return clip == null ? "" : clip.name; } }
 
@@ -266,7 +269,6 @@ namespace UnityEngine
         public void Play()
         {
             if (clip != null) player.lengths[ClipName] = clip.length;
-            player.loop = loop;
             player.Play(ClipName);
         }
 
