@@ -84,10 +84,18 @@ public static partial class Scenes
         Node("MissionClear", hud, typeof(MissionClear));
         Map map = Node("Map", hud, typeof(Map)).GetComponent<Map>();
         map.mark = Asset("mark", typeof(UISprite), typeof(TweenColor));
+        map.point1 = Asset("point1", typeof(UISprite));
+        map.point2 = Asset("point2", typeof(UISprite));
+        map.point3 = Asset("point3", typeof(UISprite));
+        map.missionTarget = Asset("missionTarget", typeof(UISprite));
         ui.npcHP = Node("npcHP", hud);
         ui.GameText = Node("GameText", hud, typeof(GameText));
         ui.autoCannon_empty_text = Node("autoCannon_empty_text", hud, typeof(GameText)).GetComponent<GameText>();
-        foreach (GameObject text in new[] { ui.GameText, ui.autoCannon_empty_text.gameObject }) text.SetActive(false);
+        ui.Bomb_empty_text = Node("Bomb_empty_text", hud, typeof(GameText));
+        ui.rocket_empty_text = Node("rocket_empty_text", hud, typeof(GameText));
+        ui.refresh_empty_text = Node("refresh_empty_text", hud, typeof(GameText));
+        ui.gun_empty_text = Node("gun_empty_text", hud, typeof(GameText));
+        foreach (GameObject text in new[] { ui.GameText, ui.autoCannon_empty_text.gameObject, ui.Bomb_empty_text, ui.rocket_empty_text, ui.refresh_empty_text, ui.gun_empty_text }) text.SetActive(false);
 
         ui.landing = Node("Landing", root, typeof(Landing));
         ui.pause = Node("Pause", root, typeof(Pause));
@@ -145,6 +153,8 @@ public static partial class Scenes
             for (int i = 0; i < 10; i++) Spot(set.transform, 0, -1, new Vector3((i % 2 == 0 ? -1 : 1) * 300, 80, ((i % 2 == 0 ? i : 9 - i) / 2 - 2) * 200), i % 2 == 0 ? 90 : -90);
             return set;
         }
+        // A mission's world lies inside the area the minimap shows (world x and z 50 to 1950).
+        set.transform.position = new Vector3(1000, 0, 1000);
         Spot(set.transform, 0, -1, new Vector3(0, 60, -300), 0);
         for (int i = 0; i < 3; i++) Spot(set.transform, 1, 0, new Vector3(-40 + 40 * i, 0, 200), 180);
         Spot(set.transform, 1, 1, new Vector3(30, 0, 350), 180);
@@ -194,6 +204,11 @@ public static partial class Scenes
         npc.GetComponent<NPCCtl>().tableIndex = Row(path);
         npc.GetComponent<SphereCollider>().radius = 4;
         Node("body", npc.transform, typeof(MeshRenderer));
+        // The gun points stand where a unit's guns are, above its base.
+        NPCCtl ctl = npc.GetComponent<NPCCtl>();
+        ctl.weapon1 = Node("weapon1", npc.transform).transform;
+        ctl.weapon2 = Node("weapon2", npc.transform).transform;
+        ctl.weapon1.localPosition = ctl.weapon2.localPosition = new Vector3(0, 3, 0);
         return npc;
     }
 

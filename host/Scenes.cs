@@ -97,12 +97,15 @@ public static partial class Scenes
         ctl.w1_plane_dy_fire01 = Node("w1_plane_dy_fire01", plane.transform).transform;
         ctl.w1_plane_dy_fire01.localPosition = new Vector3(0f, 0f, 3f);
         Node("aimbar", ctl.w1_plane_dy_fire01, typeof(AimbarCtl), typeof(MeshRenderer));
+        // The body is a fighter's size: its wings reach 5 either side.
         CapsuleCollider body = plane.GetComponent<CapsuleCollider>();
-        body.radius = 2f;
-        body.height = 8f;
+        body.radius = 5f;
+        body.height = 14f;
         body.direction = 2;
         plane.GetComponent<Rigidbody>().useGravity = false;
         plane.GetComponent<Animation>().player.lengths["Gameover"] = 2f;
+        // The idle clip loops until another clip is played.
+        plane.GetComponent<Animation>().player.lengths["Idle"] = float.PositiveInfinity;
         return plane;
     }
 

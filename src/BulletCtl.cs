@@ -45,7 +45,8 @@ public class BulletCtl : BulletBase
 
     new void OnTriggerEnter(Collider other)
     {
-        if (isBurst || TagMgr.isBullet(other.transform.tag))
+        // An NPC's shot takes its group's layer and passes through the units of that group, its shooter too.
+        if (isBurst || TagMgr.isBullet(other.transform.tag) || (other.gameObject.layer == gameObject.layer && other.GetComponentInParent<NPCCtl>() != null))
             return;
 
         AirplaneCtl plane = other.gameObject.GetComponentInParent<AirplaneCtl>();

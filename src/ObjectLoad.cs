@@ -5,7 +5,7 @@ public static class ObjectLoad
 {
     public static class ID
     {
-        public const int PLAYER_RELOAD = 1;     // MISSILE
+        public const int PLAYER_RELOAD = 7;     // MISSILE
         public const int PLAYER_ADCALL = 2;     // REPAIR
         public const int PLAYER_SHIELD = 6;     // ADDTIMER
     }

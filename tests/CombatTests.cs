@@ -43,6 +43,21 @@ public class CombatTests
     }
 
     [Fact]
+    public void EnemyFireReachesThePlaneAndNoShotBurstsOnItsShooter()
+    {
+        Sortie(0);
+        NPCCtl tank = Units(1).First();
+        GameObject shot = TagMgr.BulletMgr.Create(0, tank.weapon1.position, Quaternion.identity);
+        shot.layer = tank.gameObject.layer;
+        TestGame.Run("frames 2");
+        Assert.True(shot != null);
+
+        int hp = TagMgr.AirplaneCtl.hp;
+        TestGame.Run("seconds 20");
+        Assert.True(TagMgr.AirplaneCtl.hp < hp);
+    }
+
+    [Fact]
     public void APickupAddsItsGold()
     {
         Sortie(0);

@@ -57,7 +57,7 @@ public class LobbyTests
         // A run shows three ads at most; the lobby waits for no fourth.
         TestGame.Run("call MainUIMgr.Main_GoUnityAD", "frames 3", "call MainUIMgr.Main_GoUnityAD", "frames 3");
         Assert.Equal(gold + 2 * MainUIMgr.AD_REWARD_GOLD, Constant.Instance.userGold);
-        Assert.Equal(0, TagMgr.MainUIMgr.waitPopup.Count);
+        Assert.Empty(TagMgr.MainUIMgr.waitPopup);
         Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
     }
 }

@@ -12,24 +12,23 @@ public class PauseTests
     }
 
     [Fact]
-    public void TheRepairIsChargedAndHealsOnlyWhenAffordable()
+    public void TheBarrierIsChargedAndShieldsOnlyWhenAffordable()
     {
         Sortie();
         Constant c = Constant.Instance;
-        TableMgr.Item_Consumable repair = TableMgr.item_consumable[Pause.idx];
+        TableMgr.Item_Consumable barrier = TableMgr.item_consumable[Pause.idx];
         AirplaneCtl plane = TagMgr.AirplaneCtl;
-        plane.hp = 10;
         int gold = c.userGold;
         TestGame.Run("call GameUIMgr.InGame_Pause", "frames 1", "call GameUIMgr.Pause_ItemGet", "frames 1");
-        Assert.Equal(gold - repair.PriceGold, c.userGold);
-        Assert.Equal(TableMgr.fighter[plane.tableIndex].HP, plane.hp);
+        Assert.Equal(gold - barrier.PriceGold, c.userGold);
+        Assert.True(plane.isAvoidabilityTime);
 
         TestGame.Run("call Popup.PopupOK");
-        plane.hp = 10;
-        c.UpdateUser(c.userBP, c.userM, repair.PriceGold - 1);
+        float shield = plane.AvoidabilityTime;
+        c.UpdateUser(c.userBP, c.userM, barrier.PriceGold - 1);
         TestGame.Run("call GameUIMgr.Pause_ItemGet", "frames 1");
-        Assert.Equal(repair.PriceGold - 1, c.userGold);
-        Assert.Equal(10, plane.hp);
+        Assert.Equal(barrier.PriceGold - 1, c.userGold);
+        Assert.Equal(shield, plane.AvoidabilityTime);
         Assert.Equal(TableMgr.Text_MessageGetText(3), ((Popup)GameHost.Get("Popup")).text.text);
     }
 
@@ -59,6 +58,23 @@ public class PauseTests
         Assert.True(healed > 10);
         Assert.Equal(-1, GameUIMgr.addItemConsumableInofIdx);
         plane.hp = 10;
+        TestGame.Run("frames 2");
+        Assert.False(TagMgr.GameUIMgr.advertise.activeSelf);
+    }
+
+    [Fact]
+    public void TheAdOfferOutOfAmmoRefillsTheMissilesOnce()
+    {
+        Sortie();
+        AirplaneCtl plane = TagMgr.AirplaneCtl;
+        plane.missileCnt = plane.bombCnt = 0;
+        TestGame.Run("frames 2");
+        Assert.True(TagMgr.GameUIMgr.advertise.activeSelf);
+
+        TestGame.Run("call GameUIMgr.ShowAd", "frames 1", "call PopupIngame.PopupSelectOK", "frames 2");
+        Assert.Equal(plane.rocketLoad, plane.missileCnt);
+        Assert.Equal(plane.bombLoad, plane.bombCnt);
+        plane.missileCnt = 0;
         TestGame.Run("frames 2");
         Assert.False(TagMgr.GameUIMgr.advertise.activeSelf);
     }
