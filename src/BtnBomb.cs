@@ -18,9 +18,16 @@ public class BtnBomb : BtnBoosterUp
         cnt.text = TagMgr.AirplaneCtl == null ? "" : TagMgr.AirplaneCtl.bombCnt.ToString();
     }
 
+    /// <summary>A bomb is dropped: its cool time starts, and quest 12 counts it.</summary>
+    public new void SetCoolTime(float cooltime)
+    {
+        base.SetCoolTime(cooltime);
+        AssemblyCSharp.Constant.Instance.UpdateQuestNow(12, 1);
+    }
+
     public void BombReSet()
     {
-        SetCoolTime(0f);
+        base.SetCoolTime(0f);
         Init();
     }
 

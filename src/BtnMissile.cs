@@ -18,9 +18,16 @@ public class BtnMissile : BtnBoosterUp
         cnt.text = TagMgr.AirplaneCtl == null ? "" : TagMgr.AirplaneCtl.missileCnt.ToString();
     }
 
+    /// <summary>A rocket is fired: its cool time starts, and quest 13 counts it.</summary>
+    public new void SetCoolTime(float cooltime)
+    {
+        base.SetCoolTime(cooltime);
+        AssemblyCSharp.Constant.Instance.UpdateQuestNow(13, 1);
+    }
+
     public void MissileReSet()
     {
-        SetCoolTime(0f);
+        base.SetCoolTime(0f);
         Init();
     }
 

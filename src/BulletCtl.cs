@@ -46,7 +46,8 @@ public class BulletCtl : BulletBase
     new void OnTriggerEnter(Collider other)
     {
         // An NPC's shot takes its group's layer and passes through the units of that group, its shooter too.
-        if (isBurst || TagMgr.isBullet(other.transform.tag) || (other.gameObject.layer == gameObject.layer && other.GetComponentInParent<NPCCtl>() != null))
+        NPCCtl npc = other.GetComponentInParent<NPCCtl>();
+        if (isBurst || TagMgr.isBullet(other.transform.tag) || (npc != null && other.gameObject.layer == gameObject.layer))
             return;
 
         AirplaneCtl plane = other.gameObject.GetComponentInParent<AirplaneCtl>();
@@ -57,6 +58,9 @@ public class BulletCtl : BulletBase
                 return;
             plane.CollisionNet(this);
         }
+        // A player's shot (named "A", as NPCCtl tells them) that hits an enemy unit counts for quest 11.
+        if ("A" == name && npc != null && TableMgr.npc[npc.tableIndex].Group != TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].Group)
+            AssemblyCSharp.Constant.Instance.UpdateQuestNow(11, 1);
         Burst();
     }
 

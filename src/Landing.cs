@@ -54,6 +54,11 @@ public class Landing : MonoBehaviour
 			saveData[(int)Constant.CODE_SAVEDATA.SAVEDATA_EPISODE_1 + episode] = 1;
 		}
 
+		// A cleared mission counts for quest 7, a flown one for daily quest slot 2.
+		if (isComplete)
+			c.UpdateQuestNow(7, 1);
+		c.UpdateDailyQuestNow(2, 1);
+
 		GooglePlayCtl.CheckGoogleAchievement();
 
 		c.UpdateCloud();

@@ -73,7 +73,7 @@ public class CombatTests
     {
         Sortie(0);
         Constant c = Constant.Instance;
-        int bp = c.userBP;
+        int bp = c.userBP, cleared = c.questNow[7], flown = c.dailyQuestNow[2];
         foreach (NPCCtl rifleman in Units(0)) Hit(rifleman, 1000);
         TestGame.Run("call GameUIMgr.InGame_GoLanding", "frames 1");
 
@@ -82,6 +82,8 @@ public class CombatTests
         int earned = TagMgr.DropItemMgr.BP + TagMgr.NPCMgr.DScore;
         Assert.True(earned > 0);
         Assert.Equal(bp + earned, c.userBP);
+        Assert.Equal(cleared + 1, c.questNow[7]);
+        Assert.Equal(flown + 1, c.dailyQuestNow[2]);
         Assert.Contains("\"userBP\":" + c.userBP, PlayerPrefs.GetString("UserData"));
     }
 

@@ -48,10 +48,11 @@ public class MissionTests
         TestGame.ToLobby();
         TestGame.ToSortie(0);
         AirplaneCtl plane = TagMgr.AirplaneCtl;
-        int bombs = plane.bombCnt;
+        int bombs = plane.bombCnt, dropped = AssemblyCSharp.Constant.Instance.questNow[12];
 
         TestGame.Run("call GameUIMgr.InGame_BombRelease", "frames 1");
         Assert.Equal(bombs - 1, plane.bombCnt);
+        Assert.Equal(dropped + 1, AssemblyCSharp.Constant.Instance.questNow[12]);
         BulletCtl bomb = Object.FindObjectsOfType<BulletCtl>().Single(b => b.tableIndex == (int)BulletCtl.TABLEINDEX.BULLET_004);
         Vector3 marker = plane.bombTargetBackup.transform.position;
         Assert.Equal(marker.x, bomb.transform.position.x, 1);

@@ -28,6 +28,19 @@ public class QuestTests
     }
 
     [Fact]
+    public void TheDaysDailyQuestsAreKeptOnTheNextStart()
+    {
+        string dir = TestGame.NewSaveDir();
+        TestGame.Start(dir);
+        TestGame.ToLobby();
+        int[] drawn = (int[])Constant.Instance.dailyQuestNum.Clone();
+
+        TestGame.Start(dir);
+        TestGame.ToLobby();
+        Assert.Equal(drawn, Constant.Instance.dailyQuestNum);
+    }
+
+    [Fact]
     public void ADailyQuestPaysBothRewardsOnce()
     {
         TestGame.Start(TestGame.NewSaveDir());

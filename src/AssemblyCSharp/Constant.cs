@@ -219,6 +219,7 @@ namespace AssemblyCSharp
 				dailyQuestNow[slot] = 0;
 				dailyQuestClear[slot] = false;
 			}
+			TableMgr.SaveForEncrypt(true);
 		}
 
 		// ---- the user's document -------------------------------------------------------------
