@@ -156,8 +156,11 @@ public static class GameHost
         MethodInfo m = t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .FirstOrDefault(x => x.Name == members[0] && x.GetParameters().Length == args.Length)
             ?? t.GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
-            .FirstOrDefault(x => x.Name == members[0] && x.GetParameters().Length == args.Length)
+            .FirstOrDefault(x => x.Name == members[0] && x.Name.StartsWith("On") && x.GetParameters().Length == args.Length)
             ?? throw new ArgumentException(t.Name + " has no method " + members[0] + " with " + args.Length + " argument(s)");
+        // What a purchase buys is handed over only by billing's paid answer; no button calls these.
+        if ((t == typeof(Package) && m.Name == "GetPackage") || (t == typeof(GameUIMgr) && m.Name == "GetGold"))
+            throw new ArgumentException(t.Name + "." + m.Name + " runs only on a paid purchase");
         object target = m.IsStatic ? null : Instance(t, index);
         object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         return m.Invoke(target, values);

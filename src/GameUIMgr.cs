@@ -171,7 +171,6 @@ public class GameUIMgr : MonoBehaviour
 		int addidx = TableMgr.shop_exchange[StoreCtl.selectidx].ItemIndex;
 		int cost = TableMgr.item_consumable[addidx].Gold;
 		
-		CreateWaitPopup();
 		WaitPopup.state = WaitPopup.STATE.Gold;
 		Constant.Instance.UpdateUser(Constant.Instance.userBP, Constant.Instance.userM, Constant.Instance.userGold + cost);
 

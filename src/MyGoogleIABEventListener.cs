@@ -1,8 +1,10 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Buys the selected package (StoreCtl.selectidx - 6) through Google Play billing: a paid purchase
-/// grants it (Package.GetPackage); otherwise the wait popup closes and the player is told.
+/// Buys the selected store index (StoreCtl.selectidx: 0 to 5 the in-game cash rows, 6 and up the
+/// packages) through Google Play billing: a paid purchase grants it (GameUIMgr.GetGold,
+/// Package.GetPackage); otherwise the wait popup closes and the player is told.
 /// </summary>
 public class MyGoogleIABEventListener : MonoBehaviour
 {
@@ -24,27 +26,39 @@ public class MyGoogleIABEventListener : MonoBehaviour
 		GoogleIAB.purchaseFailedEvent -= purchaseFailed;
 	}
 
-	public static string GetSku(int package)
+	/// <summary>One product per store index: the cash rows, then the packages.</summary>
+	public static string GetSku(int storeIndex)
 	{
-		return "package_" + package;
+		return storeIndex < 6 ? "gold_" + storeIndex : "package_" + (storeIndex - 6);
 	}
 
 	public void consumeProduct()
 	{
-		GoogleIAB.purchaseProduct(GetSku(StoreCtl.selectidx - 6));
+		GoogleIAB.purchaseProduct(GetSku(StoreCtl.selectidx));
 	}
 
 	void purchaseSucceeded(string sku)
 	{
+		// GetGold's own reply closes its wait popup and shows the result.
+		if (StoreCtl.selectidx < 6)
+		{
+			TagMgr.GameUIMgr.GetGold();
+			return;
+		}
 		Package.Instance.GetPackage();
 		WaitPopup.state = WaitPopup.STATE.None;
 	}
 
 	void purchaseFailed(string error)
 	{
-		if (TagMgr.MainUIMgr.waitPopup.Count > 0)
-			Destroy((GameObject)TagMgr.MainUIMgr.waitPopup.Pop());
+		// The wait popup is the lobby's, or the mission's for its cash tab.
+		Stack waitPopup = TagMgr.MainUIMgr != null ? TagMgr.MainUIMgr.waitPopup : TagMgr.GameUIMgr.waitPopup;
+		if (waitPopup.Count > 0)
+			Destroy((GameObject)waitPopup.Pop());
 		WaitPopup.state = WaitPopup.STATE.None;
-		TagMgr.MainUIMgr.CreatePopup(27);
+		if (TagMgr.MainUIMgr != null)
+			TagMgr.MainUIMgr.CreatePopup(27);
+		else
+			TagMgr.GameUIMgr.CreatePopup(27);
 	}
 }

@@ -33,14 +33,23 @@ public class PauseTests
     }
 
     [Fact]
-    public void GetGoldCreditsOnceAndClosesItsPopup()
+    public void TheCashTabPaysGoldOnlyForAPaidPurchase()
     {
         Sortie();
         Constant c = Constant.Instance;
-        int gold = c.userGold;
-        TestGame.Run("call GameUIMgr.InGame_Pause", "frames 1", "call GameUIMgr.Pause_GoCoin", "frames 1", "call ExchangeOnClick#1.OnClick", "call GameUIMgr.GetGold", "frames 2");
-        Assert.Equal(gold + TableMgr.item_consumable[TableMgr.shop_exchange[1].ItemIndex].Gold, c.userGold);
-        Assert.Empty(Object.FindObjectsOfType<WaitPopup>());
+        int gold = c.userGold, freeAD = c.userFreeAD;
+        TestGame.Run("call GameUIMgr.InGame_Pause", "frames 1", "call GameUIMgr.Pause_GoCash", "frames 1", "call ExchangeOnClick#2.Click_Buy", "frames 3");
+        Assert.Equal(gold, c.userGold);
+        Assert.Equal(freeAD, c.userFreeAD);
+        Assert.Empty(TagMgr.GameUIMgr.waitPopup);
+        Assert.Equal(TableMgr.Text_MessageGetText(27), ((Popup)GameHost.Get("Popup")).text.text);
+
+        TestGame.Run("call Popup.PopupOK");
+        GoogleIAB.Pay(MyGoogleIABEventListener.GetSku(2));
+        TestGame.Run("call ExchangeOnClick#2.Click_Buy", "frames 3");
+        Assert.Equal(gold + TableMgr.item_consumable[TableMgr.shop_exchange[2].ItemIndex].Gold, c.userGold);
+        Assert.Equal(1, c.userFreeAD);
+        Assert.Empty(TagMgr.GameUIMgr.waitPopup);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -58,7 +58,7 @@ public class StoreTests
         Assert.Equal(TableMgr.Text_MessageGetText(27), ((Popup)GameHost.Get("Popup")).text.text);
 
         int package = Package.Instance._PackageList[0];
-        GoogleIAB.Pay(MyGoogleIABEventListener.GetSku(package));
+        GoogleIAB.Pay(MyGoogleIABEventListener.GetSku(package + 6));
         TestGame.Run("call MainUIMgr.Main_GoPackage", "frames 1", "call Package.Click_Buy", "frames 2");
         TableMgr.Package_Info info = TableMgr.package_Info[package];
         for (int i = 0; i < info.itemType.Length; i++)
