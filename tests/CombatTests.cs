@@ -5,13 +5,6 @@ using Xunit;
 
 public class CombatTests
 {
-    static void Sortie(int slot)
-    {
-        TestGame.Start(TestGame.NewSaveDir());
-        TestGame.ToLobby();
-        TestGame.ToSortie(slot);
-    }
-
     static NPCCtl[] Units(int row)
     {
         return Object.FindObjectsOfType<NPCCtl>().Where(n => n.tableIndex == row && n.hp > 0).ToArray();
@@ -29,7 +22,7 @@ public class CombatTests
     [Fact]
     public void ABulletTakesItsDamageAndAKillIsCountedAtZero()
     {
-        Sortie(0);
+        TestGame.Sortie(0);
         NPCCtl rifleman = Units(0).First();
         int hp = rifleman.hp, quest = Constant.Instance.questNow[0];
 
@@ -45,7 +38,7 @@ public class CombatTests
     [Fact]
     public void EnemyFireReachesThePlaneAndNoShotBurstsOnItsShooter()
     {
-        Sortie(0);
+        TestGame.Sortie(0);
         NPCCtl tank = Units(1).First();
         GameObject shot = TagMgr.BulletMgr.Create(0, tank.weapon1.position, Quaternion.identity);
         shot.layer = tank.gameObject.layer;
@@ -60,7 +53,7 @@ public class CombatTests
     [Fact]
     public void APickupAddsItsGold()
     {
-        Sortie(0);
+        TestGame.Sortie(0);
         int gold = TagMgr.DropItemMgr.gold;
         int coin = TableMgr.item_consumable.FindIndex(i => i.Gold > 0);
         TagMgr.DropItemMgr.Create(coin, TagMgr.AirplaneCtl.transform.position, Quaternion.identity);
@@ -71,7 +64,7 @@ public class CombatTests
     [Fact]
     public void MeetingTheKillGoalEndsCompleteAndPaysTheResult()
     {
-        Sortie(0);
+        TestGame.Sortie(0);
         Constant c = Constant.Instance;
         int bp = c.userBP, cleared = c.questNow[7], flown = c.dailyQuestNow[2];
         foreach (NPCCtl rifleman in Units(0)) Hit(rifleman, 1000);
@@ -90,7 +83,7 @@ public class CombatTests
     [Fact]
     public void RunningOutOfTimeEndsIncomplete()
     {
-        Sortie(4);
+        TestGame.Sortie(4);
         TestGame.Run("seconds " + (TableMgr.mission[4].LimitedTime + 1));
         Assert.True(TagMgr.GameUIMgr.landing.activeSelf);
         Assert.False(Landing.isComplete);
@@ -99,7 +92,7 @@ public class CombatTests
     [Fact]
     public void LosingTheProtectedUnitFailsTheMission()
     {
-        Sortie(3);
+        TestGame.Sortie(3);
         NPCCtl truck = Units(4).Single();
         Hit(truck, 1000);
         Assert.True(TagMgr.GameUIMgr.landing.activeSelf);

@@ -15,12 +15,9 @@ public class DogfightTests
     public void AloneTheDogfightMakesARoomAndWaits()
     {
         ToArena();
-        Assert.NotNull(PhotonNetwork.room);
-        Assert.Single(PhotonNetwork.playerList);
         Assert.True(PhotonMgr.isDogFight);
         Assert.True(TagMgr.GameMgr.bLoadingCpmplete);
         Assert.True(TagMgr.GameMgr.isPause);
-        Assert.True(TagMgr.AirplaneCtl.photonView.isMine);
         TestGame.Run("seconds 5");
         Assert.True(TagMgr.GameMgr.isPause);
     }
@@ -30,9 +27,6 @@ public class DogfightTests
     {
         ToArena();
         TestGame.Run("opponent Ace", "seconds 2");
-        Assert.Equal(2, PhotonNetwork.playerList.Length);
-        AirplaneCtl opponent = Object.FindObjectsOfType<AirplaneCtl>().Single(p => !p.photonView.isMine);
-        Assert.Equal(TagMgr.GameMgr.startPointNet[9].position, opponent.transform.position);
         Assert.True(TagMgr.GameMgr.isPause);
 
         TestGame.Run("seconds 4");

@@ -70,7 +70,7 @@ public class LabTests
     }
 
     [Fact]
-    public void ResetClearsTheStepsAndRepairStaysWithinTheFightersLimit()
+    public void ResetClearsTheStepsAndRepairRestoresTheFightersLimit()
     {
         OpenLab();
         Constant c = Constant.Instance;
@@ -81,11 +81,11 @@ public class LabTests
         TestGame.Run("call Lab.ShowInitialization", "frames 1", "call LabChoicePopup.ClickGoldItem", "frames 1", "call LabPopup.StartProcess", "frames 3", "call LabPopup.HidePopup");
         Assert.Equal(0, c.GetResearchCnt(fighter));
 
-        for (int i = 0; i < 5; i++)
-        {
-            c.UpdateUser(c.userBP, c.userM, 100000);
-            TestGame.Run("call Lab.ShowRepair", "frames 1", "call LabChoicePopup.ClickGoldItem", "frames 3", "call LabPopup.HidePopup");
-            Assert.InRange(c.GetMaxResearchCnt(fighter), 0, TableMgr.fighter[fighter].MaxResearch);
-        }
+        // The gold repair always raises the limit by two or more, up to the fighter's own.
+        int max = TableMgr.fighter[fighter].MaxResearch;
+        c.SetMaxResearchCnt(fighter, (byte)(max - 1));
+        c.UpdateUser(c.userBP, c.userM, 100000);
+        TestGame.Run("call Lab.ShowRepair", "frames 1", "call LabChoicePopup.ClickGoldItem", "frames 3", "call LabPopup.HidePopup");
+        Assert.Equal(max, c.GetMaxResearchCnt(fighter));
     }
 }

@@ -24,9 +24,7 @@ public class MissionTests
     [Fact]
     public void TheGunSpendsRoundsWhoseBulletsFlyAndExpire()
     {
-        TestGame.Start(TestGame.NewSaveDir());
-        TestGame.ToLobby();
-        TestGame.ToSortie(0);
+        TestGame.Sortie(0);
         AirplaneCtl plane = TagMgr.AirplaneCtl;
         int rounds = plane.gunCntCur;
 
@@ -44,9 +42,7 @@ public class MissionTests
     [Fact]
     public void ReleasingTheBombDropsOneAtTheMarker()
     {
-        TestGame.Start(TestGame.NewSaveDir());
-        TestGame.ToLobby();
-        TestGame.ToSortie(0);
+        TestGame.Sortie(0);
         AirplaneCtl plane = TagMgr.AirplaneCtl;
         int bombs = plane.bombCnt, dropped = AssemblyCSharp.Constant.Instance.questNow[12];
 

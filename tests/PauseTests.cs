@@ -4,17 +4,10 @@ using Xunit;
 
 public class PauseTests
 {
-    static void Sortie()
-    {
-        TestGame.Start(TestGame.NewSaveDir());
-        TestGame.ToLobby();
-        TestGame.ToSortie(0);
-    }
-
     [Fact]
     public void TheBarrierIsChargedAndShieldsOnlyWhenAffordable()
     {
-        Sortie();
+        TestGame.Sortie(0);
         Constant c = Constant.Instance;
         TableMgr.Item_Consumable barrier = TableMgr.item_consumable[Pause.idx];
         AirplaneCtl plane = TagMgr.AirplaneCtl;
@@ -35,7 +28,7 @@ public class PauseTests
     [Fact]
     public void TheCashTabPaysGoldOnlyForAPaidPurchase()
     {
-        Sortie();
+        TestGame.Sortie(0);
         Constant c = Constant.Instance;
         int gold = c.userGold, freeAD = c.userFreeAD;
         TestGame.Run("call GameUIMgr.InGame_Pause", "frames 1", "call GameUIMgr.Pause_GoCash", "frames 1", "call ExchangeOnClick#2.Click_Buy", "frames 3");
@@ -56,7 +49,7 @@ public class PauseTests
     [Fact]
     public void TheAdOfferAtLowHpGrantsItsItemOnce()
     {
-        Sortie();
+        TestGame.Sortie(0);
         AirplaneCtl plane = TagMgr.AirplaneCtl;
         plane.hp = 10;
         TestGame.Run("frames 2");
@@ -74,7 +67,7 @@ public class PauseTests
     [Fact]
     public void TheAdOfferOutOfAmmoRefillsTheMissilesOnce()
     {
-        Sortie();
+        TestGame.Sortie(0);
         AirplaneCtl plane = TagMgr.AirplaneCtl;
         plane.missileCnt = plane.bombCnt = 0;
         TestGame.Run("frames 2");

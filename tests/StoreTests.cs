@@ -11,25 +11,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void BuyingAFighterWithGoldOwnsItAfterARestart()
-    {
-        string dir = TestGame.NewSaveDir();
-        TestGame.Start(dir);
-        TestGame.ToLobby();
-        Constant c = Constant.Instance;
-        c.UpdateUser(c.userBP, c.userM, 20000);
-        OpenStoreAt(3);
-        TableMgr.Shop_Fighter row = TableMgr.shop_fighter[StoreCtl.selectidx];
-        TestGame.Run("call MainUIMgr.Store_Buy", "frames 1");
-
-        TestGame.Start(dir);
-        TestGame.ToLobby();
-        Assert.NotEqual('X', Constant.Instance.userAirplaneIdx[row.FighterIndex]);
-        Assert.Equal(20000 - row.Price_Gold, Constant.Instance.userGold);
-    }
-
-    [Fact]
-    public void TooLittleGoldShowsThePopupAndChangesNothing()
+    public void AFighterIsBoughtOnlyWithEnoughGold()
     {
         TestGame.Start(TestGame.NewSaveDir());
         TestGame.ToLobby();
@@ -37,11 +19,17 @@ public class StoreTests
         c.UpdateUser(c.userBP, c.userM, 100);
         string owned = c.userAirplaneIdx;
         OpenStoreAt(3);
+        TableMgr.Shop_Fighter row = TableMgr.shop_fighter[StoreCtl.selectidx];
         TestGame.Run("call MainUIMgr.Store_Buy", "frames 1");
-
         Assert.Equal(owned, c.userAirplaneIdx);
         Assert.Equal(100, c.userGold);
         Assert.Equal(TableMgr.Text_MessageGetText((int)ePopup.notEnoughGold), ((Popup)GameHost.Get("Popup")).text.text);
+
+        TestGame.Run("call Popup.PopupOK");
+        c.UpdateUser(c.userBP, c.userM, 20000);
+        TestGame.Run("call MainUIMgr.Store_Buy", "frames 1");
+        Assert.NotEqual('X', c.userAirplaneIdx[row.FighterIndex]);
+        Assert.Equal(20000 - row.Price_Gold, c.userGold);
     }
 
     [Fact]

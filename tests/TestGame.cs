@@ -29,6 +29,14 @@ static class TestGame
         foreach (string c in commands) GameHost.Execute(c);
     }
 
+    /// <summary>A new start, through the lobby into a mission and its sortie.</summary>
+    public static void Sortie(int slot)
+    {
+        Start(NewSaveDir());
+        ToLobby();
+        ToSortie(slot);
+    }
+
     /// <summary>From the lobby into a mission, through its countdown to the sortie.</summary>
     public static void ToSortie(int slot)
     {
