@@ -1,6 +1,7 @@
 // Stand-ins for the rewarded-ad and banner services (AdColony, Vungle, Unity Ads, AdMob): an ad is
 // always available; showing one completes and reports on the next frame. A test may set the next
-// result (watched to the end or skipped); nothing else does.
+// Unity ad's result (watched to the end or skipped); nothing else does. AdMob's banner and
+// interstitial are only declared by the game: none is made, so none is ever loaded.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,8 +15,6 @@ public static class AdColony
     public static V4VCResultDelegate OnV4VCResult;
     public static AdAvailabilityChangeDelegate OnAdAvailabilityChange;
     public static VideoFinishedDelegate OnVideoFinished;
-    /// <summary>Whether the next ad is watched to the end (a test's setting).</summary>
-    public static bool nextCompletes = true;
 
     public static void Configure(string appVersion, string appId, params string[] zoneIds) { }
 
@@ -25,11 +24,10 @@ public static class AdColony
 
     public static void ShowV4VC(bool popup, string zoneId)
     {
-        bool completes = nextCompletes;
         EngineHost.NextFrame(() =>
         {
-            if (OnVideoFinished != null) OnVideoFinished(completes);
-            if (OnV4VCResult != null) OnV4VCResult(completes, "reward", completes ? 1 : 0);
+            if (OnVideoFinished != null) OnVideoFinished(true);
+            if (OnV4VCResult != null) OnV4VCResult(true, "reward", 1);
         });
     }
 }
@@ -42,7 +40,6 @@ public class AdFinishedEventArgs : EventArgs
 public static class Vungle
 {
     public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
-    public static bool nextCompletes = true;
 
     public static void init(string androidAppId, string iosAppId, string windowsAppId) { }
 
@@ -52,7 +49,7 @@ public static class Vungle
 
     public static void playAdWithOptions(Dictionary<string, object> options)
     {
-        AdFinishedEventArgs args = new AdFinishedEventArgs { IsCompletedView = nextCompletes };
+        AdFinishedEventArgs args = new AdFinishedEventArgs { IsCompletedView = true };
         EngineHost.NextFrame(() => { if (onAdFinishedEvent != null) onAdFinishedEvent(args); });
     }
 }
@@ -92,50 +89,15 @@ namespace UnityEngine.Advertisements
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
-
-    public class AdSize
-    {
-        public static readonly AdSize Banner = new AdSize();
-        public static readonly AdSize SmartBanner = new AdSize();
-    }
-
-    public class AdRequest
-    {
-        public class Builder
-        {
-            public Builder AddTestDevice(string id) { return this; }
-            public AdRequest Build() { return new AdRequest(); }
-        }
-    }
-
     public class BannerView
     {
-        public bool shown;
-
-        public BannerView(string adUnitId, AdSize size, AdPosition position) { }
-
-        public void LoadAd(AdRequest request) { }
-
-        public void Show() { shown = true; }
-
-        public void Hide() { shown = false; }
-
-        public void Destroy() { shown = false; }
+        public void Hide() { }
     }
 
     public class InterstitialAd
     {
-        bool loaded;
+        public bool IsLoaded() { return false; }
 
-        public InterstitialAd(string adUnitId) { }
-
-        public void LoadAd(AdRequest request) { loaded = true; }
-
-        public bool IsLoaded() { return loaded; }
-
-        public void Show() { loaded = false; }
-
-        public void Destroy() { }
+        public void Show() { }
     }
 }

@@ -9,15 +9,11 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        public bool savedGames;
-
         public class Builder
         {
-            readonly PlayGamesClientConfiguration config = new PlayGamesClientConfiguration();
+            public Builder EnableSavedGames() { return this; }
 
-            public Builder EnableSavedGames() { config.savedGames = true; return this; }
-
-            public PlayGamesClientConfiguration Build() { return config; }
+            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
         }
     }
 }
@@ -39,13 +35,12 @@ namespace GooglePlayGames
 
         static PlayGamesPlatform instance;
         readonly LocalUser user = new LocalUser();
-        public PlayGamesClientConfiguration configuration;
         public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
         public readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 
         public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
 
-        public static void InitializeInstance(PlayGamesClientConfiguration config) { Instance.configuration = config; }
+        public static void InitializeInstance(PlayGamesClientConfiguration config) { }
 
         public static PlayGamesPlatform Activate()
         {

@@ -1,9 +1,8 @@
-// Stand-in for the JsonFx library: the replies name only its namespace; its reader hands on to
-// System.Text.Json.
+// Stand-in for the JsonFx library: the replies name only its namespace (`using JsonFx.Json;`) and
+// call nothing in it, so it holds no public member.
 namespace JsonFx.Json
 {
-    public class JsonReader
+    static class Namespace
     {
-        public T Read<T>(string json) { return System.Text.Json.JsonSerializer.Deserialize<T>(json); }
     }
 }

@@ -48,7 +48,6 @@ public class UITexture : UIWidget
 
 public class UIPanel : UIRect
 {
-    public float alpha = 1f;
 }
 
 public class UIInput : MonoBehaviour
@@ -58,19 +57,13 @@ public class UIInput : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public float dragX, dragY;
-
-    public void SetDragAmount(float x, float y, bool updateScrollbars)
-    {
-        dragX = x;
-        dragY = y;
-    }
+    public void SetDragAmount(float x, float y, bool updateScrollbars) { }
 }
 
 /// <summary>Lays its active children out in a column, cellHeight apart.</summary>
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f, cellHeight = 200f;
+    public float cellHeight = 200f;
 
     public void Reposition()
     {

@@ -70,7 +70,6 @@ public class Room : RoomInfo
 {
     public bool IsOpen = true, IsVisible = true;
     public byte MaxPlayers;
-    public int PlayerCount { get { return PhotonNetwork.playerList.Length; } }
 }
 
 public class RoomOptions
@@ -81,7 +80,6 @@ public class RoomOptions
 
 public class TypedLobby
 {
-    public static readonly TypedLobby Default = new TypedLobby();
 }
 
 public class PhotonStream
@@ -91,7 +89,6 @@ public class PhotonStream
     public PhotonStream(bool write) { isWriting = write; }
 
     public bool isWriting { get; private set; }
-    public bool isReading { get { return !isWriting; } }
 
     public void SendNext(object obj) { data.Enqueue(obj); }
 
@@ -110,14 +107,12 @@ public class PhotonMessageInfo
 {
     public PhotonPlayer sender;
     public PhotonView photonView;
-    public double timestamp;
 }
 
 public class PhotonView : MonoBehaviour
 {
     public int viewID;
     public PhotonPlayer owner;
-    public Component observed;
 
     public bool isMine { get { return owner != null && owner.isLocal; } }
 

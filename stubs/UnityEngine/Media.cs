@@ -53,8 +53,6 @@ namespace UnityEngine
             float f;
             return floats.TryGetValue(property, out f) ? f : 0f;
         }
-
-        public bool HasProperty(string property) { return true; }
     }
 
     public class Renderer : Component
@@ -89,7 +87,6 @@ namespace UnityEngine
 
     public static class RenderSettings
     {
-        public static bool fog;
         public static Color fogColor = Color.gray;
         public static Material skybox;
     }
@@ -101,9 +98,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static int vibrations;
-
-        public static void Vibrate() { vibrations++; }
+        public static void Vibrate() { }
     }
 
     public class GUIText : Behaviour
@@ -255,8 +250,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, playOnAwake = true;
-        public float volume = 1f, pitch = 1f;
+        public bool playOnAwake = true;
         public ClipPlayer player = new ClipPlayer();
 
         /// <summary>Takes effect at once, on a clip that is playing too.</summary>
@@ -279,7 +273,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+        public float fieldOfView = 60f, depth;
 
         /// <summary>The camera tagged MainCamera.</summary>
         public static Camera main

@@ -50,7 +50,7 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         public bool isKinematic, useGravity = true;
     }
 
@@ -188,15 +188,11 @@ namespace UnityEngine
         static readonly bool[,] ignored = new bool[32, 32];
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
             if (layer1 < 0 || layer2 < 0) return;
             ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
         }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored[layer1, layer2]; }
 
         internal static float CastSphere(Ray ray, Vector3 c, float r)
         {
@@ -213,16 +209,11 @@ namespace UnityEngine
             return EngineHost.ActiveComponents<Collider>().Where(c => c.Active).ToArray();
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, -1); }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, -1); }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider c in Colliders())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float t = c.Cast(ray);
                 if (t >= 0f && t <= maxDistance) hits.Add(new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) });
             }
@@ -231,12 +222,7 @@ namespace UnityEngine
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
         {
-            return RaycastAll(new Ray(origin, direction), maxDistance, -1);
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+            return RaycastAll(new Ray(origin, direction), maxDistance);
         }
 
         static bool Overlap(Collider a, Collider b)

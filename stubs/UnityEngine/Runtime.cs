@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's runtime services: Time, Application, Resources, PlayerPrefs
-// (kept in a file under persistentDataPath), SystemInfo, Screen, Input and scene loading.
+// (kept in a file under the save folder, EngineHost.PersistentDataPath), SystemInfo, Screen, Input and scene loading.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +40,6 @@ namespace UnityEngine
         public static string version = "1.0";
 
         public static string dataPath { get { return EngineHost.DataPath; } }
-        public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
         public static string temporaryCachePath
         {
             get
@@ -154,7 +153,7 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        /// <summary>One id for this machine, made on first use and kept under persistentDataPath.</summary>
+        /// <summary>One id for this machine, made on first use and kept in the save folder.</summary>
         public static string deviceUniqueIdentifier
         {
             get

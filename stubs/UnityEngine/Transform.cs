@@ -49,10 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
         public Transform Find(string n)
         {
             Transform t = this;
