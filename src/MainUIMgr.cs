@@ -6,7 +6,9 @@ using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.game;
 using GoogleMobileAds.Api;
 
-/// <summary>Lobby popups: the text_message row each one shows (Popup.IDX).</summary>
+/// <summary>
+/// Lobby popups: the text_message row each one shows (Popup.IDX).
+/// </summary>
 public enum ePopup
 {
 	notEnoughGold = 3,
@@ -50,7 +52,9 @@ public class MainUIMgr : MonoBehaviour
 		Package,
 	}
 
-	/// <summary>Gold a watched rewarded ad pays.</summary>
+	/// <summary>
+	/// Gold a watched rewarded ad pays.
+	/// </summary>
 	public const int AD_REWARD_GOLD = 100;
 
 	public static bool isTutorial;
@@ -61,7 +65,9 @@ public class MainUIMgr : MonoBehaviour
 	public GameObject _WaitPopup;
 	public Transform Anchor;
 
-	/// <summary>The screens, in the order of STATE.</summary>
+	/// <summary>
+	/// The screens, in the order of STATE.
+	/// </summary>
 	public GameObject[] screens;
 
 	[System.NonSerialized]
@@ -133,7 +139,9 @@ public class MainUIMgr : MonoBehaviour
 		waitPopup.Push(obj);
 	}
 
-	/// <summary>A rewarded ad ended: a watched one pays its gold once, a skipped one nothing.</summary>
+	/// <summary>
+	/// A rewarded ad ended: a watched one pays its gold once, a skipped one nothing.
+	/// </summary>
 	public void ADResult(bool success)
 	{
 		if (WaitPopup.state != WaitPopup.STATE.AddFreeGold)
@@ -182,7 +190,10 @@ public class MainUIMgr : MonoBehaviour
 		TagMgr.StoreCtl.Reset();
 	}
 
-	public void Main_GoLab() { Show(STATE.Lab); }
+	public void Main_GoLab()
+	{
+		Show(STATE.Lab);
+	}
 
 	public void Main_GoQuest()
 	{
@@ -196,13 +207,25 @@ public class MainUIMgr : MonoBehaviour
 		Show(STATE.Main);
 	}
 
-	public void Main_GoOption() { Show(STATE.Option); }
+	public void Main_GoOption()
+	{
+		Show(STATE.Option);
+	}
 
-	public void Main_GoRanking() { StartCoroutine(ShowRanking(STATE.Ranking)); }
+	public void Main_GoRanking()
+	{
+		StartCoroutine(ShowRanking(STATE.Ranking));
+	}
 
-	public void Main_GoRankingNation() { StartCoroutine(ShowRanking(STATE.RankingNation)); }
+	public void Main_GoRankingNation()
+	{
+		StartCoroutine(ShowRanking(STATE.RankingNation));
+	}
 
-	public void Main_GoRankingNationMy() { StartCoroutine(ShowRanking(STATE.RankingNationMy)); }
+	public void Main_GoRankingNationMy()
+	{
+		StartCoroutine(ShowRanking(STATE.RankingNationMy));
+	}
 
 	/// <summary>
 	/// Opens a ranking board: once a day the player's score (userBP) goes to the score boards and
@@ -276,7 +299,9 @@ public class MainUIMgr : MonoBehaviour
 		Package.Instance.Visible(true);
 	}
 
-	/// <summary>Buys the store's selected fighter: with gold, or with M when it has no gold price.</summary>
+	/// <summary>
+	/// Buys the store's selected fighter: with gold, or with M when it has no gold price.
+	/// </summary>
 	public void Store_Buy()
 	{
 		TableMgr.Shop_Fighter shop = TableMgr.shop_fighter[StoreCtl.selectidx];
@@ -307,10 +332,17 @@ public class MainUIMgr : MonoBehaviour
 		NoticeMgr.Instance.Show(true);
 	}
 
-	/// <summary>Back to the lobby from any screen.</summary>
-	public void GoMain() { Show(STATE.Main); }
+	/// <summary>
+	/// Back to the lobby from any screen.
+	/// </summary>
+	public void GoMain()
+	{
+		Show(STATE.Main);
+	}
 
-	/// <summary>The maker's other games.</summary>
+	/// <summary>
+	/// The maker's other games.
+	/// </summary>
 	public void Main_GoCallHome()
 	{
 		Application.OpenURL(AndroidDevice.StoreUrl);
@@ -321,7 +353,9 @@ public class MainUIMgr : MonoBehaviour
 		Application.OpenURL(AndroidDevice.StoreUrl);
 	}
 
-	/// <summary>Starts the mission of the selected slot through the loading scene.</summary>
+	/// <summary>
+	/// Starts the mission of the selected slot through the loading scene.
+	/// </summary>
 	public void Main_GoMission(int slot)
 	{
 		MissionInfoCtl.mSelectIdx = slot;
@@ -330,7 +364,9 @@ public class MainUIMgr : MonoBehaviour
 		UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingUIScene");
 	}
 
-	/// <summary>The mission slot of the dogfight's arena.</summary>
+	/// <summary>
+	/// The mission slot of the dogfight's arena.
+	/// </summary>
 	public const int DOGFIGHT_SLOT = 5;
 
 	public void Main_GoDogFight()

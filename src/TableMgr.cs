@@ -13,8 +13,10 @@ public static class TableMgr
 {
     public enum Language { Korean = 1, English, Japanese, ChineseSimplified, ChineseTraditional, German, French, Spanish, Italian, Portuguese, Russian, Turkish, Thai, Indonesian, Vietnamese }
 
-    /// <summary>Research types; the value is the researchType row. HP and SPEED, read by the plane,
-    /// are the same research as LIFE and MOVE_SPEED, set by the lab.</summary>
+    /// <summary>
+    /// Research types; the value is the researchType row. HP and SPEED, read by the plane,
+    /// are the same research as LIFE and MOVE_SPEED, set by the lab.
+    /// </summary>
     public enum eRESEARCH_TYPE
     {
         BULLET_LOAD, BULLET_POWER, ROCKET_LOAD, ROCKET_POWER, ROCKET_RADIUS, BOMB_LOAD, BOMB_POWER, BOMB_RADIUS,
@@ -22,7 +24,9 @@ public static class TableMgr
         HP = LIFE, SPEED = MOVE_SPEED
     }
 
-    /// <summary>Quest rows counted by the lab.</summary>
+    /// <summary>
+    /// Quest rows counted by the lab.
+    /// </summary>
     public enum eQUEST_TYPE { RESEARCH_UNLOCK = 5, RESEARCH_RESET = 6 }
 
     public const int RESEARCH_TYPE_CNT = 16;
@@ -215,11 +219,17 @@ public static class TableMgr
     public static List<Repair_Info> repair_Info;
     public static List<Quest_Info> quest_Info;
     public static List<Quest_Text> quest_Text;
-    /// <summary>[tab][grade]: the researchInstitute_Info rows of that tab for fighters of that grade.</summary>
+    /// <summary>
+    /// [tab][grade]: the researchInstitute_Info rows of that tab for fighters of that grade.
+    /// </summary>
     public static List<List<List<short>>> researchTabGradeLink;
-    /// <summary>[grade]: the initialization_info (repair_Info) rows for fighters of that grade.</summary>
+    /// <summary>
+    /// [grade]: the initialization_info (repair_Info) rows for fighters of that grade.
+    /// </summary>
     public static List<List<short>> initGradeLink, repairGradeLink;
-    /// <summary>[slot][row]: the daily quests that may be drawn for each of the five slots.</summary>
+    /// <summary>
+    /// [slot][row]: the daily quests that may be drawn for each of the five slots.
+    /// </summary>
     public static List<List<DailyQuest_Info>> dailyQuest_InfoList;
     public static Dictionary<int, Text_Message> text_message;
     static Dictionary<int, Text_UI> text_ui;
@@ -235,8 +245,6 @@ public static class TableMgr
     {
         LoadAll();
     }
-
-    // ---- loading -------------------------------------------------------------------------------
 
     public static void LoadAll()
     {
@@ -269,29 +277,38 @@ public static class TableMgr
             List<List<short>> tab = Slot(researchTabGradeLink, researchType[r.UPType].TabType);
             Slot(tab, r.Grade).Add(r.Index);
         }
-        foreach (Initialization_info r in initialization_info) Slot(initGradeLink, r.Grade).Add(r.Index);
-        foreach (Repair_Info r in repair_Info) Slot(repairGradeLink, r.Grade).Add(r.Index);
+        foreach (Initialization_info r in initialization_info)
+            Slot(initGradeLink, r.Grade).Add(r.Index);
+        foreach (Repair_Info r in repair_Info)
+            Slot(repairGradeLink, r.Grade).Add(r.Index);
 
         dailyQuest_InfoList = new List<List<DailyQuest_Info>>();
-        foreach (DailyQuest_Info r in Load<DailyQuest_Info>("dailyQuest_Info")) Slot(dailyQuest_InfoList, r.Slot).Add(r);
+        foreach (DailyQuest_Info r in Load<DailyQuest_Info>("dailyQuest_Info"))
+            Slot(dailyQuest_InfoList, r.Slot).Add(r);
 
         text_ui = new Dictionary<int, Text_UI>();
-        foreach (Text_UI r in Load<Text_UI>("text_ui")) text_ui[r.Index] = r;
+        foreach (Text_UI r in Load<Text_UI>("text_ui"))
+            text_ui[r.Index] = r;
         LoadTexMessage(true);
     }
 
-    /// <summary>The list at index i, made (with the ones before it) when missing.</summary>
+    /// <summary>
+    /// The list at index i, made (with the ones before it) when missing.
+    /// </summary>
     static List<T> Slot<T>(List<List<T>> lists, int i)
     {
-        while (lists.Count <= i) lists.Add(new List<T>());
+        while (lists.Count <= i)
+            lists.Add(new List<T>());
         return lists[i];
     }
 
     public static void LoadTexMessage(bool reload)
     {
-        if (text_message != null && !reload) return;
+        if (text_message != null && !reload)
+            return;
         text_message = new Dictionary<int, Text_Message>();
-        foreach (Text_Message r in Load<Text_Message>("text_message")) text_message[r.Index] = r;
+        foreach (Text_Message r in Load<Text_Message>("text_message"))
+            text_message[r.Index] = r;
     }
 
     public static void LoadResourceList(ref string path, out List<Resource_Info> list, bool header)
@@ -303,25 +320,30 @@ public static class TableMgr
     {
         List<T> rows = new List<T>();
         TextAsset asset = Resources.Load<TextAsset>("11_table/" + name);
-        if (asset == null) return rows;
+        if (asset == null)
+            return rows;
         string[] lines = asset.text.Replace("\r", "").Split('\n');
         string[] header = SplitCsv(lines[0]);
         FieldInfo[] fields = Array.ConvertAll(header, h => typeof(T).GetField(h.Trim()));
         for (int l = 1; l < lines.Length; l++)
         {
-            if (lines[l].Trim().Length == 0) continue;
+            if (lines[l].Trim().Length == 0)
+                continue;
             string[] cells = SplitCsv(lines[l]);
             T row = new T();
             for (int c = 0; c < fields.Length && c < cells.Length; c++)
             {
-                if (fields[c] != null) fields[c].SetValue(row, Parse(cells[c], fields[c].FieldType));
+                if (fields[c] != null)
+                    fields[c].SetValue(row, Parse(cells[c], fields[c].FieldType));
             }
             rows.Add(row);
         }
         return rows;
     }
 
-    /// <summary>One CSV line; a cell in double quotes may hold commas and doubled quotes.</summary>
+    /// <summary>
+    /// One CSV line; a cell in double quotes may hold commas and doubled quotes.
+    /// </summary>
     static string[] SplitCsv(string line)
     {
         List<string> cells = new List<string>();
@@ -330,33 +352,46 @@ public static class TableMgr
         for (int i = 0; i < line.Length; i++)
         {
             char ch = line[i];
-            if (quoted && ch == '"' && i + 1 < line.Length && line[i + 1] == '"') { cell.Append('"'); i++; }
-            else if (ch == '"') quoted = !quoted;
-            else if (ch == ',' && !quoted) { cells.Add(cell.ToString()); cell.Length = 0; }
-            else cell.Append(ch);
+            if (quoted && ch == '"' && i + 1 < line.Length && line[i + 1] == '"')
+            {
+                cell.Append('"');
+                i++;
+            }
+            else if (ch == '"')
+                quoted = !quoted;
+            else if (ch == ',' && !quoted)
+            {
+                cells.Add(cell.ToString());
+                cell.Length = 0;
+            }
+            else
+                cell.Append(ch);
         }
         cells.Add(cell.ToString());
         return cells.ToArray();
     }
 
-    /// <summary>A cell as the field's type; an array's items are split by '|', and a
-    /// per-language text array is filled up to every language with its last text.</summary>
+    /// <summary>
+    /// A cell as the field's type; an array's items are split by '|', and a
+    /// per-language text array is filled up to every language with its last text.
+    /// </summary>
     static object Parse(string cell, Type type)
     {
-        if (type == typeof(string)) return cell;
+        if (type == typeof(string))
+            return cell;
         if (type.IsArray)
         {
             string[] items = cell.Length == 0 ? new string[0] : cell.Split('|');
             int length = type == typeof(string[]) ? Math.Max(items.Length, LANGUAGE_CNT) : items.Length;
             Array array = Array.CreateInstance(type.GetElementType(), length);
-            for (int i = 0; i < length && items.Length > 0; i++) array.SetValue(Parse(items[Math.Min(i, items.Length - 1)], type.GetElementType()), i);
+            for (int i = 0; i < length && items.Length > 0; i++)
+                array.SetValue(Parse(items[Math.Min(i, items.Length - 1)], type.GetElementType()), i);
             return array;
         }
-        if (cell.Trim().Length == 0) return Activator.CreateInstance(type);
+        if (cell.Trim().Length == 0)
+            return Activator.CreateInstance(type);
         return Convert.ChangeType(cell.Trim(), type, CultureInfo.InvariantCulture);
     }
-
-    // ---- texts ---------------------------------------------------------------------------------
 
     public static string Text_UIGetText(int idx)
     {
@@ -370,43 +405,70 @@ public static class TableMgr
         return text_message.TryGetValue(idx, out row) ? row.Text : "";
     }
 
-    public static string Item_Info_Name(int idx) { return item_info[idx].Name; }
+    public static string Item_Info_Name(int idx)
+    {
+        return item_info[idx].Name;
+    }
 
-    public static string Item_Consumable_Name(int idx) { return item_consumable[idx].Name; }
+    public static string Item_Consumable_Name(int idx)
+    {
+        return item_consumable[idx].Name;
+    }
 
-    public static string Item_Consumable_Desc(int idx) { return item_consumable[idx].Desc; }
+    public static string Item_Consumable_Desc(int idx)
+    {
+        return item_consumable[idx].Desc;
+    }
 
-    public static string MissionText_MissClear1(int idx) { return mission_Text[idx].MissClear1; }
+    public static string MissionText_MissClear1(int idx)
+    {
+        return mission_Text[idx].MissClear1;
+    }
 
-    public static string MissionText_MissClear2(int idx) { return mission_Text[idx].MissClear2; }
+    public static string MissionText_MissClear2(int idx)
+    {
+        return mission_Text[idx].MissClear2;
+    }
 
-    public static string MissionText_MissClear3(int idx) { return mission_Text[idx].MissClear3; }
+    public static string MissionText_MissClear3(int idx)
+    {
+        return mission_Text[idx].MissClear3;
+    }
 
-    public static string Item_Info_Desc(int idx) { return item_info[idx].Desc; }
+    public static string Item_Info_Desc(int idx)
+    {
+        return item_info[idx].Desc;
+    }
 
-    // ---- research ------------------------------------------------------------------------------
-
-    /// <summary>The research row of a type for a fighter's grade, or null.</summary>
+    /// <summary>
+    /// The research row of a type for a fighter's grade, or null.
+    /// </summary>
     static ResearchInstitute_Info ResearchRow(int fighterIdx, eRESEARCH_TYPE type)
     {
         return researchInstitute_Info.Find(r => r.Grade == fighter[fighterIdx].Grade && r.UPType == (short)type);
     }
 
-    /// <summary>Research steps done on a type, 0..15.</summary>
+    /// <summary>
+    /// Research steps done on a type, 0..15.
+    /// </summary>
     public static int GetResearchInstituteCount(int fighterIdx, eRESEARCH_TYPE type)
     {
         return Constant.Instance.GetUpInfo(fighterIdx, (int)type);
     }
 
-    /// <summary>The bonus the research gives to the base stat: steps times the row's UPValue.</summary>
+    /// <summary>
+    /// The bonus the research gives to the base stat: steps times the row's UPValue.
+    /// </summary>
     public static int GetResearchInstituteData(int fighterIdx, eRESEARCH_TYPE type)
     {
         ResearchInstitute_Info row = ResearchRow(fighterIdx, type);
         return row == null ? 0 : (int)(GetResearchInstituteCount(fighterIdx, type) * row.UPValue);
     }
 
-    /// <summary>The prices of the next step for PriceType1 and PriceType2: the row's values times
-    /// the step number.</summary>
+    /// <summary>
+    /// The prices of the next step for PriceType1 and PriceType2: the row's values times
+    /// the step number.
+    /// </summary>
     public static int[] GetResearchInstitutePrice(int fighterIdx, eRESEARCH_TYPE type, int researchRow)
     {
         ResearchInstitute_Info row = researchInstitute_Info[researchRow];
@@ -414,7 +476,9 @@ public static class TableMgr
         return new int[] { row.PriceValue1 * step, row.PriceType2 < 0 ? 0 : row.PriceValue2 * step };
     }
 
-    /// <summary>A fighter's stat with its research: the value the lab shows.</summary>
+    /// <summary>
+    /// A fighter's stat with its research: the value the lab shows.
+    /// </summary>
     public static float GetAirplaneData(int fighterIdx, eRESEARCH_TYPE type)
     {
         Fighter f = fighter[fighterIdx];
@@ -439,7 +503,9 @@ public static class TableMgr
         }
     }
 
-    /// <summary>The cap of a fighter's stat (a floor for FIRE_RELOAD).</summary>
+    /// <summary>
+    /// The cap of a fighter's stat (a floor for FIRE_RELOAD).
+    /// </summary>
     public static float GetMaxData(int fighterIdx, eRESEARCH_TYPE type)
     {
         Fighter f = fighter[fighterIdx];
@@ -463,20 +529,22 @@ public static class TableMgr
         }
     }
 
-    // ---- reset and repair ----------------------------------------------------------------------
-
     public static int GetInitializationPrice(short row, int researchCnt)
     {
         return initialization_info[row].Price + initialization_info[row].PriceUp * researchCnt;
     }
 
-    /// <summary>The chance in percent of keeping the research cap; below 0 for a missing row.</summary>
+    /// <summary>
+    /// The chance in percent of keeping the research cap; below 0 for a missing row.
+    /// </summary>
     public static float GetInitializationProbability(short row, int researchCnt)
     {
         return row < 0 || row >= initialization_info.Count ? -1f : initialization_info[row].Probability;
     }
 
-    /// <summary>The range the cap may drop by; null for a missing row.</summary>
+    /// <summary>
+    /// The range the cap may drop by; null for a missing row.
+    /// </summary>
     public static void GetInitializationDownValue(short row, int researchCnt, out int[] minMax)
     {
         minMax = row < 0 || row >= initialization_info.Count ? null : new int[] { initialization_info[row].DownMin, initialization_info[row].DownMax };
@@ -497,32 +565,51 @@ public static class TableMgr
         minMax = row < 0 || row >= repair_Info.Count ? null : new int[] { repair_Info[row].UpMin, repair_Info[row].UpMax };
     }
 
-    // ---- quests --------------------------------------------------------------------------------
+    /// <summary>
+    /// The level shown in a quest's title: the levels claimed plus one.
+    /// </summary>
+    public static int GetQuestLV(int quest)
+    {
+        return Constant.Instance.questLV[quest] + 1;
+    }
 
-    /// <summary>The level shown in a quest's title: the levels claimed plus one.</summary>
-    public static int GetQuestLV(int quest) { return Constant.Instance.questLV[quest] + 1; }
+    /// <summary>
+    /// The goal of a quest's current level: QuestValue times the level.
+    /// </summary>
+    public static int GetQuestMax(int quest)
+    {
+        return quest_Info[quest].QuestValue * GetQuestLV(quest);
+    }
 
-    /// <summary>The goal of a quest's current level: QuestValue times the level.</summary>
-    public static int GetQuestMax(int quest) { return quest_Info[quest].QuestValue * GetQuestLV(quest); }
+    /// <summary>
+    /// 0 M, 1 gold, else an item_info row.
+    /// </summary>
+    public static int GetRewardType(int quest)
+    {
+        return quest_Info[quest].RewardType;
+    }
 
-    /// <summary>0 M, 1 gold, else an item_info row.</summary>
-    public static int GetRewardType(int quest) { return quest_Info[quest].RewardType; }
+    public static int GetRewardValue(int quest)
+    {
+        return quest_Info[quest].RewardValue * GetQuestLV(quest);
+    }
 
-    public static int GetRewardValue(int quest) { return quest_Info[quest].RewardValue * GetQuestLV(quest); }
-
-    /// <summary>The number of fighters the player owns.</summary>
+    /// <summary>
+    /// The number of fighters the player owns.
+    /// </summary>
     public static int GetAirplaneCnt()
     {
         int cnt = 0;
-        foreach (char c in Constant.Instance.userAirplaneIdx) if (c != 'X') cnt++;
+        foreach (char c in Constant.Instance.userAirplaneIdx)
+            if (c != 'X') cnt++;
         return cnt;
     }
 
-    // ---- saving --------------------------------------------------------------------------------
-
     const string PREFS_USER = "UserData";
 
-    /// <summary>Keeps the options: language, vivration, bgm, soundEffect, graphicsSetUp, virtualPAD.</summary>
+    /// <summary>
+    /// Keeps the options: language, vivration, bgm, soundEffect, graphicsSetUp, virtualPAD.
+    /// </summary>
     public static void SaveForPrefs()
     {
         PlayerPrefs.SetInt("language", (int)language);
@@ -544,17 +631,24 @@ public static class TableMgr
         virtualPAD = PlayerPrefs.GetInt("virtualPAD", virtualPAD);
     }
 
-    /// <summary>Keeps the user's document (Constant.GetUserStr) in PlayerPrefs; save writes it out at once.</summary>
+    /// <summary>
+    /// Keeps the user's document (Constant.GetUserStr) in PlayerPrefs; save writes it out at once.
+    /// </summary>
     public static void SaveForEncrypt(bool save)
     {
         PlayerPrefs.SetString(PREFS_USER, Constant.Instance.GetUserStr());
-        if (save) PlayerPrefs.Save();
+        if (save)
+            PlayerPrefs.Save();
     }
 
-    /// <summary>Reads the kept user document into Constant; with none kept, initUser starts a new user.</summary>
+    /// <summary>
+    /// Reads the kept user document into Constant; with none kept, initUser starts a new user.
+    /// </summary>
     public static void LoadForDecrypt(bool initUser)
     {
-        if (PlayerPrefs.HasKey(PREFS_USER)) Constant.Instance.SetUserStr(PlayerPrefs.GetString(PREFS_USER));
-        else if (initUser) Constant.Instance.UserInit();
+        if (PlayerPrefs.HasKey(PREFS_USER))
+            Constant.Instance.SetUserStr(PlayerPrefs.GetString(PREFS_USER));
+        else if (initUser)
+            Constant.Instance.UserInit();
     }
 }

@@ -23,10 +23,19 @@ namespace AssemblyCSharp
 			appErrorCode = ex.GetAppErrorCode();
 		}
 
-		public string getResult() { return result; }
+		public string getResult()
+		{
+			return result;
+		}
 
-		public int getHttpErrorCode() { return httpErrorCode; }
+		public int getHttpErrorCode()
+		{
+			return httpErrorCode;
+		}
 
-		public int getAttErrorCode() { return appErrorCode; }
+		public int getAttErrorCode()
+		{
+			return appErrorCode;
+		}
 	}
 }

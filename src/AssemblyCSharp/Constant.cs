@@ -1,6 +1,4 @@
 using System;
-using System.Linq;
-using System.Text.Json.Nodes;
 using UnityEngine;
 using SimpleJSON;
 using com.shephertz.app42.paas.sdk.csharp;
@@ -30,7 +28,9 @@ namespace AssemblyCSharp
 		public string APP_VERSION_KEY = "version";
 		public string password = "password";
 		public string emailId = "@device.local";
-		/// <summary>The score boards: the world by user, the nations, and each nation's players (+ userLan).</summary>
+		/// <summary>
+		/// The score boards: the world by user, the nations, and each nation's players (+ userLan).
+		/// </summary>
 		public string rankWorld = "world";
 		public string rankNation = "nation";
 		public string rankContry = "country_";
@@ -48,13 +48,19 @@ namespace AssemblyCSharp
 		public int CreateDB;
 
 		public int userBP, userM, userGold;
-		/// <summary>Gold bought with real money, held on the server until the next start.</summary>
+		/// <summary>
+		/// Gold bought with real money, held on the server until the next start.
+		/// </summary>
 		public int userGlodCS;
 		public int userFreeAD;
 
-		/// <summary>One char per fighter row: 'X' not owned.</summary>
+		/// <summary>
+		/// One char per fighter row: 'X' not owned.
+		/// </summary>
 		public string userAirplaneIdx;
-		/// <summary>One char per fighter row: 'X' while its auto-cannon is locked.</summary>
+		/// <summary>
+		/// One char per fighter row: 'X' while its auto-cannon is locked.
+		/// </summary>
 		public string userAirplaneUnlock;
 		public int userGroup;
 		public int[] userItems;
@@ -63,12 +69,18 @@ namespace AssemblyCSharp
 		public int[] questNow, questLV;
 		public int[] dailyQuestNum, dailyQuestNow;
 		public bool[] dailyQuestClear;
-		/// <summary>The day the daily quests were drawn for (TimeStemp.GetNextDay of that day).</summary>
+		/// <summary>
+		/// The day the daily quests were drawn for (TimeStemp.GetNextDay of that day).
+		/// </summary>
 		public int dailyQuestDay;
 
-		/// <summary>Per fighter: the research steps of each type, two 4-bit counts a byte.</summary>
+		/// <summary>
+		/// Per fighter: the research steps of each type, two 4-bit counts a byte.
+		/// </summary>
 		byte[][] upInfo;
-		/// <summary>Per fighter: how many research steps it may hold in all.</summary>
+		/// <summary>
+		/// Per fighter: how many research steps it may hold in all.
+		/// </summary>
 		byte[] maxResearch;
 
 		public Constant()
@@ -84,7 +96,9 @@ namespace AssemblyCSharp
 		public const int START_GOLD = 10000;
 		public const int START_M = 100;
 
-		/// <summary>A new user's data: the first two fighters of group 1, a starting purse, nothing researched.</summary>
+		/// <summary>
+		/// A new user's data: the first two fighters of group 1, a starting purse, nothing researched.
+		/// </summary>
 		public void UserInit()
 		{
 			int fighters = TableMgr.fighter.Count;
@@ -149,10 +163,13 @@ namespace AssemblyCSharp
 			UpdateItem(item, cnt);
 		}
 
-		/// <summary>What the user holds of an item_info row: M, gold or the item; 0 for no row (-1).</summary>
+		/// <summary>
+		/// What the user holds of an item_info row: M, gold or the item; 0 for no row (-1).
+		/// </summary>
 		public int GetUserItemCnt(int item)
 		{
-			if (item < 0) return 0;
+			if (item < 0)
+				return 0;
 			switch (TableMgr.item_info[item].ItemType)
 			{
 				case 1: return userM;
@@ -161,21 +178,24 @@ namespace AssemblyCSharp
 			}
 		}
 
-		// ---- research ------------------------------------------------------------------------
-
 		public int GetUpInfo(int fighter, int type)
 		{
 			byte b = upInfo[fighter][type / 2];
 			return type % 2 == 0 ? Nibble.GetLow(b) : Nibble.GetHigh(b);
 		}
 
-		/// <summary>One research step of a type; refused at 15 steps of the type or at the fighter's cap.</summary>
+		/// <summary>
+		/// One research step of a type; refused at 15 steps of the type or at the fighter's cap.
+		/// </summary>
 		public bool UpdateUpInfo(int fighter, int priceType, int upType)
 		{
 			int cnt = GetUpInfo(fighter, upType);
-			if (cnt >= TableMgr.MAX_RESEARCH_STEP || isMaxResearch(fighter)) return false;
-			if (upType % 2 == 0) Nibble.SetLow(cnt + 1, ref upInfo[fighter][upType / 2]);
-			else Nibble.SetHigh(cnt + 1, ref upInfo[fighter][upType / 2]);
+			if (cnt >= TableMgr.MAX_RESEARCH_STEP || isMaxResearch(fighter))
+				return false;
+			if (upType % 2 == 0)
+				Nibble.SetLow(cnt + 1, ref upInfo[fighter][upType / 2]);
+			else
+				Nibble.SetHigh(cnt + 1, ref upInfo[fighter][upType / 2]);
 			return true;
 		}
 
@@ -184,29 +204,50 @@ namespace AssemblyCSharp
 			upInfo[fighter] = new byte[upInfo[fighter].Length];
 		}
 
-		/// <summary>The research steps a fighter holds in all.</summary>
+		/// <summary>
+		/// The research steps a fighter holds in all.
+		/// </summary>
 		public int GetResearchCnt(int fighter)
 		{
 			int cnt = 0;
-			for (int type = 0; type < TableMgr.RESEARCH_TYPE_CNT; type++) cnt += GetUpInfo(fighter, type);
+			for (int type = 0; type < TableMgr.RESEARCH_TYPE_CNT; type++)
+				cnt += GetUpInfo(fighter, type);
 			return cnt;
 		}
 
-		public int GetMaxResearchCnt(int fighter) { return maxResearch[fighter]; }
+		public int GetMaxResearchCnt(int fighter)
+		{
+			return maxResearch[fighter];
+		}
 
-		public void SetMaxResearchCnt(int fighter, byte cnt) { maxResearch[fighter] = cnt; }
+		public void SetMaxResearchCnt(int fighter, byte cnt)
+		{
+			maxResearch[fighter] = cnt;
+		}
 
-		public bool isMaxResearch(int fighter) { return GetResearchCnt(fighter) >= GetMaxResearchCnt(fighter); }
+		public bool isMaxResearch(int fighter)
+		{
+			return GetResearchCnt(fighter) >= GetMaxResearchCnt(fighter);
+		}
 
-		// ---- quests --------------------------------------------------------------------------
+		public void UpdateQuestNow(int quest, short add)
+		{
+			questNow[quest] += add;
+		}
 
-		public void UpdateQuestNow(int quest, short add) { questNow[quest] += add; }
+		public void UpdateQuestLV(int quest)
+		{
+			questLV[quest]++;
+		}
 
-		public void UpdateQuestLV(int quest) { questLV[quest]++; }
+		public void UpdateDailyQuestNow(int slot, short add)
+		{
+			dailyQuestNow[slot] += add;
+		}
 
-		public void UpdateDailyQuestNow(int slot, short add) { dailyQuestNow[slot] += add; }
-
-		/// <summary>On a new day, draws each slot's quest from its list and starts it from zero.</summary>
+		/// <summary>
+		/// On a new day, draws each slot's quest from its list and starts it from zero.
+		/// </summary>
 		public void CheckDailyQuest()
 		{
 			if (dailyQuestDay == TimeStemp.GetNextDay())
@@ -222,9 +263,9 @@ namespace AssemblyCSharp
 			TableMgr.SaveForEncrypt(true);
 		}
 
-		// ---- the user's document -------------------------------------------------------------
-
-		/// <summary>When online, sends the user's document to the server's update function.</summary>
+		/// <summary>
+		/// When online, sends the user's document to the server's update function.
+		/// </summary>
 		public void UpdateCloud()
 		{
 			CheckConnect();
@@ -242,40 +283,43 @@ namespace AssemblyCSharp
 
 		public string GetUserStr()
 		{
-			JsonObject o = new JsonObject();
-			o[userNameKey] = userName;
-			o["userNick"] = userNick;
-			o["userLan"] = userLan;
-			o["userGroup"] = userGroup;
-			o["userBP"] = userBP;
-			o["userM"] = userM;
-			o["userGold"] = userGold;
-			o["userGlodCS"] = userGlodCS;
-			o["userFreeAD"] = userFreeAD;
-			o["CreateDB"] = CreateDB;
-			o["userAirplaneIdx"] = userAirplaneIdx;
-			o["userAirplaneUnlock"] = userAirplaneUnlock;
-			o["userItems"] = Array(userItems);
-			o["saveData1"] = Array(saveData1);
-			o["saveData2"] = Array(saveData2);
-			o["questNow"] = Array(questNow);
-			o["questLV"] = Array(questLV);
-			o["dailyQuestNum"] = Array(dailyQuestNum);
-			o["dailyQuestNow"] = Array(dailyQuestNow);
-			o["dailyQuestDay"] = dailyQuestDay;
-			o["dailyQuestClear"] = Array(System.Array.ConvertAll(dailyQuestClear, c => c ? 1 : 0));
-			o["maxResearch"] = Array(System.Array.ConvertAll(maxResearch, b => (int)b));
-			JsonArray research = new JsonArray();
-			foreach (byte[] f in upInfo) research.Add(Array(System.Array.ConvertAll(f, b => (int)b)));
-			o["upInfo"] = research;
-			return o.ToJsonString();
+			JSONClass o = new JSONClass();
+			o.Add(userNameKey, userName);
+			o.Add("userNick", userNick);
+			o.Add("userLan", userLan);
+			o.Add("userGroup", new JSONData(userGroup));
+			o.Add("userBP", new JSONData(userBP));
+			o.Add("userM", new JSONData(userM));
+			o.Add("userGold", new JSONData(userGold));
+			o.Add("userGlodCS", new JSONData(userGlodCS));
+			o.Add("userFreeAD", new JSONData(userFreeAD));
+			o.Add("CreateDB", new JSONData(CreateDB));
+			o.Add("userAirplaneIdx", userAirplaneIdx);
+			o.Add("userAirplaneUnlock", userAirplaneUnlock);
+			o.Add("userItems", Array(userItems));
+			o.Add("saveData1", Array(saveData1));
+			o.Add("saveData2", Array(saveData2));
+			o.Add("questNow", Array(questNow));
+			o.Add("questLV", Array(questLV));
+			o.Add("dailyQuestNum", Array(dailyQuestNum));
+			o.Add("dailyQuestNow", Array(dailyQuestNow));
+			o.Add("dailyQuestDay", new JSONData(dailyQuestDay));
+			o.Add("dailyQuestClear", Array(System.Array.ConvertAll(dailyQuestClear, c => c ? 1 : 0)));
+			o.Add("maxResearch", Array(System.Array.ConvertAll(maxResearch, b => (int)b)));
+			JSONArray research = new JSONArray();
+			foreach (byte[] f in upInfo)
+				research.Add(Array(System.Array.ConvertAll(f, b => (int)b)));
+			o.Add("upInfo", research);
+			return o.ToString();
 		}
 
-		/// <summary>Takes a user document, or the server's reply that carries it ("status" and the
-		/// fields); fields it does not hold keep their values.</summary>
+		/// <summary>
+		/// Takes a user document, or the server's reply that carries it ("status" and the
+		/// fields); fields it does not hold keep their values.
+		/// </summary>
 		public void SetUserStr(string json)
 		{
-			JsonObject o = JsonNode.Parse(json).AsObject();
+			JSONNode o = JSON.Parse(json);
 			userNick = Str(o, "userNick", userNick);
 			userLan = Str(o, "userLan", userLan);
 			userGroup = Int(o, "userGroup", userGroup);
@@ -287,45 +331,53 @@ namespace AssemblyCSharp
 			CreateDB = Int(o, "CreateDB", CreateDB);
 			userAirplaneIdx = Str(o, "userAirplaneIdx", userAirplaneIdx);
 			userAirplaneUnlock = Str(o, "userAirplaneUnlock", userAirplaneUnlock);
-			userItems = Ints(o, "userItems", userItems);
-			saveData1 = Ints(o, "saveData1", saveData1);
-			saveData2 = Ints(o, "saveData2", saveData2);
-			questNow = Ints(o, "questNow", questNow);
-			questLV = Ints(o, "questLV", questLV);
-			dailyQuestNum = Ints(o, "dailyQuestNum", dailyQuestNum);
-			dailyQuestNow = Ints(o, "dailyQuestNow", dailyQuestNow);
+			userItems = Ints(o["userItems"], userItems);
+			saveData1 = Ints(o["saveData1"], saveData1);
+			saveData2 = Ints(o["saveData2"], saveData2);
+			questNow = Ints(o["questNow"], questNow);
+			questLV = Ints(o["questLV"], questLV);
+			dailyQuestNum = Ints(o["dailyQuestNum"], dailyQuestNum);
+			dailyQuestNow = Ints(o["dailyQuestNow"], dailyQuestNow);
 			dailyQuestDay = Int(o, "dailyQuestDay", dailyQuestDay);
-			if (o["dailyQuestClear"] != null) dailyQuestClear = System.Array.ConvertAll(Ints(o, "dailyQuestClear", null), c => c != 0);
-			if (o["maxResearch"] != null) maxResearch = System.Array.ConvertAll(Ints(o, "maxResearch", null), i => (byte)i);
-			JsonArray research = o["upInfo"] as JsonArray;
+			if (o["dailyQuestClear"] != null)
+				dailyQuestClear = System.Array.ConvertAll(Ints(o["dailyQuestClear"], null), c => c != 0);
+			if (o["maxResearch"] != null)
+				maxResearch = System.Array.ConvertAll(Ints(o["maxResearch"], null), i => (byte)i);
+			JSONNode research = o["upInfo"];
 			if (research != null)
 			{
 				upInfo = new byte[research.Count][];
-				for (int i = 0; i < research.Count; i++) upInfo[i] = System.Array.ConvertAll(research[i].AsArray().GetValues<int>().ToArray(), b => (byte)b);
+				for (int i = 0; i < research.Count; i++)
+					upInfo[i] = System.Array.ConvertAll(Ints(research[i], null), b => (byte)b);
 			}
 		}
 
-		static JsonArray Array(int[] values)
+		static JSONArray Array(int[] values)
 		{
-			JsonArray a = new JsonArray();
-			foreach (int v in values) a.Add(v);
+			JSONArray a = new JSONArray();
+			foreach (int v in values)
+				a.Add(new JSONData(v));
 			return a;
 		}
 
-		static string Str(JsonObject o, string key, string fallback)
+		static string Str(JSONNode o, string key, string fallback)
 		{
-			return o[key] == null ? fallback : o[key].ToString();
+			return o[key] == null ? fallback : o[key].Value;
 		}
 
-		static int Int(JsonObject o, string key, int fallback)
+		static int Int(JSONNode o, string key, int fallback)
 		{
-			return o[key] == null ? fallback : int.Parse(o[key].ToString());
+			return o[key] == null ? fallback : o[key].AsInt;
 		}
 
-		static int[] Ints(JsonObject o, string key, int[] fallback)
+		static int[] Ints(JSONNode a, int[] fallback)
 		{
-			JsonArray a = o[key] as JsonArray;
-			return a == null ? fallback : a.GetValues<int>().ToArray();
+			if (a == null)
+				return fallback;
+			int[] values = new int[a.Count];
+			for (int i = 0; i < values.Length; i++)
+				values[i] = a[i].AsInt;
+			return values;
 		}
 	}
 }

@@ -52,6 +52,8 @@ namespace SimpleJSON
             }
         }
 
+        public int AsInt { get { return int.Parse(Value, System.Globalization.CultureInfo.InvariantCulture); } }
+
         public void Add(string key, JSONNode value) { this[key] = value; }
 
         public override string ToString() { return node.ToJsonString(); }
@@ -64,6 +66,19 @@ namespace SimpleJSON
     public class JSONClass : JSONNode
     {
         public JSONClass() : base(new JsonObject()) { }
+    }
+
+    public class JSONArray : JSONNode
+    {
+        public JSONArray() : base(new JsonArray()) { }
+
+        public void Add(JSONNode item) { ((JsonArray)node).Add(item == null ? null : item.node.DeepClone()); }
+    }
+
+    /// <summary>A value; a number stays a number in the document.</summary>
+    public class JSONData : JSONNode
+    {
+        public JSONData(int value) : base(JsonValue.Create(value)) { }
     }
 
     public static class JSON
