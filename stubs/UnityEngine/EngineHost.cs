@@ -285,7 +285,7 @@ namespace UnityEngine
             AudioSource audio = b as AudioSource;
             if (audio != null)
             {
-                if (audio.playOnAwake && audio.enabled) audio.Play();
+                if (audio.playOnAwake && audio.enabled && audio.clip != null) audio.Play();
                 return;
             }
             MonoBehaviour mb = (MonoBehaviour)b;
