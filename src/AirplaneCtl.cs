@@ -391,6 +391,8 @@ public class AirplaneCtl : MonoBehaviour
 		}
 		
 	 	SetPosRot(TagMgr.GameMgr.startPointNet[playerLoadingInx], playerLoadingInx);
+		if (photonView.isMine)
+		{
 	 	TagMgr.CameraCtl.SetPosRot(TagMgr.GameMgr.startPointNet[playerLoadingInx]);
 
         TagMgr.BtnGun.GunReSet();
@@ -405,6 +407,7 @@ public class AirplaneCtl : MonoBehaviour
 		
 		TagMgr.AirPlaneHP.HPReSet();
 		TagMgr.CameraCtl.PlayAniStart(CameraCtl.ANI_DAMAGE);
+		}
 		animation.Stop();
 		animation.Play(ANI_IDLE);
         isRespone = true;
@@ -584,7 +587,7 @@ public class AirplaneCtl : MonoBehaviour
 						{
 							Respone();	
 						}
-						else
+						else if (photonView.isMine)
 						{
 							photonView.RPC("Respone", PhotonTargets.All);
 						}
@@ -1115,17 +1118,13 @@ public class AirplaneCtl : MonoBehaviour
 				{
 					o.transform.parent = w1_plane_dy_smoke01.transform;
 				}
+
+				TagMgr.SoundMgr.PlaySoundEff(57);
+				TagMgr.SoundMgr.Vibrate();
+				TagMgr.CameraCtl.PlayAni(CameraCtl.ANI_DAMAGE);
 			}
 
-			TagMgr.SoundMgr.PlaySoundEff(57);
-			TagMgr.SoundMgr.Vibrate();
-			TagMgr.CameraCtl.PlayAni(CameraCtl.ANI_DAMAGE);
-
-			if (PhotonNetwork.offlineMode == true)
-			{
-				PlayerDamageNet(subHp);
-			}
-			else
+			if (PhotonNetwork.offlineMode == false)
 			{
 				photonView.RPC("PlayerDamageNet", PhotonTargets.Others, subHp);
 			}
@@ -1150,7 +1149,7 @@ public class AirplaneCtl : MonoBehaviour
 				else
 				{
 					damagetime = Time.realtimeSinceStartup + 1.0f;
-					addDamage = 0;
+					addDamage = bulletCtl.subHp;
 				}
 				
 				hp -= bulletCtl.subHp;
@@ -1645,7 +1644,7 @@ public class AirplaneCtl : MonoBehaviour
 			_o.name = bulletName;
 			_o.layer = LayerMask.NameToLayer("Default");
 			BulletCtl _bullet = _o.GetComponent<BulletCtl>();
-			_bullet.subHp = rocketDPower;
+			_bullet.subHp = rocketDPower <= TableMgr.fighter[tableIndex].MaxRocketDPower ? rocketDPower : TableMgr.fighter[tableIndex].MaxRocketDPower;
 			_bullet.Range = rocketRange;
 			_bullet.radius = rocketDradius;
 		   	_bullet.SetAirplane(this);

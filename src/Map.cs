@@ -113,8 +113,8 @@ public class Map : MonoBehaviour
         }
         else
         {
-            // Without an icon, npc0 always gets point2, with no Group check.
-            n.mark = (GameObject)GameObject.Instantiate(point2, Vector3.zero, Quaternion.identity);
+            // Without an icon, npc0 always gets point1, with no Group check.
+            n.mark = (GameObject)GameObject.Instantiate(point1, Vector3.zero, Quaternion.identity);
         }
         
         n.mark.transform.parent = mapbg.transform;

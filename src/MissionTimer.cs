@@ -76,10 +76,10 @@ public class MissionTimer : MonoBehaviour {
 
     public void Init()
     {
-        // 754 seconds shows as "12 : 34". Hours are dropped, so 3700 seconds shows as "01 : 40".
+        // 754 seconds shows as "12 : 34", and 3700 seconds as "61 : 40", as LateUpdate shows it.
         label.text =
-            ((int)((TagMgr.SpotCtl.LimitedTime % 3600) / 60)).ToString("00") + " : " +
-            ((int)((TagMgr.SpotCtl.LimitedTime % 3600) % 60)).ToString("00");
+            ((int)(TagMgr.SpotCtl.LimitedTime / 60)).ToString("00") + " : " +
+            ((int)(TagMgr.SpotCtl.LimitedTime % 60)).ToString("00");
     }
 
 

@@ -15,7 +15,8 @@ public class NPCBase : MonoBehaviour {
 	}
 
 	protected void CollisionEnter(string name){
-		if (TagMgr.isBullet (name)) {
+		// A unit already destroyed this frame takes no second bullet.
+		if (TagMgr.isBullet (name) && enabled) {
 			// Only index 85 takes several hits, losing 20 hp each; others die on the first bullet.
 			if (npcCtl.tableIndex == 85) {
 				npcCtl.hp -= 20;
@@ -23,6 +24,7 @@ public class NPCBase : MonoBehaviour {
 				if(npcCtl.hp <= 0){
 					TagMgr.NPCMgr.AddCnt(npcCtl.tableIndex);
 					GameObject.DestroyObject(gameObject);
+					enabled = false;
 				
 					// Destroy waits until frame end, so transform is still readable here.
 					TagMgr.EffectMgr.Create(5, transform.position);
@@ -34,6 +36,7 @@ public class NPCBase : MonoBehaviour {
 			else{
 				TagMgr.NPCMgr.AddCnt(npcCtl.tableIndex);
 				GameObject.DestroyObject (gameObject);
+				enabled = false;
 				
 				TagMgr.EffectMgr.Create(0, transform.position);
 			}

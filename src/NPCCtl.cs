@@ -112,12 +112,13 @@ public class NPCCtl : MonoBehaviour
 
 	private void Start ()
 	{
-		// Only this component is removed here; the rest of Start still runs.
+		// Only this component is removed here, and the rest of Start does not run.
 		if (0 > tableIndex ||
 		    tableIndex > TableMgr.npc.Count - 1)
 		{
 			// 짤못된 테이블 인덱스 오브젝트 삭제
 			GameObject.Destroy(this);
+			return;
 		}
 
 		// A unit without a body gets a kinematic one with no gravity, so it can still report
@@ -398,9 +399,9 @@ public class NPCCtl : MonoBehaviour
 			if (0 < TableMgr.npc[tableIndex].DScore && icon == null)
 			{
 				icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_SCORE, transform.position);
+				icon.transform.parent = transform;
 				icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
 				icon.transform.localRotation = Quaternion.identity;
-				icon.transform.parent = transform;
 			}
 		}
 		else if (TagMgr.NPCMgr.Protect_OnOff)
@@ -764,7 +765,7 @@ public class NPCCtl : MonoBehaviour
 	public void LookInverse(Vector3 pos, float speed)
 	{
 		Vector3 dirVector = pos - transform.position;
-		Quaternion rotationDir = Quaternion.Inverse(Quaternion.LookRotation(dirVector));
+		Quaternion rotationDir = Quaternion.LookRotation(-dirVector);
 		transform.rotation = Quaternion.Slerp(transform.rotation, rotationDir, Time.deltaTime * speed);
 	}
 
@@ -1114,7 +1115,7 @@ public class NPCCtl : MonoBehaviour
 						airplaneTarget = null;
 						SetStatePre();
 					}
-					else if (Attack(TableMgr.npc[tableIndex].Weapon2, W2CoolTime, ref weapon2, airplaneTarget.transform.position, TableMgr.npc[tableIndex].W2DPower, TableMgr.npc[tableIndex].W2DRadius, true, isWeaponIdx(true) == 9))
+					else if (Attack(TableMgr.npc[tableIndex].Weapon2, W2CoolTime, ref weapon2, airplaneTarget.transform.position, TableMgr.npc[tableIndex].W2DPower, TableMgr.npc[tableIndex].W2DRadius, true, isWeaponIdx(false) == 9))
 					{
 						W2CoolTime = TableMgr.npc[tableIndex].W2CoolTime;
 						airplaneTarget = null;
@@ -1316,11 +1317,11 @@ public class NPCCtl : MonoBehaviour
 
 					W1CoolTime -= Time.deltaTime;
 					W2CoolTime -= Time.deltaTime;
-					if (Attack(TableMgr.npc[tableIndex].Weapon1, W1CoolTime, ref weapon1, npcTarget.effect1.position, TableMgr.npc[tableIndex].W1DPower / 2, TableMgr.npc[tableIndex].W1DRadius))
+					if (Attack(TableMgr.npc[tableIndex].Weapon1, W1CoolTime, ref weapon1, npcTarget.effect1 != null ? npcTarget.effect1.position : npcTarget.transform.position, TableMgr.npc[tableIndex].W1DPower / 2, TableMgr.npc[tableIndex].W1DRadius))
 					{
 						W1CoolTime = TableMgr.npc[tableIndex].W1CoolTime;
 					}
-					else if (Attack(TableMgr.npc[tableIndex].Weapon2, W2CoolTime, ref weapon2, npcTarget.effect1.position, TableMgr.npc[tableIndex].W2DPower / 2, TableMgr.npc[tableIndex].W2DRadius))
+					else if (Attack(TableMgr.npc[tableIndex].Weapon2, W2CoolTime, ref weapon2, npcTarget.effect1 != null ? npcTarget.effect1.position : npcTarget.transform.position, TableMgr.npc[tableIndex].W2DPower / 2, TableMgr.npc[tableIndex].W2DRadius))
 					{
 						W2CoolTime = TableMgr.npc[tableIndex].W2CoolTime;
 					}
@@ -1590,7 +1591,7 @@ public class NPCCtl : MonoBehaviour
 					break;
 				}
 			}
-			else if ((int)CLASS_IDX.IDX03 <= TableMgr.npc[tableIndex].Class && (int)CLASS_IDX.IDX10 >= TableMgr.npc[tableIndex].Class)
+			else if ((int)CLASS_IDX.IDX02 <= TableMgr.npc[tableIndex].Class && (int)CLASS_IDX.IDX10 >= TableMgr.npc[tableIndex].Class)
 			{
 				NPCMgr.VehiclesDestroyed ++;
 				Constant.Instance.UpdateQuestNow (1, 1);
@@ -1871,9 +1872,9 @@ public class NPCCtl : MonoBehaviour
 
 	private void CreateBullet(int wIdx, ref Transform t, Vector3 l, int p, int r, bool isExistsT = true)
 	{
-		// The bullet spawns at the muzzle transform. The fire effect is parented to that muzzle,
-		// so it moves with it.
-		GameObject o = TagMgr.BulletMgr.Create((int)TableMgr.npcWeapon[wIdx].BulletEffect, t.position, Quaternion.identity);
+		// The bullet spawns at the muzzle transform, or at the unit without one. The fire effect is
+		// parented to that muzzle, so it moves with it.
+		GameObject o = TagMgr.BulletMgr.Create((int)TableMgr.npcWeapon[wIdx].BulletEffect, t != null ? t.position : transform.position, Quaternion.identity);
 
 		if (-1 < TableMgr.npcWeapon[wIdx].FireSound)
 		{

@@ -166,8 +166,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
 	public void SetDropItem()
 	{
 		int i;
-		// npcIdx is the same list object as npc0 or npc1, not a copy, so the npc2 units added
-		// below are appended to that list itself.
+		// npcIdx is a copy of npc0 or npc1, so the npc2 units added below stay out of those lists.
 		List<NPCCtl> npcIdx = npc0;
 		List<NPCCtl> npc_eat_item_target = new List<NPCCtl>();
 
@@ -177,7 +176,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
 		// npc2 are always added.
 		if (TagMgr.AirplaneCtl.isGroup (1)) 
 		{
-			npcIdx = npc0;
+			npcIdx = new List<NPCCtl>(npc0);
             if (Debug.isDebugBuild)
             {
                 Debug.Log("_npg " + npcIdx.Count);
@@ -185,7 +184,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
 		}
 		else 
 		{
-			npcIdx = npc1;
+			npcIdx = new List<NPCCtl>(npc1);
             if (Debug.isDebugBuild)
             {
                 Debug.Log("_npg " + npcIdx.Count);
@@ -239,7 +238,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
                     {
                         break;
                     }
-					int idx_ = UnityEngine.Random.Range(0, npc_eat_item_target.Count-1 );
+					int idx_ = UnityEngine.Random.Range(0, npc_eat_item_target.Count );
 
 					if (Debug.isDebugBuild)
 					{
@@ -259,7 +258,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
 
                     // Removing the chosen unit means no unit gets the same row's item twice.
                     npc_eat_item_target.RemoveAt(idx_);
-					if(idx_ <= 0)
+					if(npc_eat_item_target.Count <= 0)
 					{
 						break;
 					}
@@ -396,10 +395,9 @@ public class NPCMgr : ResourceManager<NPCMgr>
 			}
 			else if(Kill_TgGroup3[i] == npcCtl.tableIndex)
 			{
-				bRet = true;
-
 				if(CheckKillCnt(Kill_TgGroup3HP[i], npcCtl))
 				{
+					bRet = true;
 					Kill_SucCondition3Cur++;
 					npcCtl.isCheckKill = true;
 

@@ -98,4 +98,63 @@ public class CombatTests
         Assert.True(TagMgr.GameUIMgr.landing.activeSelf);
         Assert.False(Landing.isComplete);
     }
+
+    [Fact]
+    public void AGroupThreeTargetCountsOnlyOnceDownAndASmallTankIsAVehicle()
+    {
+        TestGame.Sortie(0);
+        NPCCtl tank = Units(1).First();
+        TagMgr.NPCMgr.Kill_TgGroup3[0] = tank.tableIndex;
+        TagMgr.NPCMgr.Kill_TgGroup3HP[0] = 100;
+        Assert.False(TagMgr.NPCMgr.CheckKill(tank));
+
+        TableMgr.Npc row = TableMgr.npc[tank.tableIndex];
+        short tankClass = row.Class;
+        row.Class = (short)NPCCtl.CLASS_IDX.IDX02;
+        try
+        {
+            int vehicles = Constant.Instance.questNow[1];
+            Hit(tank, 1000);
+            Assert.Equal(vehicles + 1, Constant.Instance.questNow[1]);
+        }
+        finally
+        {
+            row.Class = tankClass;
+        }
+    }
+
+    [Fact]
+    public void ADropRowGivesItsItemToAsManyUnitsAsItAsksAndKeepsTheLists()
+    {
+        TestGame.Sortie(0);
+        NPCMgr mgr = TagMgr.NPCMgr;
+        NPCCtl[] riflemen = Units(0);
+        Assert.True(riflemen.Length >= 3);
+        foreach (NPCCtl rifleman in riflemen) rifleman.item_ConsumableIdx = -1;
+        mgr.DropItem_Count[0] = riflemen.Length;
+        int listed = mgr.npc0.Count + mgr.npc1.Count;
+
+        mgr.SetDropItem();
+        Assert.All(riflemen, r => Assert.True(r.item_ConsumableIdx > -1));
+        Assert.Equal(listed, mgr.npc0.Count + mgr.npc1.Count);
+    }
+
+    [Fact]
+    public void MarksSitOnTheirUnitsAndAUnitBacksOffAway()
+    {
+        TestGame.Sortie(0);
+        NPCCtl tank = Units(1).First();
+        Assert.Null(tank.icon);
+        TagMgr.Map.AddNpc0(tank);
+        Assert.StartsWith(TagMgr.Map.point1.name, tank.mark.name);
+
+        TagMgr.NPCMgr.Kill_OnOff = false;
+        TagMgr.NPCMgr.Score_OnOff = true;
+        tank.CheckIcon();
+        Assert.Equal(tank.transform.position + Vector3.up * tank.GetComponent<SphereCollider>().radius * 2f, tank.icon.transform.position);
+
+        Vector3 plane = tank.transform.position + new Vector3(0f, 50f, 50f);
+        tank.LookInverse(plane, 1000f);
+        Assert.True(Vector3.Dot(tank.transform.forward, (plane - tank.transform.position).normalized) < -0.9f);
+    }
 }

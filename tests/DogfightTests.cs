@@ -42,12 +42,38 @@ public class DogfightTests
         AirplaneCtl opponent = Object.FindObjectsOfType<AirplaneCtl>().Single(p => !p.photonView.isMine);
         int hp = opponent.hp;
 
-        GameObject round = TagMgr.BulletMgr.Create(0, opponent.transform.position, Quaternion.identity);
-        BulletCtl bullet = round.GetComponent<BulletCtl>();
-        bullet.SetAirplane(TagMgr.AirplaneCtl);
-        bullet.subHp = 7;
-        TestGame.Run("frames 3");
+        Shoot(opponent, 7);
         Assert.Equal(10, PhotonNetwork.player.GetScore());
         Assert.Equal(hp - 7, opponent.hp);
+
+        // Alone (offline), a hit is taken once too.
+        PhotonNetwork.offlineMode = true;
+        Shoot(opponent, 7);
+        Assert.Equal(hp - 14, opponent.hp);
+    }
+
+    static void Shoot(AirplaneCtl plane, int damage)
+    {
+        GameObject round = TagMgr.BulletMgr.Create(0, plane.transform.position, Quaternion.identity);
+        BulletCtl bullet = round.GetComponent<BulletCtl>();
+        bullet.SetAirplane(TagMgr.AirplaneCtl);
+        bullet.subHp = damage;
+        TestGame.Run("frames 3");
+    }
+
+    [Fact]
+    public void AFallenOpponentRespawnsOnceItsFallIsOverAndLeavesThisPlayersHudAlone()
+    {
+        ToArena();
+        TestGame.Run("opponent Ace", "seconds 6");
+        AirplaneCtl opponent = Object.FindObjectsOfType<AirplaneCtl>().Single(p => !p.photonView.isMine);
+        TestGame.Run("call GameUIMgr.InGame_BombRelease", "frames 1");
+        Assert.False(TagMgr.BtnBomb.isReay());
+
+        Shoot(opponent, opponent.hp);
+        Assert.True(opponent.hp <= 0);
+        TestGame.Run("seconds 2.5");
+        Assert.Equal(opponent.tHP, opponent.hp);
+        Assert.False(TagMgr.BtnBomb.isReay());
     }
 }

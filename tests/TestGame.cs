@@ -18,6 +18,7 @@ static class TestGame
         WaitPopup.state = WaitPopup.STATE.None;
         PhotonNetwork.Disconnect();
         PhotonMgr.isDogFight = false;
+        PhotonNetwork.offlineMode = false;
         PhotonNetwork.player = new PhotonPlayer(true, 1);
         typeof(UnityADMgr).GetField("cnt", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         GameHost.Start(saveDir);

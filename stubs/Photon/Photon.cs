@@ -232,8 +232,8 @@ public static class PhotonNetwork
 
 /// <summary>
 /// The other player's client, seen from here: its plane holds the pose it has (its state is sent
-/// back as if it came over the network), it starts the match three seconds after it joined, and it
-/// agrees to a rematch.
+/// back as if it came over the network), it starts the match three seconds after it joined, it
+/// respawns its plane when it falls, and it agrees to a rematch.
 /// </summary>
 public class RemoteClient : MonoBehaviour
 {
@@ -246,6 +246,14 @@ public class RemoteClient : MonoBehaviour
     internal void Heard(string methodName)
     {
         if (methodName == "ReStartRedy") EngineHost.NextFrame(() => PhotonNetwork.Invoke(gameObject, "ReStartRedy", new object[] { 9 }));
+    }
+
+    /// <summary>Its own client sees its plane fall too and, the fall's clip over, respawns it for all.</summary>
+    void Update()
+    {
+        Component plane = GetComponent("AirplaneCtl");
+        if ((int)plane.GetType().GetField("hp").GetValue(plane) <= 0 && !GetComponent<Animation>().isPlaying)
+            PhotonNetwork.Invoke(gameObject, "Respone", new object[0]);
     }
 
     void LateUpdate()
