@@ -15,12 +15,11 @@ public class ExchangeOnClick : MonoBehaviour
 
     /// <summary>
     /// A cash row's buy: the gold is paid for through billing, whose paid answer runs
-    /// GameUIMgr.GetGold, as Package.Click_Buy does for a package.
+    /// GameUIMgr.GetGold (with its own wait popup), as Package.Click_Buy does for a package.
     /// </summary>
     public void Click_Buy()
     {
         StoreCtl.selectidx = idx;
-        TagMgr.GameUIMgr.CreateWaitPopup();
         WaitPopup.state = WaitPopup.STATE.Gold;
         TagMgr.MyGoogleIABEventListener.consumeProduct();
     }

@@ -171,6 +171,7 @@ public class GameUIMgr : MonoBehaviour
 		int addidx = TableMgr.shop_exchange[StoreCtl.selectidx].ItemIndex;
 		int cost = TableMgr.item_consumable[addidx].Gold;
 		
+		CreateWaitPopup();
 		WaitPopup.state = WaitPopup.STATE.Gold;
 		Constant.Instance.UpdateUser(Constant.Instance.userBP, Constant.Instance.userM, Constant.Instance.userGold + cost);
 
@@ -261,7 +262,7 @@ public class GameUIMgr : MonoBehaviour
 		// Both ad callbacks grant the reward only while an ad index is pending and then reset it
 		// to -1. Whichever callback fires first consumes the reward, and the second finds -1 and
 		// does nothing.
-		if (GameUIMgr.addItemConsumableInofIdx != -1) {
+		if (ad_shown && GameUIMgr.addItemConsumableInofIdx != -1) {
 			Pause_ItemAdd(false);
 		}
 		GameUIMgr.addItemConsumableInofIdx = -1;
@@ -538,7 +539,7 @@ public class GameUIMgr : MonoBehaviour
 				
 		}
 		else {
-			if( GameUIMgr.addItemConsumableInofIdx == -1 )
+			if( GameUIMgr.addItemConsumableInofIdx == -1 && PhotonMgr.isDogFight == false )
 			{
 				InGame_Pause();
 			}
@@ -569,9 +570,8 @@ public class GameUIMgr : MonoBehaviour
 		}
 		
 		// Purchase results are polled each frame rather than handled in a callback. The handle is
-		// cleared before BuyResult so the result is applied only once. Any status other than
-		// success or waiting keeps the handle, so BuyResult never runs for a failed update and the
-		// wait popup stays on screen.
+		// cleared before BuyResult so the result is applied only once. A failed cloud update ends
+		// the purchase the same way, as the lab does: it is kept and saved on the device.
 		if (callBackCustomCodeResponseUpdateDocumentByKeyValue != null)
 		{
 			if (Constant.STATUS_SUCCESS == callBackCustomCodeResponseUpdateDocumentByKeyValue.getAttErrorCode())
@@ -582,6 +582,11 @@ public class GameUIMgr : MonoBehaviour
 			else if (Constant.STATUS_WATEING == callBackCustomCodeResponseUpdateDocumentByKeyValue.getAttErrorCode())
 			{
 				
+			}
+			else
+			{
+				callBackCustomCodeResponseUpdateDocumentByKeyValue = null;
+				BuyResult();
 			}
 		}
 
@@ -1201,8 +1206,8 @@ public class GameUIMgr : MonoBehaviour
 				TagMgr.AirplaneCtl.isAdhp = true;
 			}
 			if (TableMgr.item_consumable [itemidx].RecoveryRate == 50) {
-				// A half repair sets hp to half of the maximum even when the current hp is higher.
-				TagMgr.AirplaneCtl.hp = TableMgr.fighter [TagMgr.AirplaneCtl.tableIndex].HP / 2;
+				// A half repair raises hp to half of the maximum, and leaves a higher hp as it is.
+				TagMgr.AirplaneCtl.hp = Mathf.Max(TagMgr.AirplaneCtl.hp, TableMgr.fighter [TagMgr.AirplaneCtl.tableIndex].HP / 2);
 			} else {
 				TagMgr.AirplaneCtl.hp = TableMgr.fighter [TagMgr.AirplaneCtl.tableIndex].HP;
 			}

@@ -542,6 +542,11 @@ public class LabPopup : MonoBehaviour
 				Complete();
 			}
 		}
+		// Offline no reply comes: the operation ends once processed.
+		else if( doReqeust && AssemblyCSharp.Constant.Instance.isConnect == false )
+		{
+			Complete();
+		}
 	}
 	
 	void UseItem( int idx, int itemCnt )

@@ -12,11 +12,11 @@ public class LoadingBar : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The step grows by 0.5 degrees every frame, so the spin keeps speeding up.
+	/// The bar turns 30 degrees a second, paused game or not.
 	/// </summary>
 	void LateUpdate()
 	{
-        m_fElapsedTimer += 0.5f;
+        m_fElapsedTimer = 30f * Time.unscaledDeltaTime;
         transform.Rotate(0, 0, m_fElapsedTimer);
 	}
 }

@@ -41,7 +41,7 @@ public class MainPivot : MonoBehaviour
 	public void InitCursor()
 	{
 		pivotCur = 0;
-		selectIdx = 0;
+		selectIdx = idxs.Count > 0 ? idxs[0] : 0;
 
 		PlayerPrefs.SetInt("Fighter", selectIdx);
 		PlayerPrefs.Save();
@@ -49,12 +49,20 @@ public class MainPivot : MonoBehaviour
 
 	public int GetTableIdx()
 	{
+		if (0 == idxs.Count)
+		{
+			return selectIdx;
+		}
 		selectIdx = idxs[pivotCur];
 		return idxs[pivotCur];
 	}
 
 	public void SetLeft()
 	{
+		if (0 == idxs.Count)
+		{
+			return;
+		}
 		// The aircraft being left is reset to the default facing before the cursor moves.
 		rot.y = -130f;
 		airplanes[pivotCur].transform.localEulerAngles = new Vector3(rot.x, rot.y, rot.z);
@@ -69,6 +77,10 @@ public class MainPivot : MonoBehaviour
 
 	public void SetRight()
 	{
+		if (0 == idxs.Count)
+		{
+			return;
+		}
 		rot.y = -130f;
 		airplanes[pivotCur].transform.localEulerAngles = new Vector3(rot.x, rot.y, rot.z);
 		pivotCur++;
@@ -121,8 +133,8 @@ public class MainPivot : MonoBehaviour
 		}
 
 		modelIdx = new int[idxs.Count];
-		// The cursor points at the slot holding selectIdx. If no slot matches, pivotCur keeps its
-		// previous value.
+		// The cursor points at the slot holding selectIdx. If no slot matches, it goes to the first.
+		pivotCur = 0;
 		for (int i = 0; i < idxs.Count; i++)
 		{
 			if (idxs[i] == selectIdx)
@@ -252,7 +264,7 @@ public class MainPivot : MonoBehaviour
 		// Eases the root toward the selected slot, covering about 3 * deltaTime of the remaining
 		// distance each frame.
 		transform.position = Vector3.Lerp(transform.position, -Vector3.right * pivotCur * range, Time.deltaTime * 3f); 
-		if (type == eTYPE.LOBBY && airplanes[pivotCur] != null)
+		if (type == eTYPE.LOBBY && pivotCur < airplanes.Length && airplanes[pivotCur] != null)
 		{
 			airplanes[pivotCur].transform.localEulerAngles = new Vector3(rot.x, rot.y + roatey, rot.z);
 		}

@@ -210,7 +210,7 @@ public class Popup : MonoBehaviour
 	{
 		// With no args the message is shown as written, so braces in it are not treated as format
 		// fields.
-		if( null == args )
+		if( null == args || 0 == args.Length )
 			text.text = TableMgr.Text_MessageGetText(idx);
 		else
 			text.text = string.Format(TableMgr.Text_MessageGetText(idx), args);

@@ -140,6 +140,7 @@ public class Quest : MonoBehaviour
 		_Label[1].text = TableMgr.Text_UIGetText(164);
 		
 		// Started by name so it can be stopped by name; the daily tab does the same.
+		StopCoroutine("LoadDailyQuestItem");
 		StartCoroutine("LoadQuestItem");
     }
 
@@ -147,6 +148,7 @@ public class Quest : MonoBehaviour
     {
 		_Label[1].text = TableMgr.Text_UIGetText(165);
 		
+		StopCoroutine("LoadQuestItem");
 		StartCoroutine("LoadDailyQuestItem");
     }
 

@@ -96,15 +96,15 @@ public static class Shuffle
 	}
 
     /// <summary>
-    /// Swaps each slot with a random slot; Range's exclusive upper bound keeps index inside the
-    /// array.
+    /// Swaps each slot with a random slot at or after it, so every order is equally likely;
+    /// Range's exclusive upper bound keeps index inside the array.
     /// </summary>
     private static void ShuffleData(ref int[] data)
     {
         for (int i = 0; i < data.Length; i++)
         {
             int tmpValue = data[i];
-            int index = Random.Range(0, data.Length);
+            int index = Random.Range(i, data.Length);
             data[i] = data[index];
             data[index] = tmpValue;
         }
@@ -116,7 +116,7 @@ public static class Shuffle
 		for (int i =0;i < data.Length;i++)
 		{
 			float tmpValue = data[i];
-			int index = Random.Range(0,data.Length);
+			int index = Random.Range(i,data.Length);
 			data[i] = data[index];
 			data[index] = tmpValue;
 		}

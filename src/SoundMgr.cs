@@ -197,11 +197,6 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 
     public void StopSoundGun()
     {
-		// If effects are turned off while a loop is playing, this early return leaves that loop
-		// running.
-		if(TableMgr.soundEffect == 0)
-			return;
-
 		if (gun != null && gun.GetComponent<AudioSource>().isPlaying) {
 			gun.GetComponent<AudioSource>().Stop();
 		}
@@ -209,9 +204,6 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 
 	public void StopSoundAutoCannon()
 	{
-		if(TableMgr.soundEffect == 0)
-			return;
-
 		if (autoCannon != null && autoCannon.GetComponent<AudioSource>().isPlaying) {
 			autoCannon.GetComponent<AudioSource>().Stop();
 		}
@@ -236,9 +228,6 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 
     public void StopSoundBoosterUp()
     {
-		if(TableMgr.soundEffect == 0)
-			return;
-
         if (boosterUp != null && boosterUp.GetComponent<AudioSource>().isPlaying) {
             boosterUp.GetComponent<AudioSource>().Stop();
         }

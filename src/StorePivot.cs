@@ -81,7 +81,8 @@ public class StorePivot : MonoBehaviour
     public void InitRot()
     {
         rot.y = -130;
-        airplanes[StoreCtl.selectidx].transform.localEulerAngles = new Vector3(rot.x, rot.y, rot.z);
+        if (airplanes[StoreCtl.selectidx] != null)
+            airplanes[StoreCtl.selectidx].transform.localEulerAngles = new Vector3(rot.x, rot.y, rot.z);
     }
 
     // Update is called once per frame
@@ -106,8 +107,8 @@ public class StorePivot : MonoBehaviour
                     startx = roatey = 0;
                 }
             }
-            // This uses airplanes[selectidx] with no null check, unlike the loop below.
-            airplanes[StoreCtl.selectidx].transform.localEulerAngles = new Vector3(rot.x, rot.y + roatey, rot.z);
+            if (airplanes[StoreCtl.selectidx] != null)
+                airplanes[StoreCtl.selectidx].transform.localEulerAngles = new Vector3(rot.x, rot.y + roatey, rot.z);
         }
 
         // This runs even during a button press so that only the selected model is shown.

@@ -60,9 +60,8 @@ public class WaitPopup : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        // The step grows by 2 every frame, so the bar spins faster the longer it stays active, and
-        // the speed depends on frame rate.
-        m_fElapsedTimer +=2;
+        // The bar turns 120 degrees a second, paused game or not.
+        m_fElapsedTimer = 120f * Time.unscaledDeltaTime;
 
         loadingBar.Rotate(0, 0, m_fElapsedTimer);
     }

@@ -32,6 +32,12 @@ public class DogfightTests
         TestGame.Run("seconds 4");
         Assert.False(TagMgr.GameMgr.isPause);
         Assert.True(TagMgr.GameUIMgr.inGame.activeSelf);
+
+        // Losing focus does not pause a match.
+        EngineHost.SendToAll("OnApplicationFocus", false);
+        TestGame.Run("frames 1");
+        Assert.False(TagMgr.GameUIMgr.pause.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

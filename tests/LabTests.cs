@@ -88,4 +88,16 @@ public class LabTests
         TestGame.Run("call Lab.ShowRepair", "frames 1", "call LabChoicePopup.ClickGoldItem", "frames 3", "call LabPopup.HidePopup");
         Assert.Equal(max, c.GetMaxResearchCnt(fighter));
     }
+
+    [Fact]
+    public void OfflineResearchFinishesAndTheCannonShowsItsOwnAccuracy()
+    {
+        OpenLab();
+        Assert.Equal(TableMgr.fighter[Lab.index].FireAccuracy.ToString("n0"), Object.FindObjectOfType<LabWeaponInfo>().fireAccuracy.text);
+
+        EngineHost.Reachability = NetworkReachability.NotReachable;
+        int row = TableMgr.researchInstitute_Info.First(r => r.Grade == TableMgr.fighter[Lab.index].Grade).Index;
+        TestGame.Run("call " + RowButton(row) + ".Research", "frames 1", "call LabPopup.StartProcess", "frames 3");
+        Assert.Equal(1f, Object.FindObjectOfType<LabPopup>().progress.value);
+    }
 }

@@ -60,4 +60,24 @@ public class LobbyTests
         Assert.Empty(TagMgr.MainUIMgr.waitPopup);
         Assert.Equal(WaitPopup.STATE.None, WaitPopup.state);
     }
+
+    [Fact]
+    public void TheCarouselKeepsItsCursorOnItsFightersAndAPopupShowsItsTextAsWritten()
+    {
+        TestGame.Start(TestGame.NewSaveDir());
+        TestGame.ToLobby();
+        TestGame.Run("call MainPivot.SetRight", "frames 1");
+        Constant.Instance.UdateUserAir(MainPivot.selectIdx, false);
+        TestGame.Run("call MainPivot.ReSet", "frames 2");
+        Assert.Equal(0, TagMgr.MainPivot.pivotCur);
+
+        Constant.Instance.userGroup = 2;
+        TestGame.Run("call MainPivot.ReSet", "frames 2");
+        TagMgr.MainPivot.SetRight();
+        TagMgr.MainPivot.SetLeft();
+        Assert.DoesNotContain(EngineHost.Errors, e => e.Contains("MainPivot"));
+
+        TagMgr.MainUIMgr.CreatePopup(25);
+        Assert.Equal(TableMgr.Text_MessageGetText(25), ((Popup)GameHost.Get("Popup")).text.text);
+    }
 }

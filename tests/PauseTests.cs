@@ -62,6 +62,12 @@ public class PauseTests
         plane.hp = 10;
         TestGame.Run("frames 2");
         Assert.False(TagMgr.GameUIMgr.advertise.activeSelf);
+
+        // A half repair never takes hp down.
+        plane.hp = plane.tHP;
+        GameUIMgr.addItemConsumableInofIdx = TableMgr.item_consumable.FindIndex(i => i.RecoveryRate == 50);
+        TagMgr.GameUIMgr.Pause_ItemAdd(false);
+        Assert.Equal(plane.tHP, plane.hp);
     }
 
     [Fact]
