@@ -17,14 +17,15 @@ public class CSVTool : MonoBehaviour
     {
         // The source path is Application.dataPath, then _Path, then the input name, then ".csv".
         // _Path must begin with a slash.
-        StreamReader sr =
+        using (StreamReader sr =
         new StreamReader(
         new FileStream(Application.dataPath + _Path + _Input.value +".csv",
-        FileMode.Open));
-        StreamWriter sw =
+        FileMode.Open)))
+        using (StreamWriter sw =
         new StreamWriter(
         new FileStream(Application.dataPath + "/Resources/11_table/" +_Input.value +".csv",
-        FileMode.Create));
+        FileMode.Create)))
+        {
         string line = null;
         while ((line = sr.ReadLine()) != null)
         {
@@ -32,6 +33,7 @@ public class CSVTool : MonoBehaviour
         }
         sr.Close();
         sw.Close();
+        }
         _OKPopup.SetActive(true);
     }
 

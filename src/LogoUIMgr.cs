@@ -525,9 +525,8 @@ public class LogoUIMgr : MonoBehaviour
                     // 업데이트이던... 인설트 이던.. 일단 캐쉬를 만들던가 하는건 완전히 했다고 간주하겠다.
                     Constant.Instance.CreateDB = 1;
                     TableMgr.SaveForEncrypt(true);
-                    // On success the state stays CheckDB. Each later frame therefore repeats
-                    // CreateDB, SaveForEncrypt and MoveScene until the scene has changed.
                     MoveScene();
+                    type = LOGO_TYPE.CNT;
                 }
                 else if (Constant.STATUS_WATEING == callBackInsert.getAttErrorCode())
                 {

@@ -68,6 +68,8 @@ public class NoticeMgr : MonoBehaviour
         // it.
         if (PlayerPrefs.GetString("Notice") != GetDate())
         {
+            // Each showing starts again from the first notice.
+            _NoticeNum = 0;
             for (int i = 0; i < _Visible.Length; i++)
             {
                 _Visible[i].SetActive(true);
@@ -112,15 +114,15 @@ public class NoticeMgr : MonoBehaviour
 
     private void SetTexture()
     {
-        // Compares against names, yet _ImageList can be shorter when a download failed, leaving
-        // indexes shifted.
+        // Compares against names; _ImageList holds a null for a failed download, and is shorter
+        // while the downloads go on, so a notice not loaded yet shows no image until it arrives.
         if (_NoticeNum > _NameList.Count - 1)
         {
             Hide();
         }
         else
         {
-            _Texture.mainTexture = _ImageList[_NoticeNum] as Texture2D;
+            _Texture.mainTexture = _NoticeNum < _ImageList.Count ? _ImageList[_NoticeNum] as Texture2D : null;
         }
     }
 
@@ -136,10 +138,9 @@ public class NoticeMgr : MonoBehaviour
         _BannerUrlList.Clear();
         _LinkUrlList.Clear();
 
-        // StopCoroutine with a fresh enumerator does not match the running one, so an earlier
-        // fetch may still finish and append.
-        StopCoroutine(NoticeList());
-        StartCoroutine(NoticeList());
+        // Started by name so that an earlier fetch is stopped by name before it can append.
+        StopCoroutine("NoticeList");
+        StartCoroutine("NoticeList");
     }
 
     private IEnumerator NoticeList()
@@ -192,12 +193,13 @@ public class NoticeMgr : MonoBehaviour
         _ImageList.Clear();
         _BannerList.Clear();
 
-        // Images and banners load in parallel, each list filling in notice order minus failures.
-        StopCoroutine(Image());
-        StartCoroutine(Image());
+        // Images and banners load in parallel, each list filling in notice order, a null for a
+        // failure.
+        StopCoroutine("Image");
+        StartCoroutine("Image");
 
-        StopCoroutine(Banner());
-        StartCoroutine(Banner());
+        StopCoroutine("Banner");
+        StartCoroutine("Banner");
     }
 
     private IEnumerator Image()
@@ -232,14 +234,25 @@ public class NoticeMgr : MonoBehaviour
 
             if (www.error == null)
             {
+                // www.texture makes a new texture at each read, so it is read once.
+                Texture2D _Image = www.texture;
                 if (_Cache == false)
                 {
                     // Only freshly downloaded textures are written, so cached files are never
                     // rewritten.
-                    ImageCaching(string.Format("{0}{1}", _NameList[i], "Image"), www.texture);
+                    ImageCaching(string.Format("{0}{1}", _NameList[i], "Image"), _Image);
                 }
 
-                _ImageList.Add(www.texture);
+                _ImageList.Add(_Image);
+            }
+            else
+            {
+                _ImageList.Add(null);
+            }
+
+            if (i == _NoticeNum)
+            {
+                SetTexture();
             }
 
             www.Dispose();
@@ -278,12 +291,17 @@ public class NoticeMgr : MonoBehaviour
 
             if (www.error == null)
             {
+                Texture2D _Banner = www.texture;
                 if (_Cache == false)
                 {
-                    ImageCaching(string.Format("{0}{1}", _NameList[i], "Banner"), www.texture);
+                    ImageCaching(string.Format("{0}{1}", _NameList[i], "Banner"), _Banner);
                 }
 
-                _BannerList.Add(www.texture);
+                _BannerList.Add(_Banner);
+            }
+            else
+            {
+                _BannerList.Add(null);
             }
 
             www.Dispose();
@@ -325,6 +343,7 @@ public class NoticeMgr : MonoBehaviour
         _ImageTexture2D.Apply();
 
         byte[] _Bytes = _ImageTexture2D.EncodeToPNG();
+        Destroy(_ImageTexture2D);
 
         string _Path = Application.temporaryCachePath + "/";
 

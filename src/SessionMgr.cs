@@ -43,7 +43,7 @@ public class SessionMgr :JSONObject
 
 	// 조회
 	public string GetSessionStr(string name){
-		return GetField (name).str;
+		return GetField (name) != null ? GetField (name).str : null;
 	}
 
 	// 삭제 

@@ -16,7 +16,7 @@ public class UserDataMgr : JSONObject
     public string GetDataStr(string name)
     {
         // The name must be present; a missing field comes back null.
-        return GetField(name).str;
+        return GetField(name) != null ? GetField(name).str : null;
     }
     public void RemoveData(string name)
     {

@@ -29,4 +29,13 @@ public class DataTests
         for (int i = 0; i < lines.Length; i++) Assert.NotEqual(lines[i], written[i]);
         Assert.True(tool._OKPopup.activeSelf);
     }
+
+    [Fact]
+    public void AMissingSessionOrUserFieldReadsAsNull()
+    {
+        SessionMgr.Instance.AddSession("gone", "1");
+        SessionMgr.Instance.RemoveSession("gone");
+        Assert.Null(SessionMgr.Instance.GetSessionStr("gone"));
+        Assert.Null(new UserDataMgr().GetDataStr("never"));
+    }
 }

@@ -57,4 +57,28 @@ public class StartupTests
         Assert.Equal(0, Constant.Instance.CreateDB);
         Assert.Empty(StoredDocuments());
     }
+
+    [Fact]
+    public void EachNoticeShowsItsOwnImageAndTheNoticesShowAgainOnRequest()
+    {
+        string dir = TestGame.NewSaveDir();
+        TestGame.Start(dir);
+        TestGame.ToLobby();
+        string png = "file://" + System.IO.Path.Combine(System.AppContext.BaseDirectory, "hostfiles", "notice.png");
+        string list = System.IO.Path.Combine(dir, "two.json");
+        System.IO.File.WriteAllText(list, "{\"Notice\":[{\"Name\":\"Lost\",\"ImageUrl\":\"file://" + dir + "/none.png\",\"BannerUrl\":\"" + png + "\",\"LinkUrl\":\"\"}," +
+            "{\"Name\":\"Found\",\"ImageUrl\":\"" + png + "\",\"BannerUrl\":\"" + png + "\",\"LinkUrl\":\"\"}]}");
+        NoticeMgr notice = NoticeMgr.Instance;
+        notice._Url = "file://" + list;
+        notice.GetNoticeList();
+
+        TestGame.Run("frames 10", "call MainUIMgr.Main_GoNotice", "frames 1");
+        Assert.Null(notice._Texture.mainTexture);
+        TestGame.Run("call NoticeMgr.Click_Close", "frames 1");
+        Assert.NotNull(notice._Texture.mainTexture);
+        TestGame.Run("call NoticeMgr.Click_Close", "frames 1");
+        Assert.False(notice._Visible[0].activeSelf);
+        TestGame.Run("call MainUIMgr.Main_GoNotice", "frames 1");
+        Assert.True(notice._Visible[0].activeSelf);
+    }
 }
