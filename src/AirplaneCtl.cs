@@ -393,20 +393,20 @@ public class AirplaneCtl : MonoBehaviour
 	 	SetPosRot(TagMgr.GameMgr.startPointNet[playerLoadingInx], playerLoadingInx);
 		if (photonView.isMine)
 		{
-	 	TagMgr.CameraCtl.SetPosRot(TagMgr.GameMgr.startPointNet[playerLoadingInx]);
+		 	TagMgr.CameraCtl.SetPosRot(TagMgr.GameMgr.startPointNet[playerLoadingInx]);
 
-        TagMgr.BtnGun.GunReSet();
-        TagMgr.BtnBomb.BombReSet();
-        TagMgr.BtnMissile.MissileReSet();
-        TagMgr.BtnDummy.DummyReSet();
+	        TagMgr.BtnGun.GunReSet();
+	        TagMgr.BtnBomb.BombReSet();
+	        TagMgr.BtnMissile.MissileReSet();
+	        TagMgr.BtnDummy.DummyReSet();
 
-        if (TagMgr.BtnAutoCannon != null)
-        {
-        	TagMgr.BtnAutoCannon.AutoCannonReSet();
-        }
+	        if (TagMgr.BtnAutoCannon != null)
+	        {
+	        	TagMgr.BtnAutoCannon.AutoCannonReSet();
+	        }
 		
-		TagMgr.AirPlaneHP.HPReSet();
-		TagMgr.CameraCtl.PlayAniStart(CameraCtl.ANI_DAMAGE);
+			TagMgr.AirPlaneHP.HPReSet();
+			TagMgr.CameraCtl.PlayAniStart(CameraCtl.ANI_DAMAGE);
 		}
 		animation.Stop();
 		animation.Play(ANI_IDLE);
