@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using AssemblyCSharp;
@@ -64,9 +66,9 @@ public class StartupTests
         string dir = TestGame.NewSaveDir();
         TestGame.Start(dir);
         TestGame.ToLobby();
-        string png = "file://" + System.IO.Path.Combine(System.AppContext.BaseDirectory, "hostfiles", "notice.png");
-        string list = System.IO.Path.Combine(dir, "two.json");
-        System.IO.File.WriteAllText(list, "{\"Notice\":[{\"Name\":\"Lost\",\"ImageUrl\":\"file://" + dir + "/none.png\",\"BannerUrl\":\"" + png + "\",\"LinkUrl\":\"\"}," +
+        string png = "file://" + Path.Combine(AppContext.BaseDirectory, "hostfiles", "notice.png");
+        string list = Path.Combine(dir, "two.json");
+        File.WriteAllText(list, "{\"Notice\":[{\"Name\":\"Lost\",\"ImageUrl\":\"file://" + dir + "/none.png\",\"BannerUrl\":\"" + png + "\",\"LinkUrl\":\"\"}," +
             "{\"Name\":\"Found\",\"ImageUrl\":\"" + png + "\",\"BannerUrl\":\"" + png + "\",\"LinkUrl\":\"\"}]}");
         NoticeMgr notice = NoticeMgr.Instance;
         notice._Url = "file://" + list;
