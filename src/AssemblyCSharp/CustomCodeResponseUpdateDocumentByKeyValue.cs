@@ -23,8 +23,8 @@ namespace AssemblyCSharp
 			
 			// "status" arrives as a string and is parsed; only a value of 1 stores the returned
 			// JSON as user data.
-			int s = int.Parse (j.GetField ("status").str);
-			if(s == 1)
+			int status = int.Parse (j.GetField ("status").str);
+			if(status == 1)
 			{
 				Constant.Instance.SetUserStr (j.ToString ());
 			}

@@ -33,24 +33,24 @@ namespace AssemblyCSharp
 			
 		}
 
-		public void OnSuccess(object session)
+		public void OnSuccess(object response)
 		{
 				
-			if(session is Session)
+			if(response is Session)
 			{
-				Session user = (Session)session;
-	            result = user.ToString ();
-				Debug.Log("UserName is : "+user.GetUserName());
+				Session session = (Session)response;
+	            result = session.ToString ();
+				Debug.Log("UserName is : "+session.GetUserName());
 				// Logs only whether an id arrived, not the id itself.
-				Debug.Log("SesionId received : " + !string.IsNullOrEmpty(user.GetSessionId()));
-	            Debug.Log("TotalRecords is : " + user.GetTotalRecords());
-				Debug.Log("InvalidateOn is : " + user.GetInvalidatedOn());
-				Debug.Log("Response is : " + user.GetStrResponse());
-	            Debug.Log("AttributeList is : " + user.GetAttributeList());
+				Debug.Log("SesionId received : " + !string.IsNullOrEmpty(session.GetSessionId()));
+	            Debug.Log("TotalRecords is : " + session.GetTotalRecords());
+				Debug.Log("InvalidateOn is : " + session.GetInvalidatedOn());
+				Debug.Log("Response is : " + session.GetStrResponse());
+	            Debug.Log("AttributeList is : " + session.GetAttributeList());
 	            // A null list copies nothing but still reports success.
-	            if (user.GetAttributeList() != null)
+	            if (session.GetAttributeList() != null)
 	            {
-	                IList<Session.Attribute> attList = user.GetAttributeList();
+	                IList<Session.Attribute> attList = session.GetAttributeList();
 	                for (int i = 0; i < attList.Count; i++)
 	                {
 	                    Debug.Log("Name is : " + attList[i].GetName());
@@ -115,14 +115,14 @@ namespace AssemblyCSharp
 
 		}
 
-		public void OnSuccess(object session)
+		public void OnSuccess(object response)
 		{
 				
-			if(session is Session)
+			if(response is Session)
 			{
-				Session user = (Session)session;
+				Session session = (Session)response;
                 // Replaces any id left from an earlier session.
-                Constant.Instance.sessionId = user.GetSessionId();
+                Constant.Instance.sessionId = session.GetSessionId();
 				Debug.Log ("Constant.Instance.sessionId set : " + !string.IsNullOrEmpty(Constant.Instance.sessionId));
 				// Set only after the id is stored, so a caller polling for success can read
 				// sessionId at once.
@@ -175,22 +175,22 @@ namespace AssemblyCSharp
 			
 		}
 
-		public void OnSuccess(object session)
+		public void OnSuccess(object response)
 		{
 				
-			if(session is Session)
+			if(response is Session)
 			{
-				Session user = (Session)session;
-	            result = user.ToString ();
-				Debug.Log("UserName is : "+user.GetUserName());
-				Debug.Log("SesionId received : " + !string.IsNullOrEmpty(user.GetSessionId()));
-	            Debug.Log("TotalRecords is : " + user.GetTotalRecords());
-				Debug.Log("InvalidateOn is : " + user.GetInvalidatedOn());
-				Debug.Log("Response is : " + user.GetStrResponse());
-	            Debug.Log("AttributeList is : " + user.GetAttributeList());
-	            if (user.GetAttributeList() != null)
+				Session session = (Session)response;
+	            result = session.ToString ();
+				Debug.Log("UserName is : "+session.GetUserName());
+				Debug.Log("SesionId received : " + !string.IsNullOrEmpty(session.GetSessionId()));
+	            Debug.Log("TotalRecords is : " + session.GetTotalRecords());
+				Debug.Log("InvalidateOn is : " + session.GetInvalidatedOn());
+				Debug.Log("Response is : " + session.GetStrResponse());
+	            Debug.Log("AttributeList is : " + session.GetAttributeList());
+	            if (session.GetAttributeList() != null)
 	            {
-	                IList<Session.Attribute> attList = user.GetAttributeList();
+	                IList<Session.Attribute> attList = session.GetAttributeList();
 	                for (int i = 0; i < attList.Count; i++)
 	                {
 	                    Debug.Log("Name is : " + attList[i].GetName());
@@ -247,22 +247,22 @@ namespace AssemblyCSharp
 			
 		}
 
-		public void OnSuccess(object session)
+		public void OnSuccess(object response)
 		{
 				
-			if(session is Session)
+			if(response is Session)
 			{
-				Session user = (Session)session;
-	            result = user.ToString ();
-				Debug.Log("UserName is : "+user.GetUserName());
-				Debug.Log("SesionId received : " + !string.IsNullOrEmpty(user.GetSessionId()));
-	            Debug.Log("TotalRecords is : " + user.GetTotalRecords());
-				Debug.Log("InvalidateOn is : " + user.GetInvalidatedOn());
-				Debug.Log("Response is : " + user.GetStrResponse());
-	            Debug.Log("AttributeList is : " + user.GetAttributeList());
-	            if (user.GetAttributeList() != null)
+				Session session = (Session)response;
+	            result = session.ToString ();
+				Debug.Log("UserName is : "+session.GetUserName());
+				Debug.Log("SesionId received : " + !string.IsNullOrEmpty(session.GetSessionId()));
+	            Debug.Log("TotalRecords is : " + session.GetTotalRecords());
+				Debug.Log("InvalidateOn is : " + session.GetInvalidatedOn());
+				Debug.Log("Response is : " + session.GetStrResponse());
+	            Debug.Log("AttributeList is : " + session.GetAttributeList());
+	            if (session.GetAttributeList() != null)
 	            {
-	                IList<Session.Attribute> attList = user.GetAttributeList();
+	                IList<Session.Attribute> attList = session.GetAttributeList();
 	                for (int i = 0; i < attList.Count; i++)
 	                {
 	                    Debug.Log("Name is : " + attList[i].GetName());

@@ -17,25 +17,25 @@ namespace AssemblyCSharp
         /// </summary>
         int appErrorCode = Constant.STATUS_WATEING;
 
-        public void OnSuccess(System.Object user)
+        public void OnSuccess(System.Object response)
         {
             try
             {
-                if (user is User)
+                if (response is User)
                 {
-                    User user1 = (User)user;
-                    result = user1.ToString();
+                    User user = (User)response;
+                    result = user.ToString();
                     // The session id and lock flag go to the shared Constant instance for later
                     // calls.
-                    Constant.Instance.sessionId = user1.GetSessionId();
-                    Constant.Instance.IsAccountLocked = user1.IsAccountLocked();
+                    Constant.Instance.sessionId = user.GetSessionId();
+                    Constant.Instance.IsAccountLocked = user.IsAccountLocked();
                 }
                 else
                 {
                     // Any non-User reply is taken as a user list; only its first entry is kept,
                     // and session state is not updated.
-                    IList<User> users1 = (IList<User>)user;
-                    result = users1[0].ToString();
+                    IList<User> users = (IList<User>)response;
+                    result = users[0].ToString();
                 }
 
                 appErrorCode = Constant.STATUS_SUCCESS;

@@ -17,19 +17,19 @@ namespace AssemblyCSharp
         /// </summary>
         int appErrorCode = Constant.STATUS_WATEING;
 
-        public void OnSuccess(System.Object user)
+        public void OnSuccess(System.Object response)
         {
             try
             {
-                if (user is User)
+                if (response is User)
                 {
-                    User user1 = (User)user;
-                    result = user1.ToString();
-                    Debug.Log("UserName : " + user1.GetUserName());
-                    Debug.Log("EmailId : " + user1.GetEmail());
+                    User user = (User)response;
+                    result = user.ToString();
+                    Debug.Log("UserName : " + user.GetUserName());
+                    Debug.Log("EmailId : " + user.GetEmail());
                     // Logs only whether a session id arrived, not the id itself.
-                    Debug.Log("SessionId received : " + !string.IsNullOrEmpty(user1.GetSessionId()));
-                    User.Profile profile = user1.GetProfile();
+                    Debug.Log("SessionId received : " + !string.IsNullOrEmpty(user.GetSessionId()));
+                    User.Profile profile = user.GetProfile();
                     // The profile can be absent, so its fields are logged only when present.
                     if (profile != null)
                     {
@@ -40,11 +40,11 @@ namespace AssemblyCSharp
                     }
                     // Only a single-User reply sets the shared session id; a list reply leaves the
                     // previous one in place.
-                    Constant.Instance.sessionId = user1.GetSessionId();
+                    Constant.Instance.sessionId = user.GetSessionId();
                 }
                 else
                 {
-                    IList<User> users = (IList<User>)user;
+                    IList<User> users = (IList<User>)response;
                     result = users[0].ToString();
                     Debug.Log("UserName : " + users[0].GetUserName());
                     Debug.Log("EmailId : " + users[0].GetEmail());
