@@ -8,12 +8,12 @@ internal static class Nibble
 
     public static int GetHigh(byte v)
     {
-        return (v >> 4) & 0x0F;
+        return (v >> 4) & LOW;
     }
 
     public static int GetLow(byte v)
     {
-        return (v & 0x0F);
+        return (v & LOW);
     }
 
     /// <summary>
@@ -21,7 +21,7 @@ internal static class Nibble
     /// </summary>
     public static void SetHigh(int v, ref byte d)
     {
-        d &= 0x0F;
+        d &= LOW;
         d |= (byte)(v << 4);
     }
 
@@ -30,7 +30,7 @@ internal static class Nibble
     /// </summary>
     public static void SetLow(int v, ref byte d)
     {
-        d &= 0xF0;
+        d &= HIGH;
         d |= (byte)v;
     }
 }
