@@ -28,7 +28,6 @@ public abstract class ResourceManager<T> : SingletonGO2<T> where T : ResourceMan
         ResourceRequest request = Resources.LoadAsync<TextAsset>(pathString);
         yield return request;
 
-        TextAsset text = request.asset as TextAsset;
         TableMgr.LoadResourceList(ref pathString, out list, true);
         // One slot per table row; slots stay null until loaded.
         Objects = new GameObject[list.Count];
@@ -44,8 +43,6 @@ public abstract class ResourceManager<T> : SingletonGO2<T> where T : ResourceMan
                 }
             }
         }
-
-        text = null;
     }
 
     public GameObject Create(int idx)

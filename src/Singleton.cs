@@ -17,7 +17,6 @@ public class Singleton<T> where T : class, new()
     /// </summary>
     public virtual void Clear()
     {
-        Instance = default(T);
         Instance = new T();
     }
 }

@@ -21,8 +21,7 @@ public abstract class SingletonGO<T> : MonoBehaviour where T : SingletonGO<T>
     {
         if (SingletonGO<T>.Instance != null)
         {
-            T instance = SingletonGO<T>.Instance;
-            Object.DestroyObject(instance.gameObject);
+            Object.DestroyObject(SingletonGO<T>.Instance.gameObject);
         }
 
         SingletonGO<T>.Instance = null;
@@ -32,10 +31,7 @@ public abstract class SingletonGO<T> : MonoBehaviour where T : SingletonGO<T>
     {
         // The latest Awake wins and the object survives scene loads.
         SingletonGO<T>.Instance = (T)this;
-        {
-            T instance = SingletonGO<T>.Instance;
-            Object.DontDestroyOnLoad(instance.gameObject);
-        }
+        Object.DontDestroyOnLoad(gameObject);
     }
 
     protected virtual void OnApplicationQuit()

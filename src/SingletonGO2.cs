@@ -21,8 +21,7 @@ public abstract class SingletonGO2<T> : MonoBehaviour where T : SingletonGO2<T>
     {
         if (Instance != null)
         {
-            T mug = Instance;
-            DestroyObject(mug.gameObject);
+            DestroyObject(Instance.gameObject);
         }
         Instance = null;
     }

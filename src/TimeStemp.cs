@@ -14,14 +14,11 @@ public static class TimeStemp
 
     public static int GetNextDay()
     {
-        long mtime;
-
         TimeSpan shifttime = new TimeSpan(0, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second, DateTime.Now.Millisecond);
-        mtime = shifttime.Ticks;
 
         // Removing today's elapsed time gives midnight, and adding a day gives the next midnight,
         // e.g. 15:30 becomes tomorrow 00:00.
-        DateTime newtime = DateTime.Now.AddTicks(-mtime).AddDays(1);
+        DateTime newtime = DateTime.Now.AddTicks(-shifttime.Ticks).AddDays(1);
         TimeSpan mspan = newtime - startTime;
         return (int)mspan.TotalMinutes;
     }
