@@ -148,7 +148,7 @@ public class LogoUIMgr : MonoBehaviour
     
     public void CreatePopup(int popupidx)
     {
-        GameObject obj = Instantiate(_Popup) as GameObject;
+        GameObject obj = Instantiate(_Popup);
         obj.transform.parent = Anchor;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localRotation = Quaternion.identity;
@@ -164,7 +164,7 @@ public class LogoUIMgr : MonoBehaviour
     /// </summary>
     public GameObject CreatePopup(string str)
     {
-        GameObject obj = Instantiate(_Popup) as GameObject;
+        GameObject obj = Instantiate(_Popup);
         obj.transform.parent = Anchor;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localRotation = Quaternion.identity;
@@ -179,7 +179,7 @@ public class LogoUIMgr : MonoBehaviour
 
     public void CreateWaitPopup()
     {
-        GameObject obj = Instantiate(_WaitPopup) as GameObject;
+        GameObject obj = Instantiate(_WaitPopup);
         obj.transform.parent = Anchor;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localRotation = Quaternion.identity;
@@ -442,7 +442,7 @@ public class LogoUIMgr : MonoBehaviour
                 {
                     string JAVA_KEY = "AppVersionCheck";
                     JSONClass jsonObject = new JSONClass();
-                    ((JSONNode)jsonObject).Add(cons.APP_VERSION_KEY, cons.APP_VERSION);
+                    jsonObject.Add(cons.APP_VERSION_KEY, cons.APP_VERSION);
                     if (Debug.isDebugBuild)
                     {
                         Debug.Log(jsonObject.ToString());

@@ -163,17 +163,17 @@ public class NoticeMgr : MonoBehaviour
 
     private void NoticeListReceive(string _Receive)
     {
-        JSONNode _JobjectText = JSON.Parse(_Receive);
+        JSONNode _Json = JSON.Parse(_Receive);
 
         // Each notice needs Name, ImageUrl, BannerUrl and LinkUrl; the four lists stay aligned by
         // index.
-        for (int i = 0; i < _JobjectText["Notice"].Count; i++)
+        for (int i = 0; i < _Json["Notice"].Count; i++)
         {
-            _NameList.Add((string)_JobjectText["Notice"][i]["Name"]);
+            _NameList.Add(_Json["Notice"][i]["Name"]);
 
-            _ImageUrlList.Add((string)_JobjectText["Notice"][i]["ImageUrl"]);
-            _BannerUrlList.Add((string)_JobjectText["Notice"][i]["BannerUrl"]);
-            _LinkUrlList.Add((string)_JobjectText["Notice"][i]["LinkUrl"]);
+            _ImageUrlList.Add(_Json["Notice"][i]["ImageUrl"]);
+            _BannerUrlList.Add(_Json["Notice"][i]["BannerUrl"]);
+            _LinkUrlList.Add(_Json["Notice"][i]["LinkUrl"]);
         }
 
         GetImage();
