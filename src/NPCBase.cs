@@ -3,9 +3,6 @@ using UnityEngine;
 public class NPCBase : MonoBehaviour {
 	protected NPCCtl npcCtl;
 
-	public NPCBase(){
-	}
-
 	protected void Start () {
 		npcCtl = gameObject.GetComponent<NPCCtl> ();
 	}

@@ -54,7 +54,7 @@ public class NPCCtl : MonoBehaviour
 	public bool isCheckKill = false;
 	[System.NonSerialized]
 	public bool isCheckProtect = false;
-	private Rigidbody r = null;
+	private Rigidbody rigidbody = null;
 
 	public static NPCCtl trainHead = null;
 
@@ -101,7 +101,7 @@ public class NPCCtl : MonoBehaviour
 	[System.NonSerialized]
 	public GameObject dropItem = null;
 	[System.NonSerialized]
-	private SphereCollider c = null;
+	private SphereCollider sphereCollider = null;
 	private bool ishpBarInit = false;
 
 	// 특수 기능
@@ -123,12 +123,12 @@ public class NPCCtl : MonoBehaviour
 
 		// A unit without a body gets a kinematic one with no gravity, so it can still report
 		// trigger and collision events while it is moved by its transform.
-		r = gameObject.GetComponent<Rigidbody>();
-		if (r == null)
+		rigidbody = gameObject.GetComponent<Rigidbody>();
+		if (rigidbody == null)
 		{
-			r = gameObject.AddComponent<Rigidbody>();
-			r.useGravity = false;
-			r.isKinematic = true;
+			rigidbody = gameObject.AddComponent<Rigidbody>();
+			rigidbody.useGravity = false;
+			rigidbody.isKinematic = true;
 		}
 
 		animator = gameObject.GetComponent<Animator>();
@@ -162,7 +162,7 @@ public class NPCCtl : MonoBehaviour
 
 		AddNPCList();
 
-		c = gameObject.GetComponent<SphereCollider>();
+		sphereCollider = gameObject.GetComponent<SphereCollider>();
 	}
 
 	// 인게임 아이템 획득 처리
@@ -351,9 +351,9 @@ public class NPCCtl : MonoBehaviour
 			return;
 		}
 
-		if (c == null)
+		if (sphereCollider == null)
 		{
-			c = gameObject.GetComponent<SphereCollider>();
+			sphereCollider = gameObject.GetComponent<SphereCollider>();
 		}
 
 		if (TagMgr.NPCMgr.Kill_OnOff)
@@ -369,7 +369,7 @@ public class NPCCtl : MonoBehaviour
 				{
 					icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_KILL, transform.position);
 					icon.transform.parent = transform;
-					icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
+					icon.transform.localPosition = Vector3.up * sphereCollider.radius * 2.0f;
 					icon.transform.localRotation = Quaternion.identity;
 					break;
 				}
@@ -378,7 +378,7 @@ public class NPCCtl : MonoBehaviour
 				{
 					icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_KILL, transform.position);
 					icon.transform.parent = transform;
-					icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
+					icon.transform.localPosition = Vector3.up * sphereCollider.radius * 2.0f;
 					icon.transform.localRotation = Quaternion.identity;
 					break;
 				}
@@ -387,7 +387,7 @@ public class NPCCtl : MonoBehaviour
 				{
 					icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_KILL, transform.position);
 					icon.transform.parent = transform;
-					icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
+					icon.transform.localPosition = Vector3.up * sphereCollider.radius * 2.0f;
 					icon.transform.localRotation = Quaternion.identity;
 					break;
 				}
@@ -400,7 +400,7 @@ public class NPCCtl : MonoBehaviour
 			{
 				icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_SCORE, transform.position);
 				icon.transform.parent = transform;
-				icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
+				icon.transform.localPosition = Vector3.up * sphereCollider.radius * 2.0f;
 				icon.transform.localRotation = Quaternion.identity;
 			}
 		}
@@ -417,7 +417,7 @@ public class NPCCtl : MonoBehaviour
 				{
 					icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_PROTECT, transform.position);
 					icon.transform.parent = transform;
-					icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
+					icon.transform.localPosition = Vector3.up * sphereCollider.radius * 2.0f;
 					icon.transform.localRotation = Quaternion.identity;
 					break;
 				}
@@ -426,7 +426,7 @@ public class NPCCtl : MonoBehaviour
 				{
 					icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_PROTECT, transform.position);
 					icon.transform.parent = transform;
-					icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
+					icon.transform.localPosition = Vector3.up * sphereCollider.radius * 2.0f;
 					icon.transform.localRotation = Quaternion.identity;
 					break;
 				}
@@ -435,7 +435,7 @@ public class NPCCtl : MonoBehaviour
 				{
 					icon = TagMgr.EffectMgr.CreateDontDelete((int)EFFECT_INDEX.STAGE_ICON_PROTECT, transform.position);
 					icon.transform.parent = transform;
-					icon.transform.localPosition = Vector3.up * c.radius * 2.0f;
+					icon.transform.localPosition = Vector3.up * sphereCollider.radius * 2.0f;
 					icon.transform.localRotation = Quaternion.identity;
 					break;
 				}
@@ -824,7 +824,7 @@ public class NPCCtl : MonoBehaviour
 
 				if (hpbar.activeSelf)
 				{
-					if (c == null)
+					if (sphereCollider == null)
 					{
 						// Without a sphere collider there is no height for the bar, so it is
 						// parked off screen at x = 1000.
@@ -835,7 +835,7 @@ public class NPCCtl : MonoBehaviour
 						// The position goes from the world to a main camera viewport point, then
 						// to a UI camera world point. This places the bar two radii above the
 						// unit.
-						Vector3 screenPosition = TagMgr.GameUIMgr.camera.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(transform.position + Vector3.up * c.radius * 2.0f));
+						Vector3 screenPosition = TagMgr.GameUIMgr.camera.ViewportToWorldPoint(Camera.main.WorldToViewportPoint(transform.position + Vector3.up * sphereCollider.radius * 2.0f));
 						hpbar.transform.position = screenPosition;
 
 						npcHpBar.SetBar(hp, TableMgr.npc[tableIndex].HP);
@@ -1471,9 +1471,9 @@ public class NPCCtl : MonoBehaviour
 			         isClass(CLASS_IDX.IDX13) ||
 			         isClass(CLASS_IDX.IDX14))
 			{
-				if (null == r)
+				if (null == rigidbody)
 				{
-					r = gameObject.AddComponent<Rigidbody>();
+					rigidbody = gameObject.AddComponent<Rigidbody>();
 				}
 			}
 
@@ -1487,9 +1487,9 @@ public class NPCCtl : MonoBehaviour
 				gameObject.name = Jackpot;
 				// The body stays non-kinematic during the 0.2 second window, while the trigger
 				// sphere is active.
-				r.isKinematic = false;
+				rigidbody.isKinematic = false;
 				GameObject.Destroy(c, 0.2f);
-				GameObject.Destroy(r, 0.2f);
+				GameObject.Destroy(rigidbody, 0.2f);
 			}
 
 			if (icon != null)
@@ -1718,8 +1718,8 @@ public class NPCCtl : MonoBehaviour
 		// isDie에서 HP가 0이 되어 죽은 상태에서 중복 체크를 방지함
 		else if (TagMgr.isBullet(name) && !IsState(STATE.DIE) && gameObject.layer != o.layer)
 		{
-			BulletCtl bit = o.GetComponent<BulletCtl>();
-			CheckHP(bit.subHp, bit.tableIndex);
+			BulletCtl bullet = o.GetComponent<BulletCtl>();
+			CheckHP(bullet.subHp, bullet.tableIndex);
 
 			// A bullet named "A" shows the game text only when this unit is in the same group as
 			// the player's aircraft.
@@ -1870,11 +1870,11 @@ public class NPCCtl : MonoBehaviour
 		state = s;
 	}
 
-	private void CreateBullet(int wIdx, ref Transform t, Vector3 l, int p, int r, bool isExistsT = true)
+	private void CreateBullet(int wIdx, ref Transform t, Vector3 targetPos, int power, int range, bool isExistsT = true)
 	{
 		// The bullet spawns at the muzzle transform, or at the unit without one. The fire effect is
 		// parented to that muzzle, so it moves with it.
-		GameObject o = TagMgr.BulletMgr.Create((int)TableMgr.npcWeapon[wIdx].BulletEffect, t != null ? t.position : transform.position, Quaternion.identity);
+		GameObject o = TagMgr.BulletMgr.Create(TableMgr.npcWeapon[wIdx].BulletEffect, t != null ? t.position : transform.position, Quaternion.identity);
 
 		if (-1 < TableMgr.npcWeapon[wIdx].FireSound)
 		{
@@ -1902,11 +1902,11 @@ public class NPCCtl : MonoBehaviour
 
 		if (isExistsT)
 		{
-			o.transform.LookAt(l);
+			o.transform.LookAt(targetPos);
 		}
 		BulletCtl b = o.GetComponent<BulletCtl>();
-		b.Range = r;
-		b.subHp = p;
+		b.Range = range;
+		b.subHp = power;
 	}
 
 	/// <summary>
@@ -1914,7 +1914,7 @@ public class NPCCtl : MonoBehaviour
 	/// The caller reloads the cooldown when this returns true. Weapon 2 is tried only when weapon 1
 	/// did not fire that frame, but both cooldowns tick every frame.
 	/// </summary>
-	private bool Attack(int wIdx, float coolTime, ref Transform t, Vector3 l, int p, int r, bool isExistsT = true, bool isAA = false)
+	private bool Attack(int wIdx, float coolTime, ref Transform t, Vector3 targetPos, int power, int range, bool isExistsT = true, bool isAA = false)
 	{
 		if (wIdx > 0 && coolTime < 0.0f)
 		{
@@ -1929,14 +1929,14 @@ public class NPCCtl : MonoBehaviour
 			// A weapon with no bullet effect still counts as fired and restarts its cooldown.
 			if (-1 < TableMgr.npcWeapon[wIdx].BulletEffect)
 			{
-				CreateBullet(wIdx, ref t, l, p, r, isExistsT);
+				CreateBullet(wIdx, ref t, targetPos, power, range, isExistsT);
 
 				// 대공 유닛은 랜덤한 노이즈 효과 추가
 				if (isAA)
 				{
 					Vector3 t2 = TagMgr.AirplaneCtl.transform.position;
-					t2 += Vector3.left * (float)Random.Range(60, 110);
-					t2 += Vector3.right * (float)Random.Range(60, 110);
+					t2 += Vector3.left * Random.Range(60, 110);
+					t2 += Vector3.right * Random.Range(60, 110);
 					TagMgr.EffectMgr.Create((int)EFFECT_INDEX.NPC_ANTIAIR_ATTACK, t2);
 				}
 			}

@@ -166,8 +166,8 @@ public class NPCMgr : ResourceManager<NPCMgr>
 	public void SetDropItem()
 	{
 		int i;
-		// npcIdx is a copy of npc0 or npc1, so the npc2 units added below stay out of those lists.
-		List<NPCCtl> npcIdx = npc0;
+		// npcPool is a copy of npc0 or npc1, so the npc2 units added below stay out of those lists.
+		List<NPCCtl> npcPool = npc0;
 		List<NPCCtl> npc_eat_item_target = new List<NPCCtl>();
 
 		DScore = 0;
@@ -176,24 +176,24 @@ public class NPCMgr : ResourceManager<NPCMgr>
 		// npc2 are always added.
 		if (TagMgr.AirplaneCtl.isGroup (1)) 
 		{
-			npcIdx = new List<NPCCtl>(npc0);
+			npcPool = new List<NPCCtl>(npc0);
             if (Debug.isDebugBuild)
             {
-                Debug.Log("_npg " + npcIdx.Count);
+                Debug.Log("_npg " + npcPool.Count);
             }
 		}
 		else 
 		{
-			npcIdx = new List<NPCCtl>(npc1);
+			npcPool = new List<NPCCtl>(npc1);
             if (Debug.isDebugBuild)
             {
-                Debug.Log("_npg " + npcIdx.Count);
+                Debug.Log("_npg " + npcPool.Count);
             }
 		}
 
 		for (i = 0; i < npc2.Count; i++) 
 		{
-			npcIdx.Add(npc2[i]);
+			npcPool.Add(npc2[i]);
 		}
 
         if (Debug.isDebugBuild)
@@ -209,14 +209,14 @@ public class NPCMgr : ResourceManager<NPCMgr>
 			// A negative entry, such as the -1 left by Init, marks an unused row.
 			if(DropItem_NPC[j] >= 0)
 			{
-				for (i = 0; i < npcIdx.Count; i++) 
+				for (i = 0; i < npcPool.Count; i++) 
 				{
-					if(npcIdx[i].tableIndex == DropItem_NPC[j])
+					if(npcPool[i].tableIndex == DropItem_NPC[j])
 					{
-						npc_eat_item_target.Add(npcIdx[i]);
+						npc_eat_item_target.Add(npcPool[i]);
                         if (Debug.isDebugBuild)
                         {
-                            Debug.Log("+++++++++_npc[i]: " + npcIdx[i]);
+                            Debug.Log("+++++++++_npc[i]: " + npcPool[i]);
                         }
 					}
 				}
@@ -238,15 +238,15 @@ public class NPCMgr : ResourceManager<NPCMgr>
                     {
                         break;
                     }
-					int idx_ = UnityEngine.Random.Range(0, npc_eat_item_target.Count );
+					int idx = UnityEngine.Random.Range(0, npc_eat_item_target.Count );
 
 					if (Debug.isDebugBuild)
 					{
 						Debug.Log(npc_eat_item_target.Count-1);
-						Debug.Log (idx_);
+						Debug.Log (idx);
                         Debug.Log(" ItemDropBox 테이블 : " + DropItem_ItemIndex[j]);
-                        Debug.Log(" 아이템 넣어줄 NPC: " + npc_eat_item_target[idx_].tableIndex);
-                        Debug.Log(" 아이템 넣어줄 NPC IDX: " + idx_);
+                        Debug.Log(" 아이템 넣어줄 NPC: " + npc_eat_item_target[idx].tableIndex);
+                        Debug.Log(" 아이템 넣어줄 NPC IDX: " + idx);
 					}
 
                     // A negative item index still uses up one pass of the count but gives nothing.
@@ -254,10 +254,10 @@ public class NPCMgr : ResourceManager<NPCMgr>
                     {
                         continue;
                     }
-					npc_eat_item_target[idx_].SetItemDropRate(DropItem_ItemIndex[j]);
+					npc_eat_item_target[idx].SetItemDropRate(DropItem_ItemIndex[j]);
 
                     // Removing the chosen unit means no unit gets the same row's item twice.
-                    npc_eat_item_target.RemoveAt(idx_);
+                    npc_eat_item_target.RemoveAt(idx);
 					if(npc_eat_item_target.Count <= 0)
 					{
 						break;
@@ -282,7 +282,7 @@ public class NPCMgr : ResourceManager<NPCMgr>
 	/// <summary>
 	/// Holds the digits of the number being read. It is emptied after each ':' or ']'.
 	/// </summary>
-	private string str=string.Empty;
+	private string digits=string.Empty;
 	/// <summary>
 	/// Parses a table string such as "[3:5:7]" into iarr in order, giving iarr[0]=3, iarr[1]=5,
 	/// iarr[2]=7 and leaving later slots untouched. A ':' or ']' ends each number. "[]" leaves the
@@ -293,29 +293,29 @@ public class NPCMgr : ResourceManager<NPCMgr>
 	{
 		if ("[]" != s) 
 		{
-			char[] chr_ = 
+			char[] chars = 
 				s.ToCharArray ();
-			int j_ = 0;
-			for (int i_ = 0; i_ < chr_.Length; i_++) 
+			int j = 0;
+			for (int i = 0; i < chars.Length; i++) 
 			{
-				if (chr_ [i_] == '[')
+				if (chars [i] == '[')
 					continue;
-				else if (chr_ [i_] == ':') 
+				else if (chars [i] == ':') 
 				{
 					// The digits gathered since the last separator become the next slot.
-					iarr [j_] = int.Parse (str);
-					j_++;
-					str = string.Empty;
+					iarr [j] = int.Parse (digits);
+					j++;
+					digits = string.Empty;
 				} 
-				else if (chr_ [i_] == ']') 
+				else if (chars [i] == ']') 
 				{
-					iarr [j_] = int.Parse (str);
-					j_++;
-					str = string.Empty;
+					iarr [j] = int.Parse (digits);
+					j++;
+					digits = string.Empty;
 				} 
 				else 
 				{
-					str += chr_ [i_];
+					digits += chars [i];
 				}
 			}				
 		}
@@ -900,7 +900,6 @@ public class NPCMgr : ResourceManager<NPCMgr>
 				npc0.RemoveAt(i);
 			}
 		}
-		npc0 = null;
 		npc0 = new List<NPCCtl>();
 		
 		if(npc1 != null)
@@ -910,7 +909,6 @@ public class NPCMgr : ResourceManager<NPCMgr>
 				npc1.RemoveAt(i);
 			}			
 		}
-		npc1 = null;
 		npc1 = new List<NPCCtl>();
 
 
@@ -921,7 +919,6 @@ public class NPCMgr : ResourceManager<NPCMgr>
 				npc2.RemoveAt(i);
 			}			
 		}
-		npc2 = null;
 		npc2 = new List<NPCCtl>();
 
 
