@@ -304,7 +304,7 @@ public class AirplaneCtl : MonoBehaviour
 		damagetime 				= Time.realtimeSinceStartup + 1.0f;
 		InitBomb();
 		
-		autoCannonEff01 		= TagMgr.EffectMgr.Create((int)TableMgr.fighter[tableIndex].FireFireEffect, gunEff01.transform.localPosition, gunEff01.transform.localRotation); 
+		autoCannonEff01 		= TagMgr.EffectMgr.Create(TableMgr.fighter[tableIndex].FireFireEffect, gunEff01.transform.localPosition, gunEff01.transform.localRotation); 
 		autoCannonEff01.transform.SetParent(w1_plane_dy_fire01, false);
 		autoCannonEff01.SetActive(false);
 		
@@ -665,11 +665,11 @@ public class AirplaneCtl : MonoBehaviour
 						{
 							if (PhotonNetwork.offlineMode)
 							{
-            					GunNet(w1_plane_dy_fire01.position, CreateGunRotation(), gunPower, (int)TableMgr.fighter[tableIndex].GunBulletEffect);
+            					GunNet(w1_plane_dy_fire01.position, CreateGunRotation(), gunPower, TableMgr.fighter[tableIndex].GunBulletEffect);
  							}
 							else
 							{	
-								photonView.RPC("GunNet", PhotonTargets.All, w1_plane_dy_fire01.position, CreateGunRotation(), gunPower, (int)TableMgr.fighter[tableIndex].GunBulletEffect);
+								photonView.RPC("GunNet", PhotonTargets.All, w1_plane_dy_fire01.position, CreateGunRotation(), gunPower, TableMgr.fighter[tableIndex].GunBulletEffect);
 								
 							}
 						}
@@ -698,11 +698,11 @@ public class AirplaneCtl : MonoBehaviour
 						{
 							if (PhotonNetwork.offlineMode)
 							{
-								AutoCannonNet(w1_plane_dy_fire01.position, CreateAutoCannonRotation(), autoCannonPower, (int)TableMgr.fighter[tableIndex].FireBulletEffect);
+								AutoCannonNet(w1_plane_dy_fire01.position, CreateAutoCannonRotation(), autoCannonPower, TableMgr.fighter[tableIndex].FireBulletEffect);
 							}
 							else
 							{
-								photonView.RPC("AutoCannonNet", PhotonTargets.All, w1_plane_dy_fire01.position, CreateAutoCannonRotation(), autoCannonPower, (int)TableMgr.fighter[tableIndex].FireBulletEffect);
+								photonView.RPC("AutoCannonNet", PhotonTargets.All, w1_plane_dy_fire01.position, CreateAutoCannonRotation(), autoCannonPower, TableMgr.fighter[tableIndex].FireBulletEffect);
 							}
 						}
 					}
@@ -780,7 +780,7 @@ public class AirplaneCtl : MonoBehaviour
 						else
 						{
 							photonView.RPC("MissileNet", PhotonTargets.All, wing_pos, wing_rot, TableMgr.fighter[tableIndex].RocketDPower + TableMgr.GetResearchInstituteData(TagMgr.AirplaneCtl.tableIndex, TableMgr.eRESEARCH_TYPE.ROCKET_POWER), TableMgr.fighter[tableIndex].RocketRange,
-		            					RocketDRadius(), (int)TableMgr.fighter[tableIndex].RoketBulletEffect);
+		            					RocketDRadius(), TableMgr.fighter[tableIndex].RoketBulletEffect);
 						}
 					}
 				}
@@ -967,7 +967,7 @@ public class AirplaneCtl : MonoBehaviour
 						}
 						else
 						{
-			            	TagMgr.MissionTimer.SetScoreRead(PhotonNetwork.playerList[i].GetScore());			// 다른 플레이어 점수는 레드
+			            	TagMgr.MissionTimer.SetScoreRed(PhotonNetwork.playerList[i].GetScore());			// 다른 플레이어 점수는 레드
 						}
 			    	}
 			    }
@@ -1481,7 +1481,7 @@ public class AirplaneCtl : MonoBehaviour
 			TagMgr.CameraCtl.SetShakeUpDown(0.05f);
 			gunCntCur -= 1;
 			TagMgr.BtnGun.cnt.text = TagMgr.AirplaneCtl.gunCntCur.ToString();
-			if (gunCntCur % (gunCntMax / 8) == 0)
+			if (gunCntCur % (gunCntMax / BtnGun.CLIP_CNT) == 0)
 			{
 				if (TagMgr.BtnGun.SetGunNext() == true)
 				{
@@ -1506,7 +1506,7 @@ public class AirplaneCtl : MonoBehaviour
         {
 			Vector3 rotationOffset = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), 0.0f);
 			GameObject _o = TagMgr.BulletMgr.Create(
-					(int)TableMgr.fighter[tableIndex].GunBulletEffect
+					TableMgr.fighter[tableIndex].GunBulletEffect
 					, w1_plane_dy_fire01.position
 					, w1_plane_dy_fire01.rotation * Quaternion.Euler(rotationOffset)
 					);
@@ -1524,7 +1524,7 @@ public class AirplaneCtl : MonoBehaviour
 			
 			gunCntCur -= 1;
 			TagMgr.BtnGun.cnt.text = TagMgr.AirplaneCtl.gunCntCur.ToString();
-			if (gunCntCur % (gunCntMax / 8) == 0)
+			if (gunCntCur % (gunCntMax / BtnGun.CLIP_CNT) == 0)
 			{
 				if (TagMgr.BtnGun.SetGunNext() == true)
 				{
@@ -1598,7 +1598,7 @@ public class AirplaneCtl : MonoBehaviour
         {
 			Vector3 rotationOffset = new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), 0.0f);
 			GameObject _o = TagMgr.BulletMgr.Create(
-					(int)TableMgr.fighter[tableIndex].FireBulletEffect
+					TableMgr.fighter[tableIndex].FireBulletEffect
 					, w1_plane_dy_fire01.position
 					, w1_plane_dy_fire01.rotation * Quaternion.Euler(rotationOffset)
 					);
@@ -1676,11 +1676,11 @@ public class AirplaneCtl : MonoBehaviour
 				GameObject _o;
 				if (missileCnt % 2 == 0)
 				{
-		            _o = TagMgr.BulletMgr.Create((int)TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_R_trail01.position, w1_plane_dy_R_trail01.rotation);
+		            _o = TagMgr.BulletMgr.Create(TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_R_trail01.position, w1_plane_dy_R_trail01.rotation);
 		        }
 		        else
 		        {
-		            _o = TagMgr.BulletMgr.Create((int)TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_L_trail01.position, w1_plane_dy_L_trail01.rotation);
+		            _o = TagMgr.BulletMgr.Create(TableMgr.fighter[tableIndex].RoketBulletEffect, w1_plane_dy_L_trail01.position, w1_plane_dy_L_trail01.rotation);
 		        }
 								
 				_o.transform.LookAt(_Target);

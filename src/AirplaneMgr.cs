@@ -19,7 +19,7 @@ public class AirplaneMgr : ResourceManager<AirplaneMgr> {
             // Networked spawns use planes, not Objects, picked by objectIdx modulo 2: index 2
             // gives the same aircraft as 0, index 3 the same as 1.
             if (!isNet)
-                obj = Instantiate(Objects[objectIdx], pos, rot) as GameObject;
+                obj = Instantiate(Objects[objectIdx], pos, rot);
             else
                 obj = PhotonNetwork.Instantiate(planes[ objectIdx%2], pos, rot, 0);
 
@@ -35,7 +35,7 @@ public class AirplaneMgr : ResourceManager<AirplaneMgr> {
             GameObject obj;
 
             if (!isNet)
-                obj = Instantiate(Objects[objectIdx]) as GameObject;
+                obj = Instantiate(Objects[objectIdx]);
             else
                 obj = PhotonNetwork.Instantiate(planes[objectIdx % 2], Vector3.zero, Quaternion.identity, 0);
 
@@ -55,7 +55,7 @@ public class AirplaneMgr : ResourceManager<AirplaneMgr> {
             // Networked scene objects are loaded by prefab name and belong to the room, not the
             // calling player.
             if (!isNet)
-                obj = Instantiate(Objects[objectIdx]) as GameObject;
+                obj = Instantiate(Objects[objectIdx]);
             else
                 obj = PhotonNetwork.InstantiateSceneObject(Objects[objectIdx].name, Vector3.zero, Quaternion.identity, 0, null);
 

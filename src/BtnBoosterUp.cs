@@ -5,7 +5,7 @@ public class BtnBoosterUp : MonoBehaviour {
     private float coolTimeCur;
     private float coolTimeMax;
     public UISprite timer;
-    public bool isTrue = false;
+    public bool isCoolTimeOver = false;
 
 	// Use this for initialization
 	void Start () {
@@ -24,8 +24,8 @@ public class BtnBoosterUp : MonoBehaviour {
         if (0 < coolTimeCur)
             return false;
 
-        // Ready also needs isTrue, which LateUpdate sets once the cooldown has run out.
-        return isTrue;
+        // Ready also needs isCoolTimeOver, which LateUpdate sets once the cooldown has run out.
+        return isCoolTimeOver;
 
     }
     
@@ -38,13 +38,13 @@ public class BtnBoosterUp : MonoBehaviour {
         {
             coolTimeCur -= Time.deltaTime; 
             // The fill falls from 1 toward 0, e.g. 4 left of 10 gives 0.4.
-            timer.fillAmount = (coolTimeCur / coolTimeMax) * 1;
+            timer.fillAmount = coolTimeCur / coolTimeMax;
 
-            isTrue = false;
+            isCoolTimeOver = false;
         }
         else
         {
-            isTrue = true;
+            isCoolTimeOver = true;
         }
         
         

@@ -47,7 +47,6 @@ public class DropItemMgr : ResourceManager<DropItemMgr>
         {
             dropItem.RemoveAt(i);
         }
-        dropItem = null;
         dropItem = new List<DropItemCtl>();
     }
 

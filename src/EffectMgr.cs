@@ -39,8 +39,7 @@ public class EffectMgr : ResourceManager<EffectMgr>
     /// </summary>
     public GameObject CreateDontDelete(int effectIdx, Vector3 pos)
     {
-        var ef = Create(effectIdx, pos, Quaternion.identity);
-        return ef;
+        return Create(effectIdx, pos, Quaternion.identity);
     }
 
     /// <summary>

@@ -317,8 +317,7 @@ public class GameMgr : MonoBehaviour
 
                 if ( spots [ i ].type == 1 )
                 {
-                    GameObject _npcObj = null;
-                    _npcObj = TagMgr.NPCMgr.Create ( spots [ i ].index, spots [ i ].transform.position, spots [ i ].transform.rotation );
+                    GameObject _npcObj = TagMgr.NPCMgr.Create ( spots [ i ].index, spots [ i ].transform.position, spots [ i ].transform.rotation );
                     if ( _npcObj != null )
                     {
                         NPCCtl _npcCtl = _npcObj.GetComponent<NPCCtl> ( );
@@ -344,8 +343,7 @@ public class GameMgr : MonoBehaviour
 
                 else if ( spots [ i ].type == 3 )
                 {
-                    GameObject _pickUpObj;
-                    _pickUpObj = TagMgr.DropItemMgr.Create ( spots [ i ].index, spots [ i ].transform.position, spots [ i ].transform.rotation );
+                    TagMgr.DropItemMgr.Create ( spots [ i ].index, spots [ i ].transform.position, spots [ i ].transform.rotation );
                 }
             }
         }

@@ -11,7 +11,6 @@ public class MissionTimer : MonoBehaviour {
     private TweenScale tween;
     private Color colorBackup;
 
-    // = = = P3
     public UILabel ScoreRedLabel;
     public UILabel ScoreBlueLable;
 
@@ -64,7 +63,7 @@ public class MissionTimer : MonoBehaviour {
         transform.localScale = Vector3.one;
     }
 
-    public void SetScoreRead(int score)
+    public void SetScoreRed(int score)
     {
         ScoreRedLabel.text = score.ToString() + " P";
     }
