@@ -10,7 +10,7 @@ public class Map : MonoBehaviour
     public GameObject point3;   // 補給箱   white
     public GameObject mark;     // 自身 pink
     public GameObject missionTarget;
-    private GameObject m;
+    private GameObject myMark;
     private int i;
 
     public float Range = 500;   // 自身半徑     
@@ -27,7 +27,7 @@ public class Map : MonoBehaviour
 
     public GameObject CreatePlayerMark(Transform playerTrans, bool isMine)
     {
-        GameObject g = (GameObject)GameObject.Instantiate(mark, Vector3.zero, Quaternion.identity);
+        GameObject g = GameObject.Instantiate(mark, Vector3.zero, Quaternion.identity);
         g.transform.parent = mapbg.transform;
         g.transform.localScale = Vector3.one;
 
@@ -64,17 +64,17 @@ public class Map : MonoBehaviour
     public void Init()
     {
         // In dogfight mode no marks are built here, and LateUpdate also returns early. The player
-        // mark m is therefore never created in that mode.
+        // mark is therefore never created in that mode.
         if (PhotonMgr.isDogFight)
             return;
 
         // 玩家
-        m = (GameObject)GameObject.Instantiate(mark, Vector3.zero, Quaternion.identity);
-        m.transform.parent = mapbg.transform;
-        m.transform.localScale = Vector3.one;
+        myMark = GameObject.Instantiate(mark, Vector3.zero, Quaternion.identity);
+        myMark.transform.parent = mapbg.transform;
+        myMark.transform.localScale = Vector3.one;
         // New marks start hidden. LateUpdate decides their visibility from distance and the map
         // box.
-        m.SetActive(false);
+        myMark.SetActive(false);
 
         // 空投
         for (i = 0; i < TagMgr.DropItemMgr.dropItem.Count; i++)
@@ -93,7 +93,7 @@ public class Map : MonoBehaviour
     // 空投
     public void AddDropItem(DropItemCtl d)
     {
-        d.mark = (GameObject)GameObject.Instantiate(point3, Vector3.zero, Quaternion.identity);
+        d.mark = GameObject.Instantiate(point3, Vector3.zero, Quaternion.identity);
         d.mark.transform.parent = mapbg.transform;
         d.mark.transform.localScale = Vector3.one;
         d.mark.SetActive(false);
@@ -109,12 +109,12 @@ public class Map : MonoBehaviour
         // When an NPC has an icon, it gets the mission target mark whatever its side.
         if(n.icon != null)
         {
-            n.mark = (GameObject)GameObject.Instantiate(missionTarget, Vector3.zero, Quaternion.identity);            
+            n.mark = GameObject.Instantiate(missionTarget, Vector3.zero, Quaternion.identity);            
         }
         else
         {
             // Without an icon, npc0 always gets point1, with no Group check.
-            n.mark = (GameObject)GameObject.Instantiate(point1, Vector3.zero, Quaternion.identity);
+            n.mark = GameObject.Instantiate(point1, Vector3.zero, Quaternion.identity);
         }
         
         n.mark.transform.parent = mapbg.transform;
@@ -131,13 +131,13 @@ public class Map : MonoBehaviour
        
         if (n.icon != null)
         {
-            n.mark = (GameObject)GameObject.Instantiate(missionTarget, Vector3.zero, Quaternion.identity);
+            n.mark = GameObject.Instantiate(missionTarget, Vector3.zero, Quaternion.identity);
         }
         else {
             // An NPC whose Group matches the player's aircraft Group gets point1, and any other
             // gets point2. This reads TagMgr.AirplaneCtl, so the player's aircraft must already be
             // set before this runs.
-            n.mark = (GameObject)GameObject.Instantiate(TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].Group == TableMgr.npc[n.tableIndex].Group ? point1 : point2, Vector3.zero, Quaternion.identity);
+            n.mark = GameObject.Instantiate(TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].Group == TableMgr.npc[n.tableIndex].Group ? point1 : point2, Vector3.zero, Quaternion.identity);
         }
          
         n.mark.transform.parent = mapbg.transform;
@@ -153,11 +153,11 @@ public class Map : MonoBehaviour
 
         if (n.icon != null)
         {
-            n.mark = (GameObject)GameObject.Instantiate(missionTarget, Vector3.zero, Quaternion.identity);
+            n.mark = GameObject.Instantiate(missionTarget, Vector3.zero, Quaternion.identity);
         }
         else
         {
-            n.mark = (GameObject)GameObject.Instantiate(TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].Group == TableMgr.npc[n.tableIndex].Group ? point1 : point2, Vector3.zero, Quaternion.identity);
+            n.mark = GameObject.Instantiate(TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].Group == TableMgr.npc[n.tableIndex].Group ? point1 : point2, Vector3.zero, Quaternion.identity);
         }
         n.mark.transform.parent = mapbg.transform;
         n.mark.transform.localScale = Vector3.one;
@@ -259,9 +259,9 @@ public class Map : MonoBehaviour
         }
 
         // player 自身
-        m.SetActive(true);
-        m.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, TagMgr.AirplaneCtl.transform.localEulerAngles.y - 180));
-        m.transform.localPosition = new Vector3((TagMgr.AirplaneCtl.transform.position.x / 10), -(TagMgr.AirplaneCtl.transform.position.z / 10), 0);
+        myMark.SetActive(true);
+        myMark.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, TagMgr.AirplaneCtl.transform.localEulerAngles.y - 180));
+        myMark.transform.localPosition = new Vector3((TagMgr.AirplaneCtl.transform.position.x / 10), -(TagMgr.AirplaneCtl.transform.position.z / 10), 0);
     }
 
 }

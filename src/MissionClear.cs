@@ -25,7 +25,7 @@ public class MissionClear : MonoBehaviour
     public bool Protect_OnOff;
     
     private Color color = new Color32(237, 93, 64, 255);
-    private Color color1;
+    private Color colorBackup;
     
     /// <summary>
     /// Check marks and pulses start hidden; MissionUpdate turns them on, and LateUpdate turns
@@ -57,7 +57,7 @@ public class MissionClear : MonoBehaviour
         {
             // The label's editor color is kept so an unmet goal can be set back to it after a
             // refresh.
-            color1 = clear1.color;
+            colorBackup = clear1.color;
             Move_OnOff = TagMgr.NPCMgr.Move_OnOff;
             Kill_OnOff = TagMgr.NPCMgr.Kill_OnOff;
             Score_OnOff = TagMgr.NPCMgr.Score_OnOff;
@@ -254,7 +254,7 @@ public class MissionClear : MonoBehaviour
             }
             else
             {
-                clear1.color = color1;
+                clear1.color = colorBackup;
             }
 
             // With text "Destroy {0}/{1}", current 2 and target 5, the label reads "Destroy 2/5".
@@ -274,7 +274,7 @@ public class MissionClear : MonoBehaviour
             }
             else
             {
-                clear2.color = color1;
+                clear2.color = colorBackup;
             }
             clear2.text = string.Format(clear2.text, conditionCur[1], condition[1]);
         }
@@ -291,27 +291,27 @@ public class MissionClear : MonoBehaviour
                 clear3.color = color;
             }
             else {
-                clear3.color = color1;
+                clear3.color = colorBackup;
             }
             clear3.text = string.Format(clear3.text, conditionCur[2], condition[2]);
         }
         
-        // cur2 starts at zero, so a pulse fires only after a counter has changed since the last
-        // refresh. A goal first seen at zero never pulses.
-        if (cur2[0] != conditionCur[0])
+        // conditionCurBackup starts at zero, so a pulse fires only after a counter has changed since
+        // the last refresh. A goal first seen at zero never pulses.
+        if (conditionCurBackup[0] != conditionCur[0])
         {
             EnableMission(suc[0], 0);
-            cur2[0] = conditionCur[0];
+            conditionCurBackup[0] = conditionCur[0];
         }
-        if (cur2[1] != conditionCur[1])
+        if (conditionCurBackup[1] != conditionCur[1])
         {
             EnableMission(suc[1], 1);
-            cur2[1] = conditionCur[1];
+            conditionCurBackup[1] = conditionCur[1];
         }
-        if (cur2[2] != conditionCur[2])
+        if (conditionCurBackup[2] != conditionCur[2])
         {
             EnableMission(suc[2], 2);
-            cur2[2] = conditionCur[2];
+            conditionCurBackup[2] = conditionCur[2];
         }
     }
     #region 외부변수
@@ -322,7 +322,7 @@ public class MissionClear : MonoBehaviour
     float duration2;
     float duration3;
     #endregion
-    int[] cur2 = new int[10];
+    int[] conditionCurBackup = new int[10];
     /// <summary>
     /// Ends each pulse once its time passes the tween's duration and resets the label scale, so a
     /// pulse cut off mid-scale never leaves a label enlarged.

@@ -18,7 +18,7 @@ public class TouchScreen : MonoBehaviour
     /// <summary>
     /// Count start time.
     /// </summary>
-    float cs;
+    float countStartTime;
 
     /// <summary>
     /// Is start.
@@ -26,7 +26,7 @@ public class TouchScreen : MonoBehaviour
     bool isStart;
 
     /// <summary>
-    /// P3 애니큐브
+    /// 애니큐브
     /// </summary>
     string aniName = CameraCtl.ANI_START4;
 
@@ -73,7 +73,7 @@ public class TouchScreen : MonoBehaviour
 
             // Play starts once a second of real time has passed since the countdown began, and
             // this object then hides itself.
-            if (countStart.activeSelf && cs < Time.realtimeSinceStartup)
+            if (countStart.activeSelf && countStartTime < Time.realtimeSinceStartup)
             {
                 gyro_setting.SetActive(true);
                 countStart.SetActive(false);
@@ -123,7 +123,7 @@ public class TouchScreen : MonoBehaviour
             Time.timeScale = 1;
             touchScreen.SetActive(false);
             gyro_setting.SetActive(false);
-            cs = Time.realtimeSinceStartup + 1f;
+            countStartTime = Time.realtimeSinceStartup + 1f;
             isStart = true;
 
             // Clears the restart-agreement count used for the networked match.
@@ -145,7 +145,7 @@ public class TouchScreen : MonoBehaviour
                 Time.timeScale = 1;
                 touchScreen.SetActive(false);
                 gyro_setting.SetActive(false);
-                cs = Time.realtimeSinceStartup + 1f;
+                countStartTime = Time.realtimeSinceStartup + 1f;
                 isStart = true;
             }
         }
