@@ -57,10 +57,6 @@ public class LabChoicePopup : MonoBehaviour
 	/// </summary>
 	private short[] arIndex = new short[2];
 
-	public LabChoicePopup()
-	{
-	}
-
 	/// <summary>
 	/// Row index of the option the player chose; set just before the follow-up lab popup opens so
 	/// that popup can read it.
@@ -80,10 +76,9 @@ public class LabChoicePopup : MonoBehaviour
 		this.type = t;
 		short fighterGrade = TableMgr.fighter[index].Grade;
 		int researchCnt = AssemblyCSharp.Constant.Instance.GetResearchCnt(index);
-		LabChoicePopup.eTYPE eTYPE = this.type;
-		if (eTYPE != LabChoicePopup.eTYPE.Initalization)
+		if (this.type != LabChoicePopup.eTYPE.Initalization)
 		{
-			if (eTYPE == LabChoicePopup.eTYPE.Repair)
+			if (this.type == LabChoicePopup.eTYPE.Repair)
 			{
 				this.SetRepairInfo(ref fighterGrade, ref researchCnt);
 			}
@@ -97,38 +92,38 @@ public class LabChoicePopup : MonoBehaviour
 	private void SetInitializationInfo(ref short grade, ref int upgradeCnt)
 	{
 		// Only the first two linked rows are examined; any beyond that are ignored.
-		short[] array = TableMgr.initGradeLink[(int)grade].ToArray();
-		if (array.Length < 2)
+		short[] rows = TableMgr.initGradeLink[grade].ToArray();
+		if (rows.Length < 2)
 		{
 			Debug.LogError("Item of Initialization_Info is lacking.");
 			return;
 		}
-		int[] array2 = new int[2];
+		int[] counts = new int[2];
 		// Each row is filed by its own price type, so order in the link list does not matter, but
 		// a row with a type other than 0 or 1 is skipped and leaves its slot unfilled.
 		for (int i = 0; i < this.arIndex.Length; i++)
 		{
-			TableMgr.Initialization_info initialization_info = TableMgr.initialization_info[(int)array[i]];
+			TableMgr.Initialization_info initialization_info = TableMgr.initialization_info[rows[i]];
 			byte initPriceType = initialization_info.InitPriceType;
 			if (initPriceType != 0)
 			{
 				if (initPriceType == 1)
 				{
-					this.arIndex[(int)initialization_info.InitPriceType] = initialization_info.Index;
-					array2[(int)initialization_info.InitPriceType]++;
+					this.arIndex[initialization_info.InitPriceType] = initialization_info.Index;
+					counts[initialization_info.InitPriceType]++;
 				}
 			}
 			else
 			{
-				this.arIndex[(int)initialization_info.InitPriceType] = initialization_info.Index;
-				array2[(int)initialization_info.InitPriceType]++;
+				this.arIndex[initialization_info.InitPriceType] = initialization_info.Index;
+				counts[initialization_info.InitPriceType]++;
 			}
 		}
 		// Exactly one row per price type is required; two rows of the same type, or an unknown
 		// type, give counts like 2,0 or 1,0 and the popup is left unfilled.
-		if (array2[0] != 1 || array2[1] != 1)
+		if (counts[0] != 1 || counts[1] != 1)
 		{
-			Debug.LogError(string.Format("Item of Initialization_Info is lacking. {0}, {1}", array2[0], array2[1]));
+			Debug.LogError(string.Format("Item of Initialization_Info is lacking. {0}, {1}", counts[0], counts[1]));
 			return;
 		}
 		int initializationPrice = TableMgr.GetInitializationPrice(this.arIndex[0], upgradeCnt);
@@ -159,34 +154,34 @@ public class LabChoicePopup : MonoBehaviour
 
 	private void SetRepairInfo(ref short grade, ref int upgradeCnt)
 	{
-		short[] array = TableMgr.repairGradeLink[(int)grade].ToArray();
-		if (array.Length < 2)
+		short[] rows = TableMgr.repairGradeLink[grade].ToArray();
+		if (rows.Length < 2)
 		{
 			Debug.LogError("Item of Repair_Info is lacking.");
 			return;
 		}
-		int[] array2 = new int[2];
+		int[] counts = new int[2];
 		for (int i = 0; i < this.arIndex.Length; i++)
 		{
-			TableMgr.Repair_Info repair_Info = TableMgr.repair_Info[(int)array[i]];
+			TableMgr.Repair_Info repair_Info = TableMgr.repair_Info[rows[i]];
 			byte repairPriceType = repair_Info.RepairPriceType;
 			if (repairPriceType != 0)
 			{
 				if (repairPriceType == 1)
 				{
-					this.arIndex[(int)repair_Info.RepairPriceType] = repair_Info.Index;
-					array2[(int)repair_Info.RepairPriceType]++;
+					this.arIndex[repair_Info.RepairPriceType] = repair_Info.Index;
+					counts[repair_Info.RepairPriceType]++;
 				}
 			}
 			else
 			{
-				this.arIndex[(int)repair_Info.RepairPriceType] = repair_Info.Index;
-				array2[(int)repair_Info.RepairPriceType]++;
+				this.arIndex[repair_Info.RepairPriceType] = repair_Info.Index;
+				counts[repair_Info.RepairPriceType]++;
 			}
 		}
-		if (array2[0] != 1 || array2[1] != 1)
+		if (counts[0] != 1 || counts[1] != 1)
 		{
-			Debug.LogError(string.Format("Item of Repair_Info is lacking. {0}, {1}", array2[0], array2[1]));
+			Debug.LogError(string.Format("Item of Repair_Info is lacking. {0}, {1}", counts[0], counts[1]));
 			return;
 		}
 		int repiarPrice = TableMgr.GetRepiarPrice(this.arIndex[0], upgradeCnt);
@@ -219,27 +214,27 @@ public class LabChoicePopup : MonoBehaviour
 	/// </summary>
 	public void ClickMissionItem()
 	{
-		int researchCnt = AssemblyCSharp.Constant.Instance.GetResearchCnt((int)Lab.index);
-		int num;
+		int researchCnt = AssemblyCSharp.Constant.Instance.GetResearchCnt(Lab.index);
+		int price;
 		// The action is chosen before the balance check, but it only runs once the player can
 		// afford the price.
 		switch (this.type)
 		{
 		case LabChoicePopup.eTYPE.Initalization:
-			num = TableMgr.GetInitializationPrice(this.arIndex[0], researchCnt);
-			this.func = new LabChoicePopup.ExecuteFunction(TagMgr.lab.ShowLabPopup_Initalization);
+			price = TableMgr.GetInitializationPrice(this.arIndex[0], researchCnt);
+			this.func = TagMgr.lab.ShowLabPopup_Initalization;
 			break;
 		case LabChoicePopup.eTYPE.Repair:
-			num = TableMgr.GetRepiarPrice(this.arIndex[0], researchCnt);
-			this.func = new LabChoicePopup.ExecuteFunction(TagMgr.lab.ShowLabPopup_Repaire);
+			price = TableMgr.GetRepiarPrice(this.arIndex[0], researchCnt);
+			this.func = TagMgr.lab.ShowLabPopup_Repaire;
 			break;
 		default:
 			return;
 		}
 		// Not enough mission items opens the shortage popup, and Index keeps its previous value.
-		if (AssemblyCSharp.Constant.Instance.userM < num)
+		if (AssemblyCSharp.Constant.Instance.userM < price)
 		{
-			TagMgr.MainUIMgr.CreatePopup(ePOPUP.MissionItemLack, new object[0]);
+			TagMgr.MainUIMgr.CreatePopup(ePOPUP.MissionItemLack);
 			return;
 		}
 		LabChoicePopup.Index = this.arIndex[0];
@@ -251,24 +246,24 @@ public class LabChoicePopup : MonoBehaviour
 	/// </summary>
 	public void ClickGoldItem()
 	{
-		int researchCnt = AssemblyCSharp.Constant.Instance.GetResearchCnt((int)Lab.index);
-		int num;
+		int researchCnt = AssemblyCSharp.Constant.Instance.GetResearchCnt(Lab.index);
+		int price;
 		switch (this.type)
 		{
 		case LabChoicePopup.eTYPE.Initalization:
-			num = TableMgr.GetInitializationPrice(this.arIndex[1], researchCnt);
-			this.func = new LabChoicePopup.ExecuteFunction(TagMgr.lab.ShowLabPopup_Initalization);
+			price = TableMgr.GetInitializationPrice(this.arIndex[1], researchCnt);
+			this.func = TagMgr.lab.ShowLabPopup_Initalization;
 			break;
 		case LabChoicePopup.eTYPE.Repair:
-			num = TableMgr.GetRepiarPrice(this.arIndex[1], researchCnt);
-			this.func = new LabChoicePopup.ExecuteFunction(TagMgr.lab.ShowLabPopup_Repaire);
+			price = TableMgr.GetRepiarPrice(this.arIndex[1], researchCnt);
+			this.func = TagMgr.lab.ShowLabPopup_Repaire;
 			break;
 		default:
 			return;
 		}
-		if (AssemblyCSharp.Constant.Instance.userGold < num)
+		if (AssemblyCSharp.Constant.Instance.userGold < price)
 		{
-			TagMgr.MainUIMgr.CreatePopup(ePOPUP.GoldLack, new object[0]);
+			TagMgr.MainUIMgr.CreatePopup(ePOPUP.GoldLack);
 			return;
 		}
 		LabChoicePopup.Index = this.arIndex[1];

@@ -17,10 +17,6 @@ public class LabGrid : MonoBehaviour
 
 	private LabOnClick[] items;
 
-	public LabGrid()
-	{
-	}
-
 	private void Start()
 	{
 		if (this.grid == null)
@@ -29,18 +25,18 @@ public class LabGrid : MonoBehaviour
 		}
 		// The item count is fixed here; ResetData assumes the list for the current grade is at
 		// least this long.
-		List<short> list = TableMgr.researchTabGradeLink[(int)this.tabIndex][(int)TableMgr.fighter[MainPivot.selectIdx].Grade];
+		List<short> list = TableMgr.researchTabGradeLink[this.tabIndex][TableMgr.fighter[MainPivot.selectIdx].Grade];
 		int count = list.Count;
 		this.objs = new GameObject[count];
 		this.items = new LabOnClick[count];
 		for (int i = 0; i < count; i++)
 		{
-			this.objs[i] = (GameObject)UnityEngine.Object.Instantiate(this.item, Vector3.zero, Quaternion.identity);
+			this.objs[i] = UnityEngine.Object.Instantiate(this.item, Vector3.zero, Quaternion.identity);
 			this.objs[i].transform.parent = base.transform;
 			this.objs[i].transform.localScale = Vector3.one;
 			// Rows are placed by hand one cell height apart going downward, instead of letting the
 			// grid reposition them.
-			this.objs[i].transform.localPosition = new Vector3(0f, (float)i * -this.grid.cellHeight, 0f);
+			this.objs[i].transform.localPosition = new Vector3(0f, i * -this.grid.cellHeight, 0f);
 			this.items[i] = this.objs[i].GetComponent<LabOnClick>();
 			this.items[i].SetValue(list[i]);
 		}
@@ -53,7 +49,7 @@ public class LabGrid : MonoBehaviour
 		{
 			return;
 		}
-		List<short> list = TableMgr.researchTabGradeLink[(int)this.tabIndex][(int)TableMgr.fighter[MainPivot.selectIdx].Grade];
+		List<short> list = TableMgr.researchTabGradeLink[this.tabIndex][TableMgr.fighter[MainPivot.selectIdx].Grade];
 		for (int i = 0; i < this.objs.Length; i++)
 		{
 			this.items[i].SetValue(list[i]);

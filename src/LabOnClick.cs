@@ -27,7 +27,7 @@ public class LabOnClick : MonoBehaviour
 	/// Separators for splitting the research type text; the second part is shown as the name when
 	/// it exists.
 	/// </summary>
-	private string[] s = new string[]
+	private string[] separators = new string[]
 	{
 		" / ",
 		"-"
@@ -38,24 +38,20 @@ public class LabOnClick : MonoBehaviour
 	/// </summary>
 	private string format = "[FF0000FF]{0:n0}/{1:n0}[-]";
 
-	public LabOnClick()
-	{
-	}
-
 	public void SetValue(int idx)
 	{
 		this.index = idx;
 		short uPType = TableMgr.researchInstitute_Info[this.index].UPType;
 		int priceType = TableMgr.researchInstitute_Info[this.index].PriceType1;
 		int priceType2 = TableMgr.researchInstitute_Info[this.index].PriceType2;
-		this.iconItem.spriteName = TableMgr.researchType[(int)uPType].IconName;
+		this.iconItem.spriteName = TableMgr.researchType[uPType].IconName;
 		this.iconType1.spriteName = TableMgr.item_info[priceType].imageName;
-		string[] array = TableMgr.researchType[(int)TableMgr.researchInstitute_Info[this.index].UPType].Text.Split(this.s, StringSplitOptions.None);
-		this.labelName.text = ((array.Length > 1) ? array[1] : array[0]);
+		string[] texts = TableMgr.researchType[TableMgr.researchInstitute_Info[this.index].UPType].Text.Split(this.separators, StringSplitOptions.None);
+		this.labelName.text = ((texts.Length > 1) ? texts[1] : texts[0]);
 		// The row counts as maxed after 15 research steps, or when the aircraft stat has reached
-		// its cap; for type 13 the comparison is reversed, so reaching the cap means going at or
-		// below it.
-		if (TableMgr.GetResearchInstituteCount(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType) >= 15 || (uPType != 13 && TableMgr.GetAirplaneData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType) >= TableMgr.GetMaxData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType)) || (uPType == 13 && TableMgr.GetAirplaneData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType) <= TableMgr.GetMaxData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType)))
+		// its cap; for the reload time the comparison is reversed, so reaching the cap means going
+		// at or below it.
+		if (TableMgr.GetResearchInstituteCount(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType) >= TableMgr.MAX_RESEARCH_STEP || (uPType != (short)TableMgr.eRESEARCH_TYPE.FIRE_RELOAD && TableMgr.GetAirplaneData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType) >= TableMgr.GetMaxData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType)) || (uPType == (short)TableMgr.eRESEARCH_TYPE.FIRE_RELOAD && TableMgr.GetAirplaneData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType) <= TableMgr.GetMaxData(Lab.index, (TableMgr.eRESEARCH_TYPE)uPType)))
 		{
 			this.labelButton.text = "MAX";
 			this.SetActiveButton(false);
@@ -79,12 +75,12 @@ public class LabOnClick : MonoBehaviour
 			this.labelButton.text = TableMgr.Text_UIGetText(134);
 			int[] researchInstitutePrice = TableMgr.GetResearchInstitutePrice(Lab.index, (TableMgr.eRESEARCH_TYPE)TableMgr.researchInstitute_Info[this.index].UPType, this.index);
 			int userItemCnt = AssemblyCSharp.Constant.Instance.GetUserItemCnt(priceType);
-			// This lookup runs even when PriceType2 is negative, and flag2 still takes part in the
-			// button check.
+			// This lookup runs even when PriceType2 is negative, and canPay2 still takes part in
+			// the button check.
 			int userItemCnt2 = AssemblyCSharp.Constant.Instance.GetUserItemCnt(priceType2);
-			bool flag3 = userItemCnt >= researchInstitutePrice[0];
-			bool flag2 = userItemCnt2 >= researchInstitutePrice[1];
-			if (flag3)
+			bool canPay1 = userItemCnt >= researchInstitutePrice[0];
+			bool canPay2 = userItemCnt2 >= researchInstitutePrice[1];
+			if (canPay1)
 			{
 				this.labelType1.text = researchInstitutePrice[0].ToString("n0");
 			}
@@ -95,7 +91,7 @@ public class LabOnClick : MonoBehaviour
 			if (priceType2 >= 0)
 			{
 				this.iconType2.spriteName = TableMgr.item_info[priceType2].imageName;
-				if (flag2)
+				if (canPay2)
 				{
 					this.labelType2.text = researchInstitutePrice[1].ToString("n0");
 				}
@@ -110,7 +106,7 @@ public class LabOnClick : MonoBehaviour
 				this.labelType2.gameObject.SetActive(false);
 			}
 			// The button is enabled only when both costs are covered.
-			this.SetActiveButton(flag3 && flag2);
+			this.SetActiveButton(canPay1 && canPay2);
 		}
 	}
 
@@ -118,9 +114,9 @@ public class LabOnClick : MonoBehaviour
 	{
 		// Once the fighter's research is at its maximum, a notice popup is shown instead of the
 		// research popup.
-		if (AssemblyCSharp.Constant.Instance.isMaxResearch((int)Lab.index))
+		if (AssemblyCSharp.Constant.Instance.isMaxResearch(Lab.index))
 		{
-			TagMgr.MainUIMgr.CreatePopup(ePOPUP.LabLevelupLack, new object[0]);
+			TagMgr.MainUIMgr.CreatePopup(ePOPUP.LabLevelupLack);
 			return;
 		}
 		// Static, so the lab popup can read which row was chosen.

@@ -155,13 +155,13 @@ public class LabPopup : MonoBehaviour
 
 	bool CanResearching()
 	{
-		short b = TableMgr.researchInstitute_Info[index].UPType;
+		short upType = TableMgr.researchInstitute_Info[index].UPType;
 
 		// Research is refused at the plane's research limit, at 15 upgrades of this type, or when
 		// either price cannot be paid.
 		return
 			AssemblyCSharp.Constant.Instance.isMaxResearch( Lab.index ) == false &&
-			TableMgr.GetResearchInstituteCount( Lab.index, (TableMgr.eRESEARCH_TYPE)b ) < 15 &&
+			TableMgr.GetResearchInstituteCount( Lab.index, (TableMgr.eRESEARCH_TYPE)upType ) < TableMgr.MAX_RESEARCH_STEP &&
 			HasResources();
 	}
 
@@ -250,7 +250,7 @@ public class LabPopup : MonoBehaviour
 			string	resource;
 			string	message;
 
-			switch( TableMgr.initialization_info[(int)LabChoicePopup.Index].InitPriceType )
+			switch( TableMgr.initialization_info[LabChoicePopup.Index].InitPriceType )
 			{
 			case 0:
 				{
@@ -299,17 +299,17 @@ public class LabPopup : MonoBehaviour
 	{
 		int		maxResearch = AssemblyCSharp.Constant.Instance.GetResearchCnt( Lab.index );
 
-		int		downValue = TableMgr.GetInitializationPrice( LabChoicePopup.Index, maxResearch );
+		int		price = TableMgr.GetInitializationPrice( LabChoicePopup.Index, maxResearch );
 
 		/////////////////////////////////////////////////////////////////////////////////////
 		//// 비용 지불
-		switch( TableMgr.initialization_info[(int)LabChoicePopup.Index].InitPriceType )
+		switch( TableMgr.initialization_info[LabChoicePopup.Index].InitPriceType )
 		{
 		case 0:
-			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM - downValue, AssemblyCSharp.Constant.Instance.userGold );
+			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM - price, AssemblyCSharp.Constant.Instance.userGold );
 			break;
 		case 1:
-			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM, AssemblyCSharp.Constant.Instance.userGold - downValue );
+			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM, AssemblyCSharp.Constant.Instance.userGold - price );
 			break;
 		default:
 			Debug.LogError( "Error ProcessInitialization() 1" );
@@ -317,7 +317,7 @@ public class LabPopup : MonoBehaviour
 		}
 
 		int		maxResearchVal = 0;
-		int		upValue = 0;
+		int		downValue = 0;
 		float	probabilityValue = UnityEngine.Random.Range( 0.0f, 100.0f );
 		float	probability = TableMgr.GetInitializationProbability( LabChoicePopup.Index, maxResearch );
 		// The roll is in [0, 100], and the research cap drops only when the roll exceeds the table
@@ -337,14 +337,14 @@ public class LabPopup : MonoBehaviour
 			// One element of the array built from the two table values is picked at random as the
 			// drop.
 			downRatio = Shuffle.ShuffleData( downRatio[0], downRatio[1] );
-			upValue = downRatio[ UnityEngine.Random.Range( 0, downRatio.Length ) ];
-			maxResearchVal = AssemblyCSharp.Constant.Instance.GetMaxResearchCnt( Lab.index ) - upValue;
+			downValue = downRatio[ UnityEngine.Random.Range( 0, downRatio.Length ) ];
+			maxResearchVal = AssemblyCSharp.Constant.Instance.GetMaxResearchCnt( Lab.index ) - downValue;
 			AssemblyCSharp.Constant.Instance.SetMaxResearchCnt( Lab.index, (byte)maxResearchVal );
 		}
 		
 
-		// upValue stays 0 when the cap is kept, so the result text then reports a drop of 0.
-		data.text = string.Format( TableMgr.Text_UIGetText( 149 ), upValue );
+		// downValue stays 0 when the cap is kept, so the result text then reports a drop of 0.
+		data.text = string.Format( TableMgr.Text_UIGetText( 149 ), downValue );
 
 		// Upgrade info is reset after payment whether or not the cap dropped.
 		AssemblyCSharp.Constant.Instance.ResetUpInfo( Lab.index );
@@ -387,7 +387,7 @@ public class LabPopup : MonoBehaviour
 
 		string		resource;
 
-		switch( TableMgr.repair_Info[(int)LabChoicePopup.Index].RepairPriceType )
+		switch( TableMgr.repair_Info[LabChoicePopup.Index].RepairPriceType )
 		{
 		case 0:
 			resource = "Icon_Repair_Mmoney";
@@ -413,15 +413,15 @@ public class LabPopup : MonoBehaviour
 
 		/////////////////////////////////////////////////////////////////////////////////
 		// 비용 지불
-		int		upValue = TableMgr.GetRepiarPrice( LabChoicePopup.Index, maxResearch );
+		int		price = TableMgr.GetRepiarPrice( LabChoicePopup.Index, maxResearch );
 
-		switch( TableMgr.repair_Info[(int)LabChoicePopup.Index].RepairPriceType )
+		switch( TableMgr.repair_Info[LabChoicePopup.Index].RepairPriceType )
 		{
 		case 0:
-			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM - upValue, AssemblyCSharp.Constant.Instance.userGold );
+			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM - price, AssemblyCSharp.Constant.Instance.userGold );
 			break;
 		case 1:
-			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM, AssemblyCSharp.Constant.Instance.userGold - upValue );
+			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM, AssemblyCSharp.Constant.Instance.userGold - price );
 			break;
 		default:
 			Debug.LogError( "Error ProcessRepair() 1" );
@@ -429,7 +429,7 @@ public class LabPopup : MonoBehaviour
 		}
 
 		int		maxResearchVal = 0;
-		int		downValue = 0;
+		int		upValue = 0;
 		float	probabilityValue = UnityEngine.Random.Range( 0.0f, 100.0f );
 		float	probability = TableMgr.GetRepiarProbability( LabChoicePopup.Index );
 
@@ -447,8 +447,8 @@ public class LabPopup : MonoBehaviour
 				return;
 			}
 			repairRatio = Shuffle.ShuffleData( repairRatio[0], repairRatio[1] );
-			downValue = repairRatio[ UnityEngine.Random.Range( 0, repairRatio.Length ) ];
-			maxResearchVal = AssemblyCSharp.Constant.Instance.GetMaxResearchCnt( Lab.index ) + downValue;
+			upValue = repairRatio[ UnityEngine.Random.Range( 0, repairRatio.Length ) ];
+			maxResearchVal = AssemblyCSharp.Constant.Instance.GetMaxResearchCnt( Lab.index ) + upValue;
 			// The raised cap is clamped to the plane's MaxResearch. With a cap of 20, a rolled 3
 			// and MaxResearch 22, the new cap is 22.
 			maxResearchVal = ( maxResearchVal <= TableMgr.fighter[Lab.index].MaxResearch ? maxResearchVal : TableMgr.fighter[Lab.index].MaxResearch );
