@@ -79,10 +79,9 @@ public class Option : MonoBehaviour
 	//言語
 	public void Language()
 	{
-		// Steps one language forward and wraps past value 15 back to Korean, so the enum must keep
-		// 15 as its last cycled entry.
+		// Steps one language forward and wraps past the last one back to Korean.
 		TableMgr.language += 1;
-		if((int)TableMgr.language > 15)
+		if(TableMgr.language > TableMgr.Language.Vietnamese)
 			TableMgr.language = TableMgr.Language.Korean;
 	}
 	

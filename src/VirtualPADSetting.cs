@@ -37,9 +37,9 @@ public class VirtualPADSetting : MonoBehaviour
 	void SetScreen()
 	{
         // In play scenes the NPC health display is hidden while this panel is open.
-        if (Application.loadedLevelName == "GameScene" ||
-            Application.loadedLevelName == "GameScene_A_Tutorial" ||
-            Application.loadedLevelName == "GameScene_C_Tutorial")
+        if (Application.loadedLevelName == LoadingMgr.SCENE_GAME ||
+            Application.loadedLevelName == LoadingMgr.SCENE_A_TUTORIAL ||
+            Application.loadedLevelName == LoadingMgr.SCENE_C_TUTORIAL)
         {
             TagMgr.GameUIMgr.npcHP.SetActive(false);
         }
@@ -87,7 +87,7 @@ public class VirtualPADSetting : MonoBehaviour
 	{
 		// Saving to prefs happens before leaving in both scenes; other scenes do nothing and keep
 		// the panel open.
-		if(Application.loadedLevelName == "MainUIScene")
+		if(Application.loadedLevelName == LoadingMgr.SCENE_MENU)
 		{
 			TableMgr.SaveForPrefs();
 
@@ -96,9 +96,9 @@ public class VirtualPADSetting : MonoBehaviour
 		}
 		else
 		{
-			if(Application.loadedLevelName == "GameScene" ||
-				Application.loadedLevelName == "GameScene_A_Tutorial" ||
-				Application.loadedLevelName == "GameScene_C_Tutorial")
+			if(Application.loadedLevelName == LoadingMgr.SCENE_GAME ||
+				Application.loadedLevelName == LoadingMgr.SCENE_A_TUTORIAL ||
+				Application.loadedLevelName == LoadingMgr.SCENE_C_TUTORIAL)
 			{
 				TableMgr.SaveForPrefs();
 
