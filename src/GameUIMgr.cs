@@ -711,7 +711,7 @@ public class GameUIMgr : MonoBehaviour
 	/// </summary>
 	public void CreatePopup(int popupidx)
 	{
-		GameObject go = GameObject.Instantiate(_Popup) as GameObject;
+		GameObject go = GameObject.Instantiate(_Popup);
 		go.transform.parent = Anchor;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
@@ -723,7 +723,7 @@ public class GameUIMgr : MonoBehaviour
 	
 	public GameObject CreatePopup(string str)
 	{
-		GameObject go = GameObject.Instantiate(_Popup) as GameObject;
+		GameObject go = GameObject.Instantiate(_Popup);
 		go.transform.parent = Anchor;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
@@ -737,7 +737,7 @@ public class GameUIMgr : MonoBehaviour
 	
 	public void CreateDropItemText(string s)
 	{
-		GameObject go = GameObject.Instantiate(_DropItemText) as GameObject;
+		GameObject go = GameObject.Instantiate(_DropItemText);
 		go.transform.parent = Anchor;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
@@ -749,7 +749,7 @@ public class GameUIMgr : MonoBehaviour
 	
 	public void CreatePopupIngame(int popupidx)
 	{
-		GameObject go = GameObject.Instantiate(_PopupIngame) as GameObject;
+		GameObject go = GameObject.Instantiate(_PopupIngame);
 		go.transform.parent = Anchor;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
@@ -789,7 +789,7 @@ public class GameUIMgr : MonoBehaviour
 	}
 	public void CreateWaitPopup()
 	{
-		GameObject go = GameObject.Instantiate(_WaitPopup) as GameObject;
+		GameObject go = GameObject.Instantiate(_WaitPopup);
 		go.transform.parent = Anchor;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
@@ -804,10 +804,10 @@ public class GameUIMgr : MonoBehaviour
 		GameObject go;
 
 		if (isGreen == true) {
-			go = GameObject.Instantiate(npcHpGreenBar) as GameObject;
+			go = GameObject.Instantiate(npcHpGreenBar);
 		}
 		else {
-			go = GameObject.Instantiate(npcHpRedBar) as GameObject;
+			go = GameObject.Instantiate(npcHpRedBar);
 		}
 		go.transform.parent = npcHP.transform;
 		go.transform.localPosition = Vector3.zero;

@@ -4,7 +4,7 @@ public class LoadingBar : MonoBehaviour
 {
 	public Texture iOS;
 	
-	float m_fElapsedTimer = 0;
+	float m_fAngle = 0;
 	
 	void Awake()
 	{
@@ -16,7 +16,7 @@ public class LoadingBar : MonoBehaviour
 	/// </summary>
 	void LateUpdate()
 	{
-        m_fElapsedTimer = 30f * Time.unscaledDeltaTime;
-        transform.Rotate(0, 0, m_fElapsedTimer);
+        m_fAngle = 30f * Time.unscaledDeltaTime;
+        transform.Rotate(0, 0, m_fAngle);
 	}
 }

@@ -166,7 +166,7 @@ public class MainPivot : MonoBehaviour
 
 		for (int i = 0; i < modelIdx.Length; i++)
 		{
-			pivots[i] = Instantiate(pivot) as GameObject;
+			pivots[i] = Instantiate(pivot);
 			pivots[i].transform.parent = transform;
 			pivots[i].transform.localPosition = Vector3.right * i * range;
 			pivots[i].transform.localScale = Vector3.one;

@@ -115,7 +115,7 @@ public class MainUIMgr : MonoBehaviour
 
 	public void CreatePopup(int popupidx, params object[] args)
 	{
-		GameObject obj = Instantiate(_Popup) as GameObject;
+		GameObject obj = Instantiate(_Popup);
 		obj.transform.parent = Anchor;
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localRotation = Quaternion.identity;
@@ -131,7 +131,7 @@ public class MainUIMgr : MonoBehaviour
 
 	public void CreateWaitPopup()
 	{
-		GameObject obj = Instantiate(_WaitPopup) as GameObject;
+		GameObject obj = Instantiate(_WaitPopup);
 		obj.transform.parent = Anchor;
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localRotation = Quaternion.identity;

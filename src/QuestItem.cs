@@ -120,17 +120,17 @@ public class QuestItem : MonoBehaviour
 		if (Constant.Instance.isConnect == true)
 	    {
 	        string _MethodName = "UpdateDocumentByKeyValue";
-	        JSONClass _O = new JSONClass();
+	        JSONClass _Data = new JSONClass();
 
-			_O.Add("ver", Constant.Instance.APP_VERSION);
-	        _O.Add("dbName", Constant.Instance.dbName);
-	        _O.Add("collection", Constant.Instance.USER_COLLECTION);
-	        _O.Add("user", Constant.Instance.GetUserStr());
+			_Data.Add("ver", Constant.Instance.APP_VERSION);
+	        _Data.Add("dbName", Constant.Instance.dbName);
+	        _Data.Add("collection", Constant.Instance.USER_COLLECTION);
+	        _Data.Add("user", Constant.Instance.GetUserStr());
 			
-			if(Debug.isDebugBuild) Debug.Log(_O.ToString());
+			if(Debug.isDebugBuild) Debug.Log(_Data.ToString());
 	
 	        customCodeService = sp.BuildCustomCodeService();
-	        customCodeService.RunJavaCode(_MethodName, _O, callBackCustomCodeResponseUpdateDocumentByKeyValue = new CustomCodeResponseUpdateDocumentByKeyValue());
+	        customCodeService.RunJavaCode(_MethodName, _Data, callBackCustomCodeResponseUpdateDocumentByKeyValue = new CustomCodeResponseUpdateDocumentByKeyValue());
 	    }
 		
 		TableMgr.SaveForEncrypt(true);

@@ -27,7 +27,7 @@ public class RankingCtl : MonoBehaviour
     {
         for (int i = 0; i < rowCnt; i++)
         {
-            GameObject row = Instantiate(rank_slot, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject row = Instantiate(rank_slot, Vector3.zero, Quaternion.identity);
             row.transform.parent = transform;
             row.transform.localScale = Vector3.one;
             row.transform.localPosition = new Vector3(0f, posY - i * Height, 0f);

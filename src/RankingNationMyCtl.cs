@@ -25,7 +25,7 @@ public class RankingNationMyCtl : MonoBehaviour {
 	{
 		for(int i = 0; i < 50; i++)
 		{
-			objs.Add( Instantiate( rank_slot , Vector3.zero, Quaternion.identity ) as GameObject );
+			objs.Add( Instantiate( rank_slot , Vector3.zero, Quaternion.identity ) );
 			objs[i].transform.parent = transform;
 			// Setting parent keeps world scale, so local scale is reset only after parenting.
 			objs[i].transform.localScale = Vector3.one;

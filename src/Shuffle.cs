@@ -69,11 +69,11 @@ public static class Shuffle
 	public static float[] ShuffleData(float start, float end, float interval)
 	{
 		int length = (int)((end - start) / interval);
-		float[] ints = new float[length];
-		SetContinuousData(start, ref ints, interval);
-		ShuffleData(ref ints);
+		float[] floats = new float[length];
+		SetContinuousData(start, ref floats, interval);
+		ShuffleData(ref floats);
 
-		return ints;
+		return floats;
     }
     #endregion
 

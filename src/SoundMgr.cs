@@ -144,7 +144,7 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 			return;
 
 		if(motor == null) {
-			var obj = Instantiate(Objects[(int)SoundMgr.TYPE.TYPE_015]) as GameObject;
+			var obj = Instantiate(Objects[(int)SoundMgr.TYPE.TYPE_015]);
 			motor = obj.GetComponent<AudioSource>();
 			motor.loop = true;
 		}
@@ -163,7 +163,7 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 		// idx still play that first clip.
 		if (gun == null) {
 			// idx is not range-checked here, so an out-of-range value throws.
-			var obj = Instantiate (Objects [idx]) as GameObject;
+			var obj = Instantiate (Objects [idx]);
 			gun = obj.GetComponent<SoundCtl> ();
 			gun.GetComponent<AudioSource> ().loop = true;
 		}
@@ -184,7 +184,7 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 
 		// Like the gun, the first idx fixes the clip for all later calls.
 		if (autoCannon == null) {
-			var obj = Instantiate (Objects [idx]) as GameObject;
+			var obj = Instantiate (Objects [idx]);
 			autoCannon = obj.GetComponent<SoundCtl> ();
 
 			autoCannon.GetComponent<AudioSource> ().loop = true;
@@ -215,7 +215,7 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 			return;
 
 		if (boosterUp == null) {
-			var obj = Instantiate(Objects[(int)SoundMgr.TYPE.TYPE_055]) as GameObject;
+			var obj = Instantiate(Objects[(int)SoundMgr.TYPE.TYPE_055]);
             boosterUp = obj.GetComponent<SoundCtl>();
 
 			boosterUp.GetComponent<AudioSource>().loop = true;
@@ -293,7 +293,7 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 			}
 
 			if(Objects[rand])
-				bgmLobbyObj = Instantiate(Objects[rand]) as GameObject;
+				bgmLobbyObj = Instantiate(Objects[rand]);
 			// The index is recorded even when the slot is empty, so the same pick won't retry.
 			bgmLobbyIdxBackup = rand;
 		}
@@ -344,7 +344,7 @@ public class SoundMgr : ResourceManager<SoundMgr> {
 			}
 
 			if(Objects[rand])
-				bgmIngameObj = Instantiate(Objects[rand]) as GameObject;
+				bgmIngameObj = Instantiate(Objects[rand]);
 
 			bgmIngameIdxBackup = rand;
 		}

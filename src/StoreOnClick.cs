@@ -36,9 +36,9 @@ public class StoreOnClick : MonoBehaviour
     {
         plaen.mainTexture = TagMgr.Store.planes[idx];
 
-        int idx2 = TableMgr.shop_fighter[idx].FighterIndex;
+        int fighterIdx = TableMgr.shop_fighter[idx].FighterIndex;
         // In userAirplaneIdx, 'X' means not owned; any other character counts as owned.
-        if (Constant.Instance.userAirplaneIdx[idx2] != 'X')
+        if (Constant.Instance.userAirplaneIdx[fighterIdx] != 'X')
         {
             purch.SetActive(true);
         }

@@ -30,8 +30,7 @@ public class StorePivot : MonoBehaviour
             airplanes[i] = TagMgr.AirplaneMgr.Create(idx, Vector3.zero, Quaternion.identity, false);
             if (null != airplanes[i])
             {
-                AirplaneCtl aircontrol;
-                aircontrol = airplanes[i].GetComponent<AirplaneCtl>();
+                AirplaneCtl aircontrol = airplanes[i].GetComponent<AirplaneCtl>();
 
                 // Loops over propeller's length, so w1_plane_dy_propeller must be at least as long
                 // as propeller.

@@ -8,7 +8,7 @@ public class WaitPopup : MonoBehaviour
     public int idx;
 
     public Transform loadingBar;
-    private float m_fElapsedTimer;
+    private float m_fAngle;
     public UILabel text;
 
     public static STATE state = STATE.None;
@@ -61,8 +61,8 @@ public class WaitPopup : MonoBehaviour
     void LateUpdate()
     {
         // The bar turns 120 degrees a second, paused game or not.
-        m_fElapsedTimer = 120f * Time.unscaledDeltaTime;
+        m_fAngle = 120f * Time.unscaledDeltaTime;
 
-        loadingBar.Rotate(0, 0, m_fElapsedTimer);
+        loadingBar.Rotate(0, 0, m_fAngle);
     }
 }

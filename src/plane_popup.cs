@@ -42,42 +42,40 @@ public class plane_popup : MonoBehaviour
 			{
 				// Base plus research HP over a 1700 scale; for example 1200 + 500 gives a full
 				// bar, and UISprite clamps values above 1.
-				hp.fillAmount = (
-				                 ((float)TableMgr.fighter[idx].HP + (float)TableMgr.GetResearchInstituteData((int)idx, TableMgr.eRESEARCH_TYPE.HP))
-				                 /(float)1700.0f)*1.0f;
+				hp.fillAmount = (TableMgr.fighter[idx].HP + TableMgr.GetResearchInstituteData(idx, TableMgr.eRESEARCH_TYPE.HP))
+				                 / 1700.0f;
 			}
 			
 			if( null!=speed )
 			{
 				// Top speed plus research over a 26 scale; for example 13 gives a half bar.
-				speed.fillAmount = (((float)TableMgr.fighter[idx].TopSpeed + (float)TableMgr.GetResearchInstituteData((int)idx, TableMgr.eRESEARCH_TYPE.SPEED))
-				                                        /(float)26.0f)*1.0f;
+				speed.fillAmount = (TableMgr.fighter[idx].TopSpeed + TableMgr.GetResearchInstituteData(idx, TableMgr.eRESEARCH_TYPE.SPEED))
+				                                        / 26.0f;
 			}
 			
 			if( null!=turnRate )
 			{
 				// Turn rate gets no research bonus and is shown as a fraction of 100.
-				turnRate.fillAmount = (((float)(TableMgr.fighter[idx].TurnRate))
-				                                      /(float)100.0f)*1.0f;
+				turnRate.fillAmount = TableMgr.fighter[idx].TurnRate / 100.0f;
 			}
 
 			
 			if(null!=bomb)
 			{
 				bomb.text = "X " + (TableMgr.fighter[idx].BombLoad 
-				                    + TableMgr.GetResearchInstituteData((int)idx, TableMgr.eRESEARCH_TYPE.BOMB_LOAD));
+				                    + TableMgr.GetResearchInstituteData(idx, TableMgr.eRESEARCH_TYPE.BOMB_LOAD));
 			}
 			
 			if(null != missile)
 			{
 				missile.text = "X " + (TableMgr.fighter[idx].RocketLoad 
-				                       + TableMgr.GetResearchInstituteData((int)idx, TableMgr.eRESEARCH_TYPE.ROCKET_LOAD));
+				                       + TableMgr.GetResearchInstituteData(idx, TableMgr.eRESEARCH_TYPE.ROCKET_LOAD));
 			}
 			
 			if(null != gun)
 			{
 				gun.text = "X " + (TableMgr.fighter[idx].BulletLoad
-				                   + TableMgr.GetResearchInstituteData((int)idx, TableMgr.eRESEARCH_TYPE.BULLET_LOAD));
+				                   + TableMgr.GetResearchInstituteData(idx, TableMgr.eRESEARCH_TYPE.BULLET_LOAD));
 			}
 
 			var isUnlock = AssemblyCSharp.Constant.Instance.IsUnlocked(idx);
@@ -87,7 +85,7 @@ public class plane_popup : MonoBehaviour
 				// Locked aircraft show "X ?" in place of the auto-cannon count, with the lock icon
 				// shown and the cannon icon hidden.
 				autoCannon.text = string.Format("X {0}", isUnlock ? (TableMgr.fighter[idx].FireLoad
-				                                                     + TableMgr.GetResearchInstituteData((int)idx, TableMgr.eRESEARCH_TYPE.FIRE_LOAD)).ToString() : "?");
+				                                                     + TableMgr.GetResearchInstituteData(idx, TableMgr.eRESEARCH_TYPE.FIRE_LOAD)).ToString() : "?");
 			}
 
 			iconLock.SetActive(!isUnlock);

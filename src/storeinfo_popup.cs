@@ -65,12 +65,12 @@ public class storeinfo_popup : MonoBehaviour
         Plane_Texture.mainTexture = TagMgr.Store.planes[StoreCtl.selectidx];
         plane_name.text = TableMgr.fighter[idx].Model;
 
-        int idx1 = TableMgr.fighter[idx].Grade;//데이터에 따라.
+        int grade = TableMgr.fighter[idx].Grade;//데이터에 따라.
         // Grade sets how many stars are lit, e.g. Grade 3 with five stars lights the first three;
         // a grade larger than the array just lights every star.
         for (int i = 0; i < p_Grande.Length; i++)
         {
-            if (i < idx1)
+            if (i < grade)
                 p_Grande[i].spriteName = "CM_img_diff_star";
             else
                 p_Grande[i].spriteName = "CM_img_diff_stardefault";
@@ -90,7 +90,7 @@ public class storeinfo_popup : MonoBehaviour
         g_Reload.text = TableMgr.fighter[idx].BulletReloadTime.ToString("n0");
 
         Bomb_model_name.text = TableMgr.fighter[idx].BomModel;
-        b_Accuracy.text = TableMgr.fighter[idx].BombAccuracy.ToString("n0"); ;
+        b_Accuracy.text = TableMgr.fighter[idx].BombAccuracy.ToString("n0");
         // BombLoad is turned into a string before formatting, so the n0 in the shared format has
         // no effect on it and it shows exactly as its own ToString("n0") gives it.
         b_Bomb.text = string.Format(format, TableMgr.fighter[idx].BombLoad.ToString("n0"), TableMgr.fighter[idx].MaxBombLoad);
@@ -98,7 +98,7 @@ public class storeinfo_popup : MonoBehaviour
         b_Power.text = string.Format(format, TableMgr.fighter[idx].BombDPower, TableMgr.fighter[idx].MaxBombDPower);
 
         Rocket_model_name.text = TableMgr.fighter[idx].RocketModel;
-        r_Accuracy.text = TableMgr.fighter[idx].RocketAccuracy.ToString("n0"); ;
+        r_Accuracy.text = TableMgr.fighter[idx].RocketAccuracy.ToString("n0");
         r_Bullet.text = string.Format(format, TableMgr.fighter[idx].RocketLoad, TableMgr.fighter[idx].MaxRocketLoad);
         r_BreachingRadius.text = string.Format(format, TableMgr.fighter[idx].RocketDRadius, TableMgr.fighter[idx].MaxRocketDRadius);
         r_Power.text = string.Format(format, TableMgr.fighter[idx].RocketDPower, TableMgr.fighter[idx].MaxRocketDPower);
