@@ -4,7 +4,7 @@ public class AimbarCtl : MonoBehaviour {
 
     private Renderer[] rend = null;
 
-    private float s;
+    private float scale;
 
     public Color startColor = new Color32(255, 255, 255, 196);
     public Color endColor = new Color32(255, 0, 0, 196);
@@ -15,7 +15,7 @@ public class AimbarCtl : MonoBehaviour {
 
         // Only x is read, and every resize sets all three axes from it, so a non-uniform scale is
         // lost.
-        s = transform.localScale.x;
+        scale = transform.localScale.x;
 
         rend = this.gameObject.GetComponentsInChildren<Renderer>();
 
@@ -38,11 +38,11 @@ public class AimbarCtl : MonoBehaviour {
         if (isActive == true)
         {
             // Active is 1.5 times the base, e.g. 2 becomes 3.
-            transform.localScale = new Vector3(s * 1.5f, s * 1.5f, s * 1.5f);
+            transform.localScale = new Vector3(scale * 1.5f, scale * 1.5f, scale * 1.5f);
         }
         else
         {
-            transform.localScale = new Vector3(s ,s ,s );
+            transform.localScale = new Vector3(scale ,scale ,scale );
         }
     }
     

@@ -12,7 +12,7 @@ public class EffectLookAtCamera : MonoBehaviour
 
         if(null != target)
         {
-            transform.LookAt(Camera.main.transform.position);
+            transform.LookAt(target.transform.position);
         }
     }
 }

@@ -28,7 +28,7 @@ public class MovePingPong : MonoBehaviour
 
     private bool isError = false;
     private float speed = 1.0f;
-    private int flag = 1;
+    private int direction = 1;
 
     /// <summary>
     /// Fixes bad inspector values once before movement starts. Swapped ranges are corrected, and a
@@ -80,14 +80,14 @@ public class MovePingPong : MonoBehaviour
             transform.position = 
                 new Vector3(minX, transform.position.y, transform.position.z);
 
-            flag = 1;            
+            direction = 1;            
         }
         else if(maxX < transform.position.x)
         {
             transform.position = 
                 new Vector3(maxX, transform.position.y, transform.position.z);
 
-            flag = -1;
+            direction = -1;
         }
 
         SetSpeed();
@@ -101,7 +101,7 @@ public class MovePingPong : MonoBehaviour
 
             // Uses unscaled time, so the drift keeps going even when Time.timeScale is 0.
             pos = new Vector3(
-                transform.position.x + Time.unscaledDeltaTime * flag * speed, 
+                transform.position.x + Time.unscaledDeltaTime * direction * speed, 
                 transform.position.y, transform.position.z);
 
             // At each end the position is clamped, the direction flips and a new random speed is
@@ -111,7 +111,7 @@ public class MovePingPong : MonoBehaviour
                 pos = new Vector3(
                     maxX, transform.position.y, transform.position.z);
 
-                flag = -1;
+                direction = -1;
                 SetSpeed();
             }
             else if (pos.x < minX)
@@ -119,7 +119,7 @@ public class MovePingPong : MonoBehaviour
                 pos = new Vector3(
                     minX, transform.position.y, transform.position.z);
 
-                flag = 1;
+                direction = 1;
                 SetSpeed();
             }
 
