@@ -206,13 +206,13 @@ public class LabPopup : MonoBehaviour
 		// An unknown price item type returns before the plane is unlocked or anything is saved.
 		switch( TableMgr.item_info[ priceType ].ItemType )
 		{
-		case 1:	// BOMB
+		case (int)eUNLOCK.M:
 			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM - price, AssemblyCSharp.Constant.Instance.userGold );
 			break;
-		case 2:	// POINT
+		case (int)eUNLOCK.GOLD:
 			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM, AssemblyCSharp.Constant.Instance.userGold - price );
 			break;
-		case 3:	// ITEM
+		case (int)eUNLOCK.ITEM:
 			AssemblyCSharp.Constant.Instance.UserSetItem( priceType, AssemblyCSharp.Constant.Instance.userItems[priceType] - price );
 			break;
 		default:
@@ -561,13 +561,13 @@ public class LabPopup : MonoBehaviour
 		// other type charges nothing.
 		switch( TableMgr.item_info[ idx ].ItemType )
 		{
-		case 1:	// BOMB
+		case (int)eUNLOCK.M:
 			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM - itemCnt, AssemblyCSharp.Constant.Instance.userGold );
 			break;
-		case 2:	// POINT
+		case (int)eUNLOCK.GOLD:
 			AssemblyCSharp.Constant.Instance.UpdateUser( AssemblyCSharp.Constant.Instance.userBP, AssemblyCSharp.Constant.Instance.userM, AssemblyCSharp.Constant.Instance.userGold - itemCnt );
 			break;
-		case 3:	// ITEM
+		case (int)eUNLOCK.ITEM:
 			AssemblyCSharp.Constant.Instance.UserSetItem( idx, AssemblyCSharp.Constant.Instance.userItems[idx] - itemCnt );
 			break;
 		}

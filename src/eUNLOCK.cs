@@ -1,5 +1,6 @@
 /// <summary>
-/// How a fighter's auto-cannon unlock is paid: item_info.ItemType of its price.
+/// How a price is paid (a fighter's auto-cannon unlock, a research step): item_info.ItemType of
+/// its item.
 /// </summary>
 public enum eUNLOCK
 {

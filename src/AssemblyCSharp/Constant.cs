@@ -172,8 +172,8 @@ namespace AssemblyCSharp
 				return 0;
 			switch (TableMgr.item_info[item].ItemType)
 			{
-				case 1: return userM;
-				case 2: return userGold;
+				case (int)eUNLOCK.M: return userM;
+				case (int)eUNLOCK.GOLD: return userGold;
 				default: return userItems[item];
 			}
 		}
